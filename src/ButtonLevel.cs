@@ -1,0 +1,23 @@
+using System;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ButtonLevel : MonoBehaviour
+{
+	private void Start()
+	{
+		base.transform.GetComponent<Button>().onClick.AddListener(LoadGame);
+	}
+
+	/// <summary>
+	/// The level number is read from the third child's text; Convert.ToInt32 throws if that text is
+	/// not an integer.
+	/// </summary>
+	private void LoadGame()
+	{
+		string text = base.transform.GetChild(2).GetComponent<TextMeshProUGUI>().text;
+		GameData.Instance.Level = Convert.ToInt32(text);
+		GameData.Instance.ShowMissionStart();
+	}
+}

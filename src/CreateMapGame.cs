@@ -1,0 +1,6 @@
+using UnityEngine;
+[ExecuteInEditMode]
+public class CreateMapGame : MonoBehaviour
+{
+    public int Data = 1;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses only the behaviour it inherits from ItemControll.
+/// </summary>
+public class ItemTangCoin : ItemControll {
+
+
+
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// List version of JsonHelper, using the same "Items" wrapper format.
+/// </summary>
+public static class JsonHelperList
+{
+	[Serializable]
+	private class Wrapper<T>
+	{
+		public List<T> Items;
+	}
+
+	public static List<T> FromJson<T>(string json)
+	{
+		// An empty string gives an empty list instead of a parse failure.
+		if (json == string.Empty)
+		{
+			return new List<T>();
+		}
+		Wrapper<T> wrapper = JsonUtility.FromJson<Wrapper<T>>(json);
+		return wrapper.Items;
+	}
+
+	public static string ToJson<T>(List<T> array)
+	{
+		Wrapper<T> obj = new Wrapper<T>
+		{
+			Items = array
+		};
+		return JsonUtility.ToJson(obj);
+	}
+
+	public static string ToJson<T>(List<T> array, bool prettyPrint)
+	{
+		Wrapper<T> obj = new Wrapper<T>
+		{
+			Items = array
+		};
+		return JsonUtility.ToJson(obj, prettyPrint);
+	}
+}
