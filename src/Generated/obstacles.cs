@@ -1,0 +1,1 @@
+using System;using UnityEngine;[Serializable]public class obstacles{}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Equipment shop tab (PanelShopNew, ShopItemNew).
+/// </summary>
+public enum TypeItems
+{
+    Weapon,
+    Armor,
+    Artifact,
+    Spell
+}

@@ -1,0 +1,5 @@
+// PanelDailyControl imports this namespace (using Utils;) and uses nothing from it, so it only
+// has to exist.
+namespace Utils
+{
+}

@@ -1,0 +1,30 @@
+using System;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test gets its own profile folder (persistentDataPath) and a freshly booted game.</summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string ProfileDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Directory.CreateDirectory(ProfileDir);
+        Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", ProfileDir);
+    }
+
+    protected static string Run(params string[] lines)
+    {
+        string last = "";
+        foreach (var line in lines) last = Host.Run(line);
+        return last;
+    }
+
+    public void Dispose()
+    {
+        UnityIap.TestPaid = null;
+        try { Directory.Delete(ProfileDir, true); } catch (IOException) { }
+    }
+}
