@@ -27,7 +27,22 @@ public static partial class Prefabs
     {
         Equipment();
         Effects();
+        LevelPieces();
+        ItemPrefabs();
+        EnemyPrefabs();
+        BossPrefabs();
+        ObstaclePrefabs();
+        ShopPrefabs();
+        MetaPrefabs();
     }
+
+    // Each area of the game adds its prefabs in its own file (Prefabs.<Area>.cs).
+    static partial void ItemPrefabs();
+    static partial void EnemyPrefabs();
+    static partial void BossPrefabs();
+    static partial void ObstaclePrefabs();
+    static partial void ShopPrefabs();
+    static partial void MetaPrefabs();
 
     /// <summary>Effects despawn themselves after a while; textDame shows the damage in its first child's TextMesh.</summary>
     static void Effects()
@@ -60,17 +75,5 @@ public static partial class Prefabs
                 BuyCost = e.buy, SellCost = e.sell, ItemName = e.name,
             };
         }
-    }
-
-    /// <summary>The spell prefabs the hero casts (PlayerController's fields).</summary>
-    public static void Spells(PlayerController pc)
-    {
-        foreach (var f in new[] { "Fire_ball", "Ice_Shard", "S3_Healing", "S6_ManaShield", "S7_Lighting", "S8_SlowPoision", "S9_Hex", "S10_lightningBolt", "S11_DragonBreath" })
-            typeof(PlayerController).GetField(f).SetValue(pc, Asset(f));
-    }
-
-    /// <summary>The attack effects that EventAni spawns.</summary>
-    public static void AttackEffects(EventAni ev)
-    {
     }
 }

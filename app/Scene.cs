@@ -29,9 +29,23 @@ public static partial class Scene
         Canvas = Obj("Canvas", null, typeof(RectTransform)).transform;
         var game = BuildGameData();
         BuildPanels(game);
+        MenusScene(game);
+        GameScene(game);
+        HeroScene(game);
+        ShopsScene(game);
+        MetaScene(game);
+        DebugScene(game);
         var tags = Obj("TagAndPrefaps", null, typeof(TagAndPrefaps)).GetComponent<TagAndPrefaps>();
         tags.AddRefereneAll();
     }
+
+    // Each area of the game completes its objects and panels in its own file (Scene.<Area>.cs).
+    static partial void MenusScene(GameData gd);
+    static partial void GameScene(GameData gd);
+    static partial void HeroScene(GameData gd);
+    static partial void ShopsScene(GameData gd);
+    static partial void MetaScene(GameData gd);
+    static partial void DebugScene(GameData gd);
 
     static void BuildCamera()
     {

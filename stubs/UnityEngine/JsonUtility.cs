@@ -95,7 +95,7 @@ namespace UnityEngine
                 for (var t = type; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
                 {
                     // The stand-in engine classes (Object, Component, MonoBehaviour, ...) carry no script data.
-                    if (typeof(Object).IsAssignableFrom(t) && t.Assembly == typeof(Object).Assembly) break;
+                    if (t == typeof(Object) || t == typeof(ScriptableObject) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour)) break;
                     chain.Insert(0, t);
                 }
                 var list = new List<FieldInfo>();
