@@ -35,12 +35,17 @@ namespace UnityEngine
                 Wake(c);
         }
 
-        /// <summary>Removes every object, as loading another scene does (statics stay as they are).</summary>
+        /// <summary>Removes every object but the DontDestroyOnLoad ones, as loading another scene does (statics stay).</summary>
         public static void Clear()
         {
-            foreach (var c in _components) c.destroyed = true;
-            foreach (var c in _components) c.gameObject.destroyed = true;
-            _components.Clear(); _sorted = null; _coroutines.Clear(); _invokes.Clear(); _toDestroy.Clear();
+            foreach (var c in _components)
+                if (!c.gameObject.transform.root.gameObject.persistent) { c.destroyed = true; c.gameObject.destroyed = true; }
+            foreach (var go in GameObjects()) go.transform.children.RemoveAll(t => t.destroyed || t.gameObject.destroyed);
+            _components.RemoveAll(c => c.destroyed);
+            _sorted = null;
+            _coroutines.RemoveAll(c => c.owner.destroyed);
+            _invokes.RemoveAll(i => i.mb.destroyed);
+            _toDestroy.Clear();
             Time.timeScale = 1;
         }
 

@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfRaw = true;
-        internal bool isAsset;
+        internal bool isAsset, persistent;
         Transform _transform;
 
         public string tag = "Untagged";

@@ -30,7 +30,12 @@ namespace UnityEngine
         public override string ToString() => $"{name} ({GetType().Name})";
 
         public static void Destroy(Object obj) => Engine.Destroy(obj);
-        public static void DontDestroyOnLoad(Object target) { }
+        /// <summary>The object outlives a scene load (Engine.Clear).</summary>
+        public static void DontDestroyOnLoad(Object target)
+        {
+            var go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.persistent = true;
+        }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {

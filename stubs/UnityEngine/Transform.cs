@@ -15,6 +15,7 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
 
         public Transform parent { get => parentRaw; set => SetParent(value); }
+        internal Transform root => parentRaw == null ? this : parentRaw.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
