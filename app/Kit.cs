@@ -104,12 +104,21 @@ public static class Kit
             var t = root.transform;
             foreach (var p in parts.Skip(1))
             {
-                t = t.Find(p);
+                t = Child(t, p);
                 if (t == null) break;
             }
             if (t != null) return t;
         }
         return null;
+    }
+
+    /// <summary>A child by name; "name#2" is the second child of that name (pooled rows share one name).</summary>
+    static Transform Child(Transform t, string part)
+    {
+        var hash = part.LastIndexOf('#');
+        if (hash < 0 || !int.TryParse(part.Substring(hash + 1), out var n)) return t.Find(part);
+        var name = part.Substring(0, hash);
+        return Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => c.gameObject.name == name).ElementAtOrDefault(n - 1);
     }
 
     public static string PathOf(Transform t) => t.parent == null ? t.gameObject.name : PathOf(t.parent) + "/" + t.gameObject.name;

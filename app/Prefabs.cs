@@ -71,7 +71,7 @@ public static partial class Prefabs
             go.GetComponent<BoxCollider2D>().isTrigger = true;
             go.GetComponent<EquipController>().Infomations = new Equipments
             {
-                Id = e.id, Type = e.type, Class = e.cls, LevelEquipment = e.level, AddHp = e.hp, AddDame = e.dame,
+                Id = e.id, Type = e.type, Rate = (e.level + 2) / 3, Class = e.cls, LevelEquipment = e.level, AddHp = e.hp, AddDame = e.dame,
                 BuyCost = e.buy, SellCost = e.sell, ItemName = e.name,
             };
         }

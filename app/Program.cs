@@ -45,6 +45,8 @@ public static class Host
                 var t = Kit.Find(arg);
                 var etc = t == null ? null : t.GetComponent<ETCButton>();
                 if (etc == null || !etc.gameObject.activeInHierarchy) { result = "no touch button at " + arg; break; }
+                // A touch lands on the button only through a graphic of it that is a raycast target.
+                if (parts[0] == "press" && !Touchable(t)) { result = "no raycast target at " + arg; break; }
                 if (parts[0] == "press") etc.Press(); else etc.Release();
                 break;
             case "key":
@@ -56,6 +58,15 @@ public static class Host
         }
         Engine.Step(FrameTime);
         return result;
+    }
+
+    static bool Touchable(Transform t)
+    {
+        var g = t.GetComponent<Graphic>();
+        if (g != null && g.isActiveAndEnabled && g.raycastTarget) return true;
+        for (int i = 0; i < t.childCount; i++)
+            if (t.GetChild(i).gameObject.activeSelf && Touchable(t.GetChild(i))) return true;
+        return false;
     }
 
     static string Tap(string path)

@@ -31,10 +31,14 @@ public static partial class Scene
         {
             var cool = b.gameObject.AddComponent<CoolDownControll>();
             cool.ImgSkill = Add<Image>(b.transform, "ImgCoolDown");
+            // A touch reaches the button through its cooldown image, which CoolDownControll turns off while cooling.
+            b.GetComponent<Image>().raycastTarget = false;
         }
+        gd.BtnSkill.GetComponent<CoolDownControll>().Delay = 0.2f;
         gd.ImageCoolDown1 = gd.BtnSPell1.GetComponent<CoolDownControll>().ImgSkill;
         gd.ImageCoolDown2 = gd.BtnSPell2.GetComponent<CoolDownControll>().ImgSkill;
         gd.TextRoundMis4 = Obj("TextRoundMis4", Canvas, typeof(TextMeshProUGUI));
+        gd.CheckSwanpBee = true;
         return gd;
     }
 
@@ -60,14 +64,14 @@ public static partial class Scene
         gd.PanelMissionStart = Panel<PanelMissionStartControl>("PanelMissionStart", true, "BtnPlay", "BtnBack").transform;
         gd.PanelCharacter = Panel<PanelCharacterControl>("PanelCharacter", false, "BtnBack", "BtnUpgrade", "BtnUpgradeRank", "BtnGiap", "BtnVukhi", "BtnCoVat", "BtnSpell1", "BtnSpell2").transform;
         gd.PanelSetting = Panel<PanelSettingsControl>("PanelSetting", false, "BtnSound", "BtnMusic", "BtnBack").transform;
-        gd.PanelShopCoin = Panel<PanelShopCoinControl>("PanelShopCoin", false, "YesBtnClick", "NoBtnClick", "BtnBack").transform;
+        gd.PanelShopCoin = Panel<PanelShopCoinControl>("PanelShopCoin", false, "BuyCoin", "BtnBack").transform;
         gd.PanelShopGem = Panel<PanelShopGemControl>("PanelShopGem", false, "BtnBack").transform;
-        gd.PanelShop = Panel<PanelShopNew>("PanelShop", false).transform;
+        gd.PanelShop = EquipmentShop();
         gd.PanelTreasure = Panel<PanelTreasureControl>("PanelTreasure", false, "YesBuyCoin", "NoBuyCoin", "YesBuyGem", "NoBuyGem").transform;
         gd.PanelInventory = Panel<PanelInventoryControl>("PanelInventory", false, "BtnBack").transform;
         gd.PanelAchievement = Panel<PanelAchievementControl>("PanelAchievement", false, "Back").transform;
         gd.PanelDaily = Panel<PanelDailyControl>("PanelDaily", false, "BtnLoginClick", "BtnQuestClick", "BtnBonusClick", "BackClick").transform;
-        gd.PanelEquipInfo = Panel<PanelEquipInfoControl>("PanelEquipInfo", false, "BtnBack", "BtnSell", "BtnChange", "BtnUnEquip", "ButtonSlot1", "ButtonSlot2").transform;
+        gd.PanelEquipInfo = Panel<PanelEquipInfoControl>("PanelEquipInfo", false, "BtnBack").transform;
         var info = gd.PanelEquipInfo;
         gd.AvatarEquipInfo = Add<Image>(info, "AvatarEquipInfo");
         gd.TextNameEquipInfo = Add<TextMeshProUGUI>(info, "TextNameEquipInfo");

@@ -1,4 +1,5 @@
 // The hero in the main scene: PlayerController, PlayerMovement, PlayerAnimator and EventAni with their objects.
+using System.Reflection;
 using UnityEngine;
 using static Kit;
 
@@ -28,10 +29,13 @@ public static partial class Scene
         pm.JumpForce = 12;
         pm.SpeedDash = new Vector2(15, 0);
         pm.Vec2PostCast = new Vector3(0, -0.8f, 0);
-        pm.Vec2SizeBoxCast = new Vector3(0.6f, 0.1f, 0);
+        pm.Vec2SizeBoxCast = new Vector3(0.5f, 0.1f, 0);
         pm.GroundMask = 1 << GroundLayer;
+        pm.PlayerLookRight = true;
         var feet = Obj("BoxDung", go.transform, typeof(BoxCollider2D));
-        feet.GetComponent<BoxCollider2D>().size = new Vector2(0.6f, 1.6f);
+        // The solid box the hero stands on: the lower part of his body, so a drop through a thin platform clears it.
+        feet.GetComponent<BoxCollider2D>().size = new Vector2(0.6f, 1.2f);
+        feet.GetComponent<BoxCollider2D>().offset = new Vector2(0, -0.2f);
         pm.BoxDung = feet;
         Fill(pm);
 
@@ -43,6 +47,7 @@ public static partial class Scene
         pc.PlayerAnimator = pa;
         pc.PlayerMovement = pm;
         pc.Enemy = 1 << EnemyLayer;
+        typeof(PlayerController).GetField("_postBoxAttack", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pc, new Vector3(0.8f, 0, 0));
         pc.Sword = Children(mesh.transform, "Sword", SwordCount);
         pc.ParticleSword = Children(mesh.transform, "ParticleSword", SwordCount - 1);
         pc.RankMesh = Children(mesh.transform, "RankMesh", 2);

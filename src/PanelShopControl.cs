@@ -96,6 +96,7 @@ public class PanelShopControl : MonoBehaviour
                 // 43200 and 9:00 that is 43200 − 32400 = 10800. Abs turns a negative result into a
                 // positive wait.
                 int nowTime = (int)(TimeCountDown - t.TotalSeconds);
+                countDown.StopAllCoroutines();
                 countDown.Done = false;
                 countDown.MaxTime = Mathf.Abs(nowTime);
                 countDown.StartCountDown(true);
@@ -107,6 +108,7 @@ public class PanelShopControl : MonoBehaviour
                 // In the afternoon the wait runs to 23:59:59 today; at 18:00 that is 21599
                 // seconds.
                 TimeSpan time = date - DateTime.Now;
+                countDown.StopAllCoroutines();
                 countDown.Done = false;
                 countDown.MaxTime = Mathf.Abs((int)time.TotalSeconds);
                 countDown.StartCountDown(true);

@@ -1,7 +1,7 @@
 // Stand-in for PathologicalGames PoolManager: named pools of reusable instances. A SpawnPool registers
 // itself in PoolManager.Pools under its GameObject's name; Spawn reuses a despawned instance of the
 // prefab or instantiates one, places it, activates it and returns its Transform; Despawn deactivates the
-// instance and parks it under the pool.
+// instance where it is (the next Spawn moves it under the pool or the given parent).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -117,7 +117,6 @@ namespace PathologicalGames
             _spawned.Remove(inst);
             _despawned.Add(inst);
             instance.gameObject.SetActive(false);
-            instance.SetParent(transform, false);
         }
 
         public void DespawnAll()

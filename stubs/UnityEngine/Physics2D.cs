@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Physics2D, Rigidbody2D, RigidbodyConstraints2D, Collider2D, BoxCollider2D, Collision2D,
 // RaycastHit2D and LayerMask: a plain 2D world of axis-aligned boxes.
-// Each fixed step (Simulate, called by Engine after FixedUpdate) a dynamic body gets gravity and drag, then moves
-// along x and then y and stops at the first solid (non-trigger) collider of another object in its way; a kinematic
+// Each fixed step (Simulate, called by Engine after FixedUpdate) a dynamic body gets gravity and drag, is pushed out
+// of solid colliders it overlaps, then moves along x and then y and stops at the first solid (non-trigger) collider of another object in its way; a kinematic
 // body just moves by its velocity. Then every pair of touching colliders with at least one body gets
 // OnTriggerEnter2D/Stay2D/Exit2D (one of them a trigger) or OnCollisionEnter2D/Exit2D (both solid, one body
 // dynamic), sent to the collider's object and to its body's object. Queries hit triggers, as Unity's default does.
@@ -158,6 +158,8 @@ namespace UnityEngine
                 if ((rb.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) vx = 0;
 
                 byBody.TryGetValue(rb, out var mine);
+                float px = 0, py = 0;
+                if (!rb.isKinematic && mine != null) Depenetrate(mine, entries, rb, ref px, ref py, ref vx, ref vy);
                 float mx = vx * dt, my = vy * dt;
                 if (!rb.isKinematic && mine != null)
                 {
@@ -177,6 +179,7 @@ namespace UnityEngine
                 else if (mine != null) ShiftAll(mine, mx, my);
 
                 rb.velocity = new Vector2(vx, vy);
+                mx += px; my += py;
                 if (mx != 0 || my != 0)
                 {
                     var p = rb.transform.position;
@@ -185,6 +188,37 @@ namespace UnityEngine
             }
 
             SendContacts(entries);
+        }
+
+        // A dynamic body whose solid collider overlaps a solid collider of another object (e.g. one enabled again
+        // inside the ground) is pushed out the shorter way, as Unity's solver separates them; its speed into it stops.
+        static void Depenetrate(List<Entry> mine, List<Entry> all, Rigidbody2D rb, ref float px, ref float py, ref float vx, ref float vy)
+        {
+            bool frozenX = (rb.constraints & RigidbodyConstraints2D.FreezePositionX) != 0;
+            foreach (var a in mine)
+            {
+                if (a.collider.isTrigger) continue;
+                foreach (var b in all)
+                {
+                    if (ReferenceEquals(b.body, rb) || b.collider.isTrigger) continue;
+                    float left = b.box.minX - a.box.maxX, right = b.box.maxX - a.box.minX;
+                    float down = b.box.minY - a.box.maxY, up = b.box.maxY - a.box.minY;
+                    if (left >= -Skin || right <= Skin || down >= -Skin || up <= Skin) continue;
+                    float dx = -left < right ? left : right, dy = -down < up ? down : up;
+                    if (frozenX || Math.Abs(dy) <= Math.Abs(dx))
+                    {
+                        ShiftAll(mine, 0, dy);
+                        py += dy;
+                        if (vy * dy < 0) vy = 0;
+                    }
+                    else
+                    {
+                        ShiftAll(mine, dx, 0);
+                        px += dx;
+                        if (vx * dx < 0) vx = 0;
+                    }
+                }
+            }
         }
 
         static void ShiftAll(List<Entry> mine, float dx, float dy)
