@@ -43,8 +43,10 @@ public static partial class Prefabs
         c3.HealthBarBg = HealthBar(b3.transform);
         c3.ObjPauseCamera = ArenaTrigger(b3.transform, -7);
 
-        // Boss2, the evil tree: its Animator runs while the player is near.
-        Stationary(Boss("Boss2", 300, 20, 0, typeof(EBoss2EvilTree)));
+        // Boss2, the evil tree: its Animator, off in the prefab, runs while the player is near.
+        var tree2 = Boss("Boss2", 300, 20, 0, typeof(EBoss2EvilTree));
+        Stationary(tree2);
+        tree2.GetComponent<Animator>().enabled = false;
 
         // The NPC that holds the camera until it is tapped, and a stand-alone camera lock before an arena.
         var npc = Prefab("objects/Npc", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(NpcController));
@@ -55,7 +57,7 @@ public static partial class Prefabs
         var tree = Prefab("objects/CayThan", typeof(Spine.Unity.SkeletonAnimation), typeof(BoxCollider2D), typeof(CayThanMiss4), typeof(CayThanPosition));
         Trigger(tree, new Vector2(1.5f, 3), new Vector2(0, 1.5f));
         var cay = tree.GetComponent<CayThanMiss4>();
-        (cay.Idle, cay.BeingAtk, cay.Die, cay.MaxHpvalue) = ("idle", "hit", "die", 300);
+        (cay.Idle, cay.BeingAtk, cay.Die) = ("idle", "hit", "die");
         var bar = Add<HealthEnemyBar>(tree.transform, "HealthEnemyBar");
         bar.transform.localPosition = new Vector3(0, 3.5f, 0);
         SetPrivate(bar, "ImgHp", Obj("ImgHp", bar.transform, typeof(SpriteRenderer)).transform);
@@ -98,6 +100,7 @@ public static partial class Prefabs
         bar.Follow = Obj("Follow", bar.transform, typeof(SpriteRenderer)).transform;
         bar.Speed = 10;
         bar.SpeedFollow = 2;
+        bar.gameObject.SetActive(false);
         return bar;
     }
 

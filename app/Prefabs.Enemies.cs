@@ -3,6 +3,7 @@
 // animations and events named in its controller's fields, a body and a box whose bottom is the enemy's pivot.
 using System;
 using System.Linq;
+using System.Reflection;
 using Spine.Unity;
 using UnityEngine;
 using static Kit;
@@ -44,7 +45,7 @@ public static partial class Prefabs
         Stationary(e6);
         var hand = Obj("RockPosition", e6.transform).transform;
         hand.localPosition = new Vector3(0, 1.2f, 0);
-        typeof(E6Controller).GetField("_trans", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(c6, hand);
+        typeof(E6Controller).GetField("_trans", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c6, hand);
         c6.rockE6 = Projectile("rockE6", 0, 10, false);
 
         // E7 flyer: dives at the player and hurts on touch.
@@ -112,6 +113,7 @@ public static partial class Prefabs
         return go;
     }
 
+    // Where the hero's attacks (Enemy mask) and spells ("Enemy" tag) find it.
     static void OnEnemyLayer(GameObject go, bool stationary)
     {
         go.tag = "Enemy";
@@ -119,7 +121,7 @@ public static partial class Prefabs
         if (stationary) Stationary(go);
     }
 
-    // Stays where it is placed (no gravity) and is touched through a trigger.
+    // Moved by its controller only (no gravity), and touched through a trigger.
     static void Stationary(GameObject go)
     {
         go.GetComponent<Rigidbody2D>().isKinematic = true;

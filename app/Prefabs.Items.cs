@@ -7,20 +7,20 @@ using static Kit;
 
 public static partial class Prefabs
 {
-    // Prefab name, component, Id (the inventory sprite index), stamina, coins, buy and sell cost, description.
-    static readonly (string name, Type type, int id, int stamina, int coin, int buy, int sell, string text)[] ItemTable =
+    // Prefab name, component, Id (the inventory sprite index), stamina, coins, buy and sell cost.
+    static readonly (string name, Type type, int id, int stamina, int coin, int buy, int sell)[] ItemTable =
     {
-        ("I11", typeof(ItemCoin), 11, 0, 1, 0, 0, "One coin"),
-        ("I3", typeof(ItemHealthy), 3, 0, 0, 200, 50, "A potion that heals 50 HP"),
-        ("I12", typeof(ItemGem), 12, 0, 0, 0, 0, "One gem"),
-        ("bread", typeof(ItemControll), 1, 5, 0, 100, 25, "Bread: 5 stamina"),
-        ("meats", typeof(ItemControll), 2, 10, 0, 200, 50, "Meat: 10 stamina"),
-        ("stamina", typeof(ItemTangStamina), 4, 20, 0, 300, 75, "A stamina flask: 20 stamina"),
-        ("x2coin", typeof(ItemX2Coin), 5, 0, 0, 500, 125, "Doubles the coins of a mission"),
-        ("ticket", typeof(ItemControll), 6, 0, 0, 400, 100, "A ticket"),
-        ("bag", typeof(ItemTangCoin), 7, 0, 500, 1000, 250, "A bag of 500 coins"),
-        ("superbag", typeof(ItemTangCoin), 8, 0, 2000, 4000, 1000, "A big bag of 2000 coins"),
-        ("tres", typeof(ItemTangCoin), 9, 0, 5000, 10000, 2500, "A treasure worth 5000 coins"),
+        ("I11", typeof(ItemCoin), 11, 0, 1, 0, 0),
+        ("I3", typeof(ItemHealthy), 3, 0, 0, 200, 50),
+        ("I12", typeof(ItemGem), 12, 0, 0, 0, 0),
+        ("bread", typeof(ItemControll), 1, 5, 0, 100, 25),
+        ("meats", typeof(ItemControll), 2, 10, 0, 200, 50),
+        ("stamina", typeof(ItemTangStamina), 4, 20, 0, 300, 75),
+        ("x2coin", typeof(ItemX2Coin), 5, 0, 0, 500, 125),
+        ("ticket", typeof(ItemControll), 6, 0, 0, 400, 100),
+        ("bag", typeof(ItemTangCoin), 7, 0, 500, 1000, 250),
+        ("superbag", typeof(ItemTangCoin), 8, 0, 2000, 4000, 1000),
+        ("tres", typeof(ItemTangCoin), 9, 0, 5000, 10000, 2500),
     };
 
     static partial void ItemPrefabs()
@@ -30,10 +30,9 @@ public static partial class Prefabs
             var item = (ItemControll)Pickup(i.name, i.type).GetComponent(i.type);
             item.Infomations = new Items
             {
-                Id = i.id, AddStamina = i.stamina, AddCoin = i.coin, BuyCost = i.buy, SellCost = i.sell,
-                Description = i.text, ItemName = i.name,
+                Id = i.id, AddStamina = i.stamina, AddCoin = i.coin, BuyCost = i.buy, SellCost = i.sell, ItemName = i.name,
             };
-            item.GetComponent<TypeItem>().Type = EnumTypeItem.Item;
+            item.gameObject.AddComponent<TypeItem>().Type = EnumTypeItem.Item;
         }
         // A guardian shard of the first hero (Id = its index in the hero list).
         Pickup("Shard1", typeof(ShardController)).GetComponent<ShardController>().Id = 0;
@@ -41,7 +40,7 @@ public static partial class Prefabs
 
     static GameObject Pickup(string name, Type type)
     {
-        var go = Prefab("items/" + name, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(TypeItem), type);
+        var go = Prefab("items/" + name, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), type);
         go.GetComponent<SpriteRenderer>().sprite = Art<Sprite>(name);
         go.GetComponent<BoxCollider2D>().size = new Vector2(0.4f, 0.4f);
         go.GetComponent<Rigidbody2D>().freezeRotation = true;

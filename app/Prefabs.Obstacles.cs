@@ -30,7 +30,8 @@ public static partial class Prefabs
             var obs07 = Piece<Obs07Controller>("obstacles/Obs07", 1.5f, 1, true);
             (obs07.Active, obs07.Idle, obs07.Dame) = ("active", "idle", 20);
 
-            // The cannon flower shoots along its own up axis from AttackPosition while the player is in its CheckRegion.
+            // The cannon flower shoots along its own up axis from AttackPosition while the player is in its CheckRegion,
+            // a box reaching 12 units along that axis (level 3 turns it 90 degrees to shoot along the ground).
             var obs9 = Piece<Obs9Canonflower>("obstacles/Obs9", 1, 1, true, typeof(AttackFollowTime));
             (obs9.EventAtk, obs9.Atk, obs9.Idle, obs9.Dame) = ("atk", "atk", "idle", 10);
             obs9.AttackFollowTimeScript = obs9.GetComponent<AttackFollowTime>();
@@ -64,6 +65,7 @@ public static partial class Prefabs
             punk.RenderTransform = Obj("Render", punk.transform, typeof(SpriteRenderer)).transform;
             Solid(punk.RenderTransform.gameObject, 2, 0.5f);
 
+            // Debris that hangs where it is placed and breaks on the ground, on the player or when hit.
             var debris = Piece<TriggerGround>("obstacles/TriggerGround", 0.6f, 0.6f, false, typeof(Rigidbody2D));
             debris.GetComponent<Rigidbody2D>().isKinematic = true;
             debris.Dame = 15;

@@ -69,6 +69,7 @@ public static partial class Prefabs
         {
             var go = Prefab("equipment/" + e.name, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(EquipController));
             go.GetComponent<BoxCollider2D>().isTrigger = true;
+            go.GetComponent<SpriteRenderer>().sprite = Art<Sprite>(e.name);
             go.GetComponent<EquipController>().Infomations = new Equipments
             {
                 Id = e.id, Type = e.type, Rate = (e.level + 2) / 3, Class = e.cls, LevelEquipment = e.level, AddHp = e.hp, AddDame = e.dame,

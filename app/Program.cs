@@ -102,6 +102,7 @@ public static class Host
         foreach (var text in new[] { t.GetComponent<TMP_Text>()?.text, t.GetComponent<Text>()?.text }.Where(s => !string.IsNullOrEmpty(s)))
             parts.Append($" \"{text}\"");
         var image = t.GetComponent<Image>();
+        if (image != null && !image.enabled) image = null; // a disabled Image is not drawn
         if (image != null && image.fillAmount < 1) parts.Append($" fill {image.fillAmount:0.##}");
         if (image != null && image.sprite != null) parts.Append($" [{image.sprite.name}]");
         if (t.GetComponent<Button>() != null) parts.Append(" (button)");

@@ -1,6 +1,5 @@
 // The menus beyond the generic panels: the adventure map's pages of level buttons (SetTextMission) and the
 // mission briefing's enemy portraits and drop slots.
-using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,22 +7,21 @@ using static Kit;
 
 public static partial class Scene
 {
-    public const int LevelsPerPage = 5;
+    // The map holds one button per mission of DescriptMission.csv, five to a page.
+    public const int MapLevels = 5, LevelsPerPage = 5;
 
     static partial void MenusScene(GameData gd)
     {
-        // One page of level buttons per five missions of DescriptMission.csv; each button: a frame, the
-        // current-level marker (child 1) and the level number (child 2).
-        int missions = Find("CreatDataJson").GetComponent<CreatDataJson>().DescriptMission.Length;
-        for (int start = 1; start <= missions; start += LevelsPerPage)
+        // Each level button: a frame, the current-level marker (child 1) and the level number (child 2).
+        for (int start = 1; start <= MapLevels; start += LevelsPerPage)
         {
             var page = Obj("Page" + (start / LevelsPerPage + 1), gd.PanelMapLevel, typeof(RectTransform), typeof(SetTextMission));
             page.GetComponent<SetTextMission>().LevelStart = start;
-            for (int level = start; level < start + LevelsPerPage && level <= missions; level++)
+            for (int level = start; level < start + LevelsPerPage && level <= MapLevels; level++)
             {
                 var button = Button(page.transform, "Level" + level, null).transform;
                 Add<Image>(button, "Frame");
-                Add<Image>(button, "Current");
+                Add<Image>(button, "Current").sprite = Art<Sprite>("CurrentLevel");
                 Add<TextMeshProUGUI>(button, "Number");
             }
         }

@@ -65,12 +65,12 @@ public static partial class Scene
         gd.PanelCharacter = Panel<PanelCharacterControl>("PanelCharacter", false, "BtnBack", "BtnUpgrade", "BtnUpgradeRank", "BtnGiap", "BtnVukhi", "BtnCoVat", "BtnSpell1", "BtnSpell2").transform;
         gd.PanelSetting = Panel<PanelSettingsControl>("PanelSetting", false, "BtnSound", "BtnMusic", "BtnBack").transform;
         gd.PanelShopCoin = Panel<PanelShopCoinControl>("PanelShopCoin", false, "BuyCoin", "BtnBack").transform;
-        gd.PanelShopGem = Panel<PanelShopGemControl>("PanelShopGem", false, "BtnBack").transform;
+        gd.PanelShopGem = MetaPanel<PanelShopGemControl>("PanelShopGem");
         gd.PanelShop = EquipmentShop();
-        gd.PanelTreasure = Panel<PanelTreasureControl>("PanelTreasure", false, "YesBuyCoin", "NoBuyCoin", "YesBuyGem", "NoBuyGem").transform;
+        gd.PanelTreasure = MetaPanel<PanelTreasureControl>("PanelTreasure");
         gd.PanelInventory = Panel<PanelInventoryControl>("PanelInventory", false, "BtnBack").transform;
-        gd.PanelAchievement = Panel<PanelAchievementControl>("PanelAchievement", false, "Back").transform;
-        gd.PanelDaily = Panel<PanelDailyControl>("PanelDaily", false, "BtnLoginClick", "BtnQuestClick", "BtnBonusClick", "BackClick").transform;
+        gd.PanelAchievement = MetaPanel<PanelAchievementControl>("PanelAchievement");
+        gd.PanelDaily = MetaPanel<PanelDailyControl>("PanelDaily");
         gd.PanelEquipInfo = Panel<PanelEquipInfoControl>("PanelEquipInfo", false, "BtnBack").transform;
         var info = gd.PanelEquipInfo;
         gd.AvatarEquipInfo = Add<Image>(info, "AvatarEquipInfo");

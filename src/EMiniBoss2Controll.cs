@@ -44,6 +44,7 @@ public class EMiniBoss2Controll : EnemyBasic
     {
         base.OnEnable();
         transform.position = _oldPost;
+        _isDie = false;
         HealthBarBg.gameObject.SetActive(false);
         BoxDame.SetActive(false);
         HealthBarBg.GetComponent<HealthBarBg>().Init(1, 1);

@@ -36,6 +36,7 @@ public class EMiniBoss3Controller : EnemyBasic
     {
         base.OnEnable();
         ObjPauseCamera.SetActive(true);
+        _isDie = false;
         ani = 0;
         active = false;
         animator.enabled = false;

@@ -536,9 +536,9 @@ public class GameData : MonoBehaviour
         if (IsLose) return;
         PanelWin.gameObject.SetActive(true);
         SoundController.Instance.PlaySound(SoundController.Instance.Sound.Ui_Win);
-        // The bonus is read with the same 1-based to 0-based shift as the boundaries. The "Coin:"
+        // FinishMission has already raised Level, so the finished mission is entry Level - 2. The "Coin:"
         // line is written before the bonus is added, so it shows the balance before the payout.
-        int coinBonus = CreatDataJson.DescriptDataMission[Level - 1].BonusCoin;
+        int coinBonus = CreatDataJson.DescriptDataMission[Level - 2].BonusCoin;
         PanelWin.GetComponent<PanelWinControl>().TextCoinBonusWin.text = "Bonus: " + coinBonus;
         PanelWin.GetComponent<PanelWinControl>().TextCoinWin.text = "Coin: " + CreatDataJson.SaveDataInfo.Coin;
         CreatDataJson.SaveDataInfo.Coin += coinBonus;
@@ -803,9 +803,10 @@ public class GameData : MonoBehaviour
     {
         Camera2DTransitionsFx.TransitionExit();
         ShowPanelMenuGame();
-        // The player is moved to the origin and reset before LoadLevel spawns the new layout
-        // around it.
+        // The player is moved to the origin, with no checkpoint yet, and reset before LoadLevel
+        // spawns the new layout around it.
         PlayerController.Ins.gameObject.transform.position = Vector3.zero;
+        PlayerController.Ins.CheckPoint = Vector3.zero;
         PlayerController.Ins.ResetPlayer();
         turn = 0;
         LoadLevel(Level);
@@ -819,6 +820,7 @@ public class GameData : MonoBehaviour
         ProCamera2D.HorizontalFollowSmoothness = 0;
         yield return new WaitForSeconds(0.5f);
         PlayerObj.transform.position = Vector3.zero;
+        PlayerController.Ins.CheckPoint = Vector3.zero;
         PlayerController.Ins.ResetPlayer();
         ProCamera2D.HorizontalFollowSmoothness = 0.1f;
         turn = 0;

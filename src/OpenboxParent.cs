@@ -239,6 +239,8 @@ public class OpenboxParent : MonoBehaviour
                 CreatDataJson.SaveDataInfo.Coin += valueCG;
                 CreatDataJson.SaveSetDataInfo();
                 CoinGem.Coin = CreatDataJson.SaveDataInfo.Coin;
+                CoinGem.Gem = CreatDataJson.SaveDataInfo.Gem;
+                CoinGem.Stamina = CreatDataJson.SaveDataInfo.Stamina;
                 // Listeners receive the new coin total, not the amount added.
                 this.PostEvent(EventID.BuyCoinSuccess, CoinGem);
                 break;

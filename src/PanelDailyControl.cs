@@ -189,10 +189,11 @@ public class PanelDailyControl : MonoBehaviour
             PlayerPrefs.DeleteKey( "CountClampDaily" );
             PlayerPrefs.DeleteKey( "DayclampGem" );
         }
-        //Check End Date
-        if (SaveDayDaily.NumberDayReset == -1)
+        //Check End Date: on the 30th new day the cycle restarts from the fresh state just written.
+        if (SaveDayDaily.NumberDayReset == 0)
         {
             SetDataSaveDay();
+            GetDataSaveDay();
         }
         
         SetSaveDataSaveDay();
@@ -233,7 +234,7 @@ public class SaveDay
     public int DayReward;
     public int DayCurrent;
     /// <summary>
-    /// Days left before the cycle restarts. It starts at 30 and a reset happens at -1.
+    /// Days left before the cycle restarts. It starts at 30 and a reset happens at 0.
     /// </summary>
     public int NumberDayReset;
     /// <summary>

@@ -211,14 +211,18 @@ public class PanelTreasureControl : MonoBehaviour
     {
         CoinGem cg = new CoinGem();
         cg.Coin = CreatDataJson.SaveDataInfo.Coin;
+        cg.Gem = CreatDataJson.SaveDataInfo.Gem;
+        cg.Stamina = CreatDataJson.SaveDataInfo.Stamina;
         this.PostEvent(EventID.BuyCoinSuccess, cg);
     }
     void EventChangeGem()
     {
         CoinGem cg = new CoinGem();
         cg.Gem = CreatDataJson.SaveDataInfo.Gem;
-        // The gem change is posted under BuyCoinSuccess, the same ID used for coins; listeners
-        // tell the two apart by which field of CoinGem is set.
+        cg.Coin = CreatDataJson.SaveDataInfo.Coin;
+        cg.Stamina = CreatDataJson.SaveDataInfo.Stamina;
+        // The gem change is posted under BuyCoinSuccess, the same ID used for coins, with all
+        // three totals.
         this.PostEvent(EventID.BuyCoinSuccess, cg);
     }
 

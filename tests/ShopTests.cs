@@ -25,6 +25,7 @@ public class ShopTests : GameTest
     static string Text(string path) => Kit.Find(path).GetComponent<TMP_Text>().text;
     static bool Shown(string path) => Kit.Find(path) is { } t && t.gameObject.activeInHierarchy;
     static PanelShopControl ItemShop => Kit.Find(Items).GetComponent<PanelShopControl>();
+    static int Seconds(string time) => time.Split(':').Aggregate(0, (s, part) => s * 60 + int.Parse(part));
     static int Owned => CreatDataJson.ListDataEquip.Count + CreatDataJson.ListDataItems.Count;
 
     [Fact]
@@ -54,10 +55,12 @@ public class ShopTests : GameTest
     public void ItemShopSellsAnOfferAndKeepsItsOffersAcrossLaunches()
     {
         Start(coin: 100000, gem: 0);
-        Run("tap " + Menu + "BtnPanelShopItem");
+        Run("tap " + Menu + "BtnPanelShopItem", "wait 1.5");
         var offer = ItemShop.ListItemRandom.ListId.ToArray();
         Assert.Equal(8, offer.Distinct().Count());
-        Assert.Matches(@"^\d+:\d\d:\d\d$", Text(Items + "txtCountDown"));
+        int left = Seconds(Text(Items + "txtCountDown"));
+        Run("wait 3");
+        Assert.InRange(left - Seconds(Text(Items + "txtCountDown")), 2, 4);
 
         var tile = Items + "ContentShop/ShopItem(Clone)#1/";
         int cost = int.Parse(Text(tile + "BtnBuy/TxtCost")), owned = Owned;

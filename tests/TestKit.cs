@@ -13,6 +13,7 @@ public abstract class GameTest : IDisposable
     {
         Directory.CreateDirectory(ProfileDir);
         Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", ProfileDir);
+        UnityEngine.Time.timeScale = 1;
     }
 
     protected static string Run(params string[] lines)

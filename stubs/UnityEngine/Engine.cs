@@ -38,15 +38,18 @@ namespace UnityEngine
         /// <summary>Removes every object but the DontDestroyOnLoad ones, as loading another scene does (statics stay).</summary>
         public static void Clear()
         {
-            foreach (var c in _components)
-                if (!c.gameObject.transform.root.gameObject.persistent) { c.destroyed = true; c.gameObject.destroyed = true; }
+            var unloaded = _components.Where(c => !c.destroyed && !c.gameObject.transform.root.gameObject.persistent).ToList();
+            foreach (var c in unloaded)
+                if (c is Behaviour b && b.awoken && b.isActiveAndEnabled) Call(b, "OnDisable", null);
+            foreach (var c in unloaded)
+                if (c is Behaviour b && b.awoken) Call(b, "OnDestroy", null);
+            foreach (var c in unloaded) { c.destroyed = true; c.gameObject.destroyed = true; }
             foreach (var go in GameObjects()) go.transform.children.RemoveAll(t => t.destroyed || t.gameObject.destroyed);
             _components.RemoveAll(c => c.destroyed);
             _sorted = null;
             _coroutines.RemoveAll(c => c.owner.destroyed);
             _invokes.RemoveAll(i => i.mb.destroyed);
             _toDestroy.Clear();
-            Time.timeScale = 1;
         }
 
         /// <summary>Prefab assets are kept out of the loop: they never wake and never count as active.</summary>
@@ -233,7 +236,9 @@ namespace UnityEngine
 
         static void RunCoroutines()
         {
-            foreach (var co in _coroutines.ToList())
+            // Timed waits resume in the order they fall due (Unity keeps its delayed calls sorted by time), so of two
+            // waits that end in the same frame the one due first runs first.
+            foreach (var co in _coroutines.OrderBy(c => c.waitingOn is WaitForSeconds ? c.resumeAt : float.NegativeInfinity).ToList())
             {
                 if (co.done) continue;
                 if (co.owner.destroyed) { co.done = true; continue; }

@@ -190,7 +190,7 @@ namespace UnityEngine
             SendContacts(entries);
         }
 
-        // A dynamic body whose solid collider overlaps a solid collider of another object (e.g. one enabled again
+        // A dynamic body whose solid collider overlaps a static or kinematic solid collider (e.g. one enabled again
         // inside the ground) is pushed out the shorter way, as Unity's solver separates them; its speed into it stops.
         static void Depenetrate(List<Entry> mine, List<Entry> all, Rigidbody2D rb, ref float px, ref float py, ref float vx, ref float vy)
         {
@@ -200,7 +200,7 @@ namespace UnityEngine
                 if (a.collider.isTrigger) continue;
                 foreach (var b in all)
                 {
-                    if (ReferenceEquals(b.body, rb) || b.collider.isTrigger) continue;
+                    if (b.collider.isTrigger || (b.body != null && !b.body.isKinematic)) continue;
                     float left = b.box.minX - a.box.maxX, right = b.box.maxX - a.box.minX;
                     float down = b.box.minY - a.box.maxY, up = b.box.maxY - a.box.minY;
                     if (left >= -Skin || right <= Skin || down >= -Skin || up <= Skin) continue;
