@@ -147,13 +147,14 @@ public class PanelMissionStartControl : MonoBehaviour
         NameMission.text = "Mission: " + GameData.Instance.Level;
     }
     /// <summary>
-    /// The panel is hidden before the map is hidden and the game is loaded.
+    /// The panel is hidden before the map and the main menu are hidden and the game is loaded.
     /// </summary>
     public void BtnPlay()
     {
         SoundController.Instance.PlaySound(SoundController.Instance.Sound.Ui_Button_In);
         gameObject.SetActive(false);
         GameData.Instance.HideMapLevel();
+        GameData.Instance.HideMainMenu();
         GameData.Instance.LoadStartGame();
     }
 }

@@ -123,6 +123,7 @@ public class MenuTests : GameTest
         Run("tap Canvas/PanelMapLevel/Page1/Level2", "tap Canvas/PanelMissionStart/BtnPlay", "wait 1");
         Assert.False(GD.PanelMapLevel.gameObject.activeSelf);
         Assert.False(GD.PanelMissionStart.gameObject.activeSelf);
+        Assert.False(GD.PanelMainMenu.gameObject.activeSelf);
         Assert.True(GD.PanelMenuGame.gameObject.activeSelf);
     }
 }
