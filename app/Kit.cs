@@ -45,6 +45,19 @@ public static class Kit
         }
     }
 
+    /// <summary>A popup with its Yes and No buttons, named after and bound to their handlers; hidden at first.</summary>
+    public static GameObject Popup(GameObject popup, Action yes, Action no)
+    {
+        Button(popup.transform, yes.Method.Name, yes);
+        Button(popup.transform, no.Method.Name, no);
+        popup.SetActive(false);
+        return popup;
+    }
+
+    /// <summary>A serialized field, public or not, set as in the inspector.</summary>
+    public static void SetField(object target, string field, object value) =>
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+
     /// <summary>Blank art: a named placeholder asset.</summary>
     public static T Art<T>(string name) where T : UnityEngine.Object, new() => new T { name = name };
 

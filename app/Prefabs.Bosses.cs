@@ -2,7 +2,6 @@
 // pieces of the objects folder: the NPC and the camera lock of the arenas, the tree of the tree-defence mission
 // with its health bar, and that mission's wave arena. A boss's Animator table is Resources/Animator/<name>.json.
 using System;
-using System.Reflection;
 using UnityEngine;
 using static Kit;
 
@@ -60,11 +59,11 @@ public static partial class Prefabs
         (cay.Idle, cay.BeingAtk, cay.Die) = ("idle", "hit", "die");
         var bar = Add<HealthEnemyBar>(tree.transform, "HealthEnemyBar");
         bar.transform.localPosition = new Vector3(0, 3.5f, 0);
-        SetPrivate(bar, "ImgHp", Obj("ImgHp", bar.transform, typeof(SpriteRenderer)).transform);
-        SetPrivate(bar, "ImgFollowHp", Obj("ImgFollowHp", bar.transform, typeof(SpriteRenderer)).transform);
-        SetPrivate(bar, "Speed", 10f);
-        SetPrivate(bar, "SpeedFollow", 2f);
-        SetPrivate(bar, "cayThanMiss4", cay);
+        SetField(bar, "ImgHp", Obj("ImgHp", bar.transform, typeof(SpriteRenderer)).transform);
+        SetField(bar, "ImgFollowHp", Obj("ImgFollowHp", bar.transform, typeof(SpriteRenderer)).transform);
+        SetField(bar, "Speed", 10f);
+        SetField(bar, "SpeedFollow", 2f);
+        SetField(bar, "cayThanMiss4", cay);
 
         // The wave arena: the zone that starts the rounds, under the camera bounds that it gives back at the end.
         var arena = Prefab("objects/WaveArena", typeof(GioiHanMap), typeof(ItemBase));
@@ -136,7 +135,4 @@ public static partial class Prefabs
         pos.localPosition = at;
         return new EventAni.VectorEffect { Prefaps = Effect(name, 0.5f), PosPrefaps = pos };
     }
-
-    static void SetPrivate(object target, string field, object value) =>
-        target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
 }

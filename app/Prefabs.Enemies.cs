@@ -3,7 +3,6 @@
 // animations and events named in its controller's fields, a body and a box whose bottom is the enemy's pivot.
 using System;
 using System.Linq;
-using System.Reflection;
 using Spine.Unity;
 using UnityEngine;
 using static Kit;
@@ -45,7 +44,7 @@ public static partial class Prefabs
         Stationary(e6);
         var hand = Obj("RockPosition", e6.transform).transform;
         hand.localPosition = new Vector3(0, 1.2f, 0);
-        typeof(E6Controller).GetField("_trans", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(c6, hand);
+        SetField(c6, "_trans", hand);
         c6.rockE6 = Projectile("rockE6", 0, 10, false);
 
         // E7 flyer: dives at the player and hurts on touch.

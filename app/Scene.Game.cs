@@ -1,7 +1,7 @@
 // Playing a level: the in-game HUD's values (the HP bars ease to the hero's HP). The HUD, win, lose and pause panels
 // and their buttons are built in Scene.Panels.cs; the swipe reader that drops the hero through a platform
 // (ButtonJumpDown) sits on the HUD with the debug button (Scene.Debug.cs).
-using System.Reflection;
+using static Kit;
 
 public static partial class Scene
 {
@@ -11,7 +11,4 @@ public static partial class Scene
         SetField(topbar, "Speed", 10f);
         SetField(topbar, "SpeedFollow", 2f);
     }
-
-    static void SetField(object target, string field, object value) =>
-        target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
 }

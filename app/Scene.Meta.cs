@@ -5,7 +5,6 @@
 // bound by their scripts (Start).
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Spine.Unity;
 using TMPro;
 using UnityEngine;
@@ -136,8 +135,8 @@ public static partial class Scene
         var t = panel.transform;
         var normalCost = Resources.Load<CostTreasureConfig>("Treasure/CostNormal");
         var epicCost = Resources.Load<CostTreasureConfig>("Treasure/CostEpic");
-        Serialized(panel, "CostbuyNormal", normalCost);
-        Serialized(panel, "CostbuyEpic", epicCost);
+        SetField(panel, "CostbuyNormal", normalCost);
+        SetField(panel, "CostbuyEpic", epicCost);
         // The tabs and the buy buttons are bound by PanelTreasureControl.Start.
         panel.BtnNormal = Button(t, "BtnNormal", null);
         panel.BtnEpic = Button(t, "BtnEpic", null);
@@ -146,8 +145,8 @@ public static partial class Scene
         panel.BtnBuy1E = BuyButton(t, "BtnBuy1E", epicCost.Cost1 + " GEMS");
         panel.BtnBuy10E = BuyButton(t, "BtnBuy10E", epicCost.Cost10 + " GEMS");
         panel.BtnBack = Button(t, "BtnBack", panel.BtnBackClick);
-        Serialized(panel, "PopupbuyCoin", Popup(t, "PopupbuyCoin", panel.YesBuyCoin, panel.NoBuyCoin));
-        Serialized(panel, "PopupbuyGem", Popup(t, "PopupbuyGem", panel.YesBuyGem, panel.NoBuyGem));
+        SetField(panel, "PopupbuyCoin", Popup(Obj("PopupbuyCoin", t), panel.YesBuyCoin, panel.NoBuyCoin));
+        SetField(panel, "PopupbuyGem", Popup(Obj("PopupbuyGem", t), panel.YesBuyGem, panel.NoBuyGem));
         panel.ListItem = new[] { "bread", "meats", "stamina", "x2coin", "ticket" }.Select(n => Resources.Load<GameObject>("items/" + n)).ToList();
         panel.ItemTreasure = Prefabs.ItemTreasure;
         panel.ItemCoinGem = Prefabs.ItemCoinGem;
@@ -205,16 +204,4 @@ public static partial class Scene
         return button;
     }
 
-    static GameObject Popup(Transform parent, string name, System.Action yes, System.Action no)
-    {
-        var popup = Obj(name, parent);
-        Button(popup.transform, yes.Method.Name, yes);
-        Button(popup.transform, no.Method.Name, no);
-        popup.SetActive(false);
-        return popup;
-    }
-
-    /// <summary>A non-public serialized field as set in the inspector.</summary>
-    static void Serialized(Component c, string field, object value) =>
-        c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(c, value);
 }

@@ -1,5 +1,4 @@
 // The hero in the main scene: PlayerController, PlayerMovement, PlayerAnimator and EventAni with their objects.
-using System.Reflection;
 using UnityEngine;
 using static Kit;
 
@@ -47,7 +46,7 @@ public static partial class Scene
         pc.PlayerAnimator = pa;
         pc.PlayerMovement = pm;
         pc.Enemy = 1 << EnemyLayer;
-        typeof(PlayerController).GetField("_postBoxAttack", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pc, new Vector3(0.8f, 0, 0));
+        SetField(pc, "_postBoxAttack", new Vector3(0.8f, 0, 0));
         pc.Sword = Children(mesh.transform, "Sword", SwordCount);
         pc.ParticleSword = Children(mesh.transform, "ParticleSword", SwordCount - 1);
         pc.RankMesh = Children(mesh.transform, "RankMesh", 2);

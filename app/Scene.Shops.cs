@@ -3,7 +3,6 @@
 // and stamina shops (OnClick: the panel's GameObject.SetActive(true)).
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,14 +13,14 @@ public static partial class Scene
     static partial void ShopsScene(GameData gd)
     {
         var coin = gd.PanelShopCoin.GetComponent<PanelShopCoinControl>();
-        ShopValue(coin, "NumGem", 10);
-        ShopValue(coin, "NumCoin", 1000);
-        ShopPopup(coin, "PopupBuyGem", coin.YesBtnClick, coin.NoBtnClick);
+        SetField(coin, "NumGem", 10);
+        SetField(coin, "NumCoin", 1000);
+        Popup(coin.transform.Find("PopupBuyGem").gameObject, coin.YesBtnClick, coin.NoBtnClick);
 
         var stamina = Panel<PanelShopStaminaControl>("PanelShopStamina", false, "BuyStamina", "BtnBack");
-        ShopValue(stamina, "NumGem", 5);
-        ShopValue(stamina, "NumStamina", 30);
-        ShopPopup(stamina, "PopupBuyGem", stamina.YesBtnClick, stamina.NoBtnClick);
+        SetField(stamina, "NumGem", 5);
+        SetField(stamina, "NumStamina", 30);
+        Popup(stamina.transform.Find("PopupBuyGem").gameObject, stamina.YesBtnClick, stamina.NoBtnClick);
 
         var items = ItemShop();
         Button(gd.PanelMainMenu, "BtnPanelShopItem", () => items.gameObject.SetActive(true));
@@ -76,7 +75,7 @@ public static partial class Scene
         go.SetActive(false);
         var shop = go.GetComponent<PanelShopControl>();
         shop.TimeCountDown = 43200;
-        ShopValue(shop, "GemReset", 5);
+        SetField(shop, "GemReset", 5);
         shop.ShopItemPrefab = Prefabs.ShopItem;
         shop.BtnResetTime = Button(go.transform, "BtnResetTime", null); // bound by PanelShopControl.Start
         shop.ListAllItem = new List<GameObject>();
@@ -86,23 +85,10 @@ public static partial class Scene
         shop.AddListItem();
         Fill(shop);
         shop.countDown.MaxTime = shop.TimeCountDown;
-        ShopPopup(shop, "PopbuyItem", shop.BtnYesItem, shop.BtnNoItem);
-        ShopPopup(shop, "PopupbuyCoin", shop.BtnYesCoin, shop.BtnNoCoin);
-        ShopPopup(shop, "PopupbuyGem", shop.YesClick, shop.NoClick);
+        Popup(shop.transform.Find("PopbuyItem").gameObject, shop.BtnYesItem, shop.BtnNoItem);
+        Popup(shop.transform.Find("PopupbuyCoin").gameObject, shop.BtnYesCoin, shop.BtnNoCoin);
+        Popup(shop.transform.Find("PopupbuyGem").gameObject, shop.YesClick, shop.NoClick);
         Buttons(shop, "BtnBack");
         return shop;
     }
-
-    /// <summary>A popup of the panel (hidden at first) with its Yes and No buttons.</summary>
-    static void ShopPopup(Component panel, string popup, System.Action yes, System.Action no)
-    {
-        var p = panel.transform.Find(popup);
-        Button(p, yes.Method.Name, yes);
-        Button(p, no.Method.Name, no);
-        p.gameObject.SetActive(false);
-    }
-
-    /// <summary>A serialized value as set in the inspector.</summary>
-    static void ShopValue(Component c, string field, int value) =>
-        c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(c, value);
 }

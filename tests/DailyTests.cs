@@ -21,16 +21,16 @@ public class DailyTests : GameTest
     {
         Meta.Start();
         Run("tap " + Meta.Menu + "BtnPanelDaily");
-        Assert.Equal("DAILY LOGIN", Meta.Text(Daily + "TxtTitle"));
-        Assert.True(Meta.Shown(Login + "1/ImgdayReward"));
+        Assert.Equal("DAILY LOGIN", Text(Daily + "TxtTitle"));
+        Assert.True(Shown(Login + "1/ImgdayReward"));
         Run("tap " + Login + "1/BtnClamp");
-        Assert.Equal(("500", true), (Meta.Text(Meta.Menu + "_textCoin"), Meta.Shown(Login + "1/ImgClamed")));
+        Assert.Equal(("500", true), (Text(Meta.Menu + "_textCoin"), Shown(Login + "1/ImgClamed")));
         Assert.StartsWith("not interactable", Run("tap " + Login + "1/BtnClamp"));
 
         Run("tap " + Daily + "BtnQuest");
-        Assert.Equal(("DAILY QUEST", false), (Meta.Text(Daily + "TxtTitle"), Meta.Shown(Daily + "DailyLogin")));
+        Assert.Equal(("DAILY QUEST", false), (Text(Daily + "TxtTitle"), Shown(Daily + "DailyLogin")));
         Run("tap " + Daily + "BackClick");
-        Assert.False(Meta.Shown(Daily));
+        Assert.False(Shown(Daily));
     }
 
     [Theory]
@@ -55,7 +55,7 @@ public class DailyTests : GameTest
     {
         Meta.Start(() => SaveDay(30, 30, 1, newDay: true));
         Run("tap " + Meta.Menu + "BtnPanelDaily", "tap " + Login + "1/BtnClamp");
-        Assert.Equal((30, false, 500), (PanelDailyControl.SaveDayDaily.NumberDayReset, Meta.Shown(Login + "30/ImgClamed"), Meta.Info.Coin));
+        Assert.Equal((30, false, 500), (PanelDailyControl.SaveDayDaily.NumberDayReset, Shown(Login + "30/ImgClamed"), Meta.Info.Coin));
     }
 
     [Fact]
@@ -63,15 +63,15 @@ public class DailyTests : GameTest
     {
         Meta.Start(() => { foreach (var key in new[] { "BuycoinX1", "BuystaminaX1", "BuyGemMonth", "DayclampGem" }) PlayerPrefs.SetInt(key, 1); });
         Run("tap " + Meta.Menu + "BtnPanelDaily", "tap " + Daily + "BtnQuest");
-        Assert.False(Meta.Shown(Quests + "1/BtnClamp"));
+        Assert.False(Shown(Quests + "1/BtnClamp"));
         Run("tap " + Quests + "3/BtnClamp");
-        Assert.Equal((300, 125, true), (Meta.Info.Coin, Meta.Info.Stamina, Meta.Shown(Quests + "3/ImgClamed")));
+        Assert.Equal((300, 125, true), (Meta.Info.Coin, Meta.Info.Stamina, Shown(Quests + "3/ImgClamed")));
         Run("tap " + Quests + "4/BtnClamp", "tap " + Quests + "2/BtnClamp", "wait 0.1", "tap " + Quests + "1/BtnClamp");
         Assert.Equal((2100, 160, 2), (Meta.Info.Coin, Meta.Info.Stamina, PlayerPrefs.GetInt("ClampAllRequest")));
 
         Meta.Start(() => SaveDay(1, 1, 30, newDay: true));
         Run("tap " + Meta.Menu + "BtnPanelDaily", "tap " + Daily + "BtnQuest");
-        Assert.DoesNotContain(Enumerable.Range(1, 4), q => Meta.Shown(Quests + q + "/BtnClamp") || Meta.Shown(Quests + q + "/ImgClamed"));
+        Assert.DoesNotContain(Enumerable.Range(1, 4), q => Shown(Quests + q + "/BtnClamp") || Shown(Quests + q + "/ImgClamed"));
     }
 
     [Fact]
@@ -81,12 +81,12 @@ public class DailyTests : GameTest
         Meta.Start(() => { CreatDataJson.SaveAchievement.KillEnemy = 12; CreatDataJson.SaveSetAchievement(); });
         Run("tap " + Meta.Menu + "BtnPanelAchievement", "wait 0.6");
         Assert.Equal(("Defeat 10 monsters", "12/10", "200", "5"),
-            (Meta.Text(Row + "1/TxtDes"), Meta.Text(Row + "1/TxtReq"), Meta.Text(Row + "1/TxtCoinReward"), Meta.Text(Row + "1/TxtStaReward")));
-        Assert.Equal("0/50", Meta.Text(Row + "2/TxtReq"));
+            (Text(Row + "1/TxtDes"), Text(Row + "1/TxtReq"), Text(Row + "1/TxtCoinReward"), Text(Row + "1/TxtStaReward")));
+        Assert.Equal("0/50", Text(Row + "2/TxtReq"));
         Assert.StartsWith("nothing to tap", Run("tap " + Row + "2/BtnClaim"));
 
         Run("tap " + Row + "1/BtnClaim");
-        Assert.Equal(("Defeat 25 monsters", "2/25", false), (Meta.Text(Row + "1/TxtDes"), Meta.Text(Row + "1/TxtReq"), Meta.Shown(Row + "1/BtnClaim")));
+        Assert.Equal(("Defeat 25 monsters", "2/25", false), (Text(Row + "1/TxtDes"), Text(Row + "1/TxtReq"), Shown(Row + "1/BtnClaim")));
         Host.Boot();
         Assert.Equal((200, 125, 2, 1), (Meta.Info.Coin, Meta.Info.Stamina, CreatDataJson.SaveAchievement.KillEnemy, PlayerPrefs.GetInt("Achievement1")));
     }

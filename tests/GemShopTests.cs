@@ -1,5 +1,4 @@
 using System;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -19,8 +18,6 @@ static class Meta
         foreach (var line in new[] { "wait 4", "tap Canvas/PanelLoading/BtnPlay", "wait 1" }) Host.Run(line);
     }
 
-    public static string Text(string path) => Kit.Find(path).GetComponent<TMP_Text>()?.text ?? Kit.Find(path).GetComponent<UnityEngine.UI.Text>().text;
-    public static bool Shown(string path) => Kit.Find(path) is { } t && t.gameObject.activeInHierarchy;
 }
 
 public class GemShopTests : GameTest
@@ -37,7 +34,7 @@ public class GemShopTests : GameTest
 
         UnityIap.TestPaid = key => key == "gt.gempack1";
         Run("tap " + Packs + "Pack1/BtnBuy");
-        Assert.Equal(("120", "120"), (Meta.Text(Meta.GemShop + "TxtGem"), Meta.Text(Meta.Menu + "_textGem")));
+        Assert.Equal(("120", "120"), (Text(Meta.GemShop + "TxtGem"), Text(Meta.Menu + "_textGem")));
         Run("tap " + Packs + "Pack1/BtnBuy", "tap " + Packs + "Pack2/BtnBuy");
         Assert.Equal(2, PlayerPrefs.GetInt("gt.gempack1"));
         Host.Boot();
@@ -51,12 +48,12 @@ public class GemShopTests : GameTest
         UnityIap.TestPaid = key => true;
         Run("tap " + Meta.Menu + "BtnShopGem", "tap " + Packs + "PackMonth/BtnBuy");
         Assert.Equal((300, 30, DateTime.Now.Day), (Meta.Info.Gem, PlayerPrefs.GetInt("BuyGemMonth"), PlayerPrefs.GetInt("DayBuyPack")));
-        Assert.False(Meta.Shown(Packs + "PackMonth"));
-        Assert.Equal("30 has left", Meta.Text(Meta.GemShop + "ObjbuyMonth/TxtDay"));
+        Assert.False(Shown(Packs + "PackMonth"));
+        Assert.Equal("30 has left", Text(Meta.GemShop + "ObjbuyMonth/TxtDay"));
 
         Meta.Start(() => PlayerPrefs.SetInt("DayBuyPack", Meta.OtherDay));
         Run("tap " + Meta.Menu + "BtnShopGem");
-        Assert.Equal("29 has left", Meta.Text(Meta.GemShop + "ObjbuyMonth/TxtDay"));
+        Assert.Equal("29 has left", Text(Meta.GemShop + "ObjbuyMonth/TxtDay"));
     }
 
     [Fact]
@@ -76,14 +73,14 @@ public class GemShopTests : GameTest
     {
         Meta.Start();
         Run("tap " + Meta.Menu + "BtnPanelDaily");
-        Assert.False(Meta.Shown(Meta.Daily + "BtnBonus"));
+        Assert.False(Shown(Meta.Daily + "BtnBonus"));
 
         Meta.Start(() => { PlayerPrefs.SetInt("BuyGemMonth", 30); PlayerPrefs.SetInt("DayBuyPack", DateTime.Now.Day); });
         Run("tap " + Meta.Menu + "BtnPanelDaily", "tap " + Meta.Daily + "BtnBonus");
-        Assert.Equal(("30 DAY LEFT", "50 GEMS EVERYDAY"), (Meta.Text(Bonus + "TextDay"), Meta.Text(Bonus + "TextGem")));
+        Assert.Equal(("30 DAY LEFT", "50 GEMS EVERYDAY"), (Text(Bonus + "TextDay"), Text(Bonus + "TextGem")));
         Run("tap " + Bonus + "BtnClamp");
         Assert.Equal(50, Meta.Info.Gem);
-        Assert.True(Meta.Shown(Bonus + "ImgClamed"));
+        Assert.True(Shown(Bonus + "ImgClamed"));
 
         Meta.Start();
         Run("tap " + Meta.Menu + "BtnPanelDaily", "tap " + Meta.Daily + "BtnBonus");

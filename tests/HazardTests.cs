@@ -18,7 +18,6 @@ public class HazardTests : GameTest
 
     static T Piece<T>() where T : Component => Engine.All<T>().First(c => c.gameObject.activeInHierarchy);
 
-    static bool Shown(string path) => !Host.Show(path).StartsWith("nothing shown");
 
     // An effect spawned from the effects pool and still showing (the pools outlive a test's scene).
     static bool Effect(string name)

@@ -33,8 +33,6 @@ public class HeroTests : GameTest
         Run("wait 4", "tap Canvas/PanelLoading/BtnPlay", "wait 1");
     }
 
-    static string Text(string path) => Kit.Find(path).GetComponent<TMPro.TMP_Text>().text;
-    static bool Shown(string path) => Kit.Find(path) is { } t && t.gameObject.activeInHierarchy;
     static string[] Rows() => Enumerable.Range(0, Kit.Find(Inv + "Content").childCount)
         .Select(i => Kit.Find(Inv + "Content").GetChild(i))
         .Select(r => r.GetComponent<PrefapsEquip>().Eqm.ItemName + (r.Find("ImageEquiped").gameObject.activeSelf ? "*" : "")).ToArray();

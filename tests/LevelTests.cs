@@ -21,8 +21,6 @@ public class LevelTests : GameTest
     static Vector3 At => Hero.transform.position;
     static GameData Game => GameData.Instance;
     static SaveDataInfo Saved => CreatDataJson.SaveDataInfo;
-    static string Text(string path) => Kit.Find(path).GetComponent<TMPro.TMP_Text>().text;
-    static bool Shown(string path) => Kit.Find(path) is { } t && t.gameObject.activeInHierarchy;
     static int Active(Transform parent) => Enumerable.Range(0, parent.childCount).Count(i => parent.GetChild(i).gameObject.activeSelf);
 
     [Fact]

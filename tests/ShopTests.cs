@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -22,8 +21,6 @@ public class ShopTests : GameTest
         Run("wait 4", "tap Canvas/PanelLoading/BtnPlay", "wait 1");
     }
 
-    static string Text(string path) => Kit.Find(path).GetComponent<TMP_Text>().text;
-    static bool Shown(string path) => Kit.Find(path) is { } t && t.gameObject.activeInHierarchy;
     static PanelShopControl ItemShop => Kit.Find(Items).GetComponent<PanelShopControl>();
     static int Seconds(string time) => time.Split(':').Aggregate(0, (s, part) => s * 60 + int.Parse(part));
     static int Owned => CreatDataJson.ListDataEquip.Count + CreatDataJson.ListDataItems.Count;

@@ -23,6 +23,11 @@ public abstract class GameTest : IDisposable
         return last;
     }
 
+    /// <summary>The text of a TextMeshPro or UI Text on screen at the path.</summary>
+    public static string Text(string path) => Kit.Find(path).GetComponent<TMPro.TMP_Text>()?.text ?? Kit.Find(path).GetComponent<UnityEngine.UI.Text>().text;
+
+    public static bool Shown(string path) => Kit.Find(path) is { } t && t.gameObject.activeInHierarchy;
+
     public void Dispose()
     {
         UnityIap.TestPaid = null;

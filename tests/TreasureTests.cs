@@ -21,9 +21,9 @@ public class TreasureTests : GameTest
     {
         Meta.Start(() => { Meta.Info.Coin = 1500; Meta.Info.Gem = 49; });
         Run("tap " + Meta.Menu + "BtnPanelTreasure", "tap " + Panel + "BtnBuy10N");
-        Assert.True(Meta.Shown(Panel + "PopupbuyCoin"));
+        Assert.True(Shown(Panel + "PopupbuyCoin"));
         Run("tap " + Panel + "PopupbuyCoin/NoBuyCoin", "tap " + Panel + "BtnEpic", "tap " + Panel + "BtnBuy1E", "tap " + Panel + "PopupbuyGem/YesBuyGem");
-        Assert.True(Meta.Shown(Meta.GemShop) && !Meta.Shown(Panel));
+        Assert.True(Shown(Meta.GemShop) && !Shown(Panel));
         Assert.Equal((1500, 49), (Meta.Info.Coin, Meta.Info.Gem));
 
         Run("tap " + Meta.Menu + "BtnPanelTreasure", "tap " + Panel + "BtnNormal", "tap " + Panel + "BtnBuy1N");
@@ -40,7 +40,7 @@ public class TreasureTests : GameTest
     {
         Meta.Start(() => { Meta.Info.Coin = 70; Meta.Info.Gem = 500; });
         Run("tap " + Meta.Menu + "BtnPanelTreasure", "tap " + Panel + "BtnEpic", "tap " + Panel + "BtnBuy10E");
-        Assert.Equal(("50", "70"), (Meta.Text(Meta.Menu + "_textGem"), Meta.Text(Meta.Menu + "_textCoin")));
+        Assert.Equal(("50", "70"), (Text(Meta.Menu + "_textGem"), Text(Meta.Menu + "_textCoin")));
         Run("wait 7");
         var icons = Icons(Treasure.openBoxEpic.transform);
         Assert.Equal(10, icons.Length);
@@ -49,7 +49,7 @@ public class TreasureTests : GameTest
         Assert.Equal(icons.Where(n => n != "Shard1" && n != "Guardian1").OrderBy(n => n), saved.OrderBy(n => n));
 
         Run("tap " + Panel + "OpenBoxEpic/BtnBacks");
-        Assert.False(Meta.Shown(Panel + "OpenBoxEpic"));
+        Assert.False(Shown(Panel + "OpenBoxEpic"));
         Host.Boot();
         Assert.Equal((50, saved.Count), (Meta.Info.Gem, Owned - 1));
     }
