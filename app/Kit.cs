@@ -33,14 +33,17 @@ public static class Kit
     }
 
     /// <summary>One Button child per public handler method of the component, named after it and bound to it.</summary>
-    public static void Buttons(Component c, params string[] methods)
+    public static void Buttons(Component c, params string[] methods) => Buttons(c, c.transform, methods);
+
+    /// <summary>Buttons under a panel bound to public handler methods of a component (another object's, as a scene binds them).</summary>
+    public static void Buttons(Component c, Transform panel, params string[] methods)
     {
         foreach (var m in methods)
         {
             var info = c.GetType().GetMethod(m, BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes)
                        ?? throw new MissingMethodException(c.GetType().Name, m);
-            var existing = c.transform.Find(m);
-            var button = existing != null ? existing.GetComponent<Button>() ?? existing.gameObject.AddComponent<Button>() : Button(c.transform, m, null);
+            var existing = panel.Find(m);
+            var button = existing != null ? existing.GetComponent<Button>() ?? existing.gameObject.AddComponent<Button>() : Button(panel, m, null);
             button.onClick.AddListener(() => info.Invoke(c, null));
         }
     }

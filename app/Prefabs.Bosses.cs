@@ -49,12 +49,12 @@ public static partial class Prefabs
 
         // The NPC that holds the camera until it is tapped, and a stand-alone camera lock before an arena.
         var npc = Prefab("objects/Npc", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(NpcController));
-        Trigger(npc, new Vector2(2, 3), new Vector2(0, 1.5f));
-        Trigger(Prefab("objects/PauseCamera", typeof(BoxCollider2D), typeof(PauseCameraControll), typeof(ItemBase)), new Vector2(1, 8), new Vector2(0, 4));
+        Box(npc, new Vector2(2, 3), new Vector2(0, 1.5f));
+        Box(Prefab("objects/PauseCamera", typeof(BoxCollider2D), typeof(PauseCameraControll), typeof(ItemBase)), new Vector2(1, 8), new Vector2(0, 4));
 
         // The tree to defend: enemies that reach it hurt it; its bar follows its HP.
         var tree = Prefab("objects/CayThan", typeof(Spine.Unity.SkeletonAnimation), typeof(BoxCollider2D), typeof(CayThanMiss4), typeof(CayThanPosition));
-        Trigger(tree, new Vector2(1.5f, 3), new Vector2(0, 1.5f));
+        Box(tree, new Vector2(1.5f, 3), new Vector2(0, 1.5f));
         var cay = tree.GetComponent<CayThanMiss4>();
         (cay.Idle, cay.BeingAtk, cay.Die) = ("idle", "hit", "die");
         var bar = Add<HealthEnemyBar>(tree.transform, "HealthEnemyBar");
@@ -70,7 +70,7 @@ public static partial class Prefabs
         var bounds = arena.GetComponent<GioiHanMap>();
         bounds.left = 0; bounds.right = 200; bounds.bot = -6; bounds.top = 12;
         var zone = Obj("SpawnZone", arena.transform, typeof(BoxCollider2D), typeof(ObjSpwanEnemy));
-        Trigger(zone, new Vector2(1, 8), new Vector2(0, 4));
+        Box(zone, new Vector2(1, 8), new Vector2(0, 4));
         var waves = zone.GetComponent<ObjSpwanEnemy>();
         (waves.Sluongturn1, waves.Sluongturn2, waves.Sluongturn3) = (3, 3, 4);
     }
@@ -81,9 +81,7 @@ public static partial class Prefabs
         OnEnemyLayer(go, false);
         go.GetComponent<Animator>().controller = name;
         go.GetComponent<Rigidbody2D>().freezeRotation = true;
-        var box = go.GetComponent<BoxCollider2D>();
-        box.size = new Vector2(1.6f, 2);
-        box.offset = new Vector2(0, 1);
+        Box(go, new Vector2(1.6f, 2), new Vector2(0, 1), false);
         var boss = go.GetComponent<EnemyBasic>();
         boss.HP = boss.MaxHP = hp;
         boss.Damage = damage;
@@ -108,7 +106,7 @@ public static partial class Prefabs
     {
         var go = Obj(name, boss, typeof(Rigidbody2D), typeof(BoxCollider2D));
         go.GetComponent<Rigidbody2D>().isKinematic = true;
-        Trigger(go, size, offset);
+        Box(go, size, offset);
         return go;
     }
 
@@ -119,14 +117,6 @@ public static partial class Prefabs
         go.transform.localPosition = new Vector3(x, 0, 0);
         go.AddComponent<PauseCameraControll>();
         return go;
-    }
-
-    static void Trigger(GameObject go, Vector2 size, Vector2 offset)
-    {
-        var box = go.GetComponent<BoxCollider2D>();
-        box.isTrigger = true;
-        box.size = size;
-        box.offset = offset;
     }
 
     static EventAni.VectorEffect Fx(Transform boss, string name, Vector3 at)

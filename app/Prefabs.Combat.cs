@@ -32,18 +32,14 @@ public static partial class Prefabs
         var go = Asset(name, typeof(SpriteRenderer), typeof(E8ThornDanController));
         go.GetComponent<E8ThornDanController>().Speed = speed;
         var hit = Obj("Hitbox", go.transform, typeof(BoxCollider2D), typeof(SpellPlayerController));
-        hit.GetComponent<BoxCollider2D>().isTrigger = true;
-        hit.GetComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.6f);
+        Box(hit, new Vector2(0.6f, 0.6f));
         return go;
     }
 
     static GameObject SpellArea(string name, Vector2 size, Vector2 offset, float time, System.Type spell = null)
     {
         var go = Effect(name, time);
-        var box = go.AddComponent<BoxCollider2D>();
-        box.isTrigger = true;
-        box.size = size;
-        box.offset = offset;
+        Box(go, size, offset);
         go.AddComponent(spell ?? typeof(SpellPlayerController));
         return go;
     }

@@ -93,9 +93,7 @@ public static partial class Prefabs
         var go = Prefab("enemy/" + name, typeof(Renderer), typeof(SkeletonAnimation), typeof(Rigidbody2D), typeof(BoxCollider2D));
         foreach (var c in controllers) go.AddComponent(c);
         OnEnemyLayer(go, false);
-        var box = go.GetComponent<BoxCollider2D>();
-        box.size = new Vector2(0.8f, 1.2f);
-        box.offset = new Vector2(0, 0.6f);
+        Box(go, new Vector2(0.8f, 1.2f), new Vector2(0, 0.6f), false);
         var rb = go.GetComponent<Rigidbody2D>();
         rb.freezeRotation = true;
         rb.drag = 3;
@@ -136,10 +134,7 @@ public static partial class Prefabs
     // A blow: a trigger box in front of the enemy (its sprite faces left) that hurts the player on entry.
     static void Blow(GameObject enemy, Vector2 offset)
     {
-        var blow = Obj("TruMau", enemy.transform, typeof(BoxCollider2D), typeof(TruMauPlayer)).GetComponent<BoxCollider2D>();
-        blow.isTrigger = true;
-        blow.size = new Vector2(0.6f, 0.8f);
-        blow.offset = offset;
+        Box(Obj("TruMau", enemy.transform, typeof(BoxCollider2D), typeof(TruMauPlayer)), new Vector2(0.6f, 0.8f), offset);
     }
 
     // A projectile from the effects pool: it hurts the player on touch (ObsController) and flies and despawns
@@ -150,9 +145,7 @@ public static partial class Prefabs
         var rb = go.GetComponent<Rigidbody2D>();
         rb.isKinematic = flies;
         rb.gravityScale = 0.8f;
-        var box = go.GetComponent<BoxCollider2D>();
-        box.isTrigger = true;
-        box.size = new Vector2(0.3f, 0.3f);
+        Box(go, new Vector2(0.3f, 0.3f));
         go.GetComponent<ObsController>().Dame = damage;
         go.GetComponent<E8ThornDanController>().Speed = speed;
         return go;

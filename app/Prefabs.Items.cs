@@ -42,7 +42,7 @@ public static partial class Prefabs
     {
         var go = Prefab("items/" + name, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), type);
         go.GetComponent<SpriteRenderer>().sprite = Art<Sprite>(name);
-        go.GetComponent<BoxCollider2D>().size = new Vector2(0.4f, 0.4f);
+        Box(go, new Vector2(0.4f, 0.4f), default, false);
         go.GetComponent<Rigidbody2D>().freezeRotation = true;
         return go;
     }

@@ -27,8 +27,6 @@ public static partial class Prefabs
             bounds.left = 0; bounds.right = 200; bounds.bot = -6; bounds.top = 12;
         }
         var finish = Prefab("objects/Finish", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(FinishMission));
-        var box = finish.GetComponent<BoxCollider2D>();
-        box.isTrigger = true;
-        box.size = new Vector2(1, 3);
+        Box(finish, new Vector2(1, 3));
     }
 }

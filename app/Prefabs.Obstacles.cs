@@ -22,7 +22,7 @@ public static partial class Prefabs
         {
             var obs01 = Piece<Obs01Controller>("obstacles/Obs01", 1, 1.5f, true);
             (obs01.idle, obs01.Die, obs01.HP, obs01.Dame) = ("idle", "die", 40, 10);
-            Breakable(obs01.gameObject);
+            OnEnemyLayer(obs01.gameObject, false);
 
             var obs05 = Piece<Obs05Controller>("obstacles/Obs05", 1, 0.5f, true);
             (obs05.OpenPrepare, obs05.ClosePrepare, obs05.Dame) = ("open", "close", 15);
@@ -39,12 +39,11 @@ public static partial class Prefabs
             obs9.AttackPosition = Obj("AttackPosition", obs9.transform).transform;
             obs9.AttackPosition.localPosition = new Vector3(0, 0.6f, 0);
             obs9.Check = Add<CheckRegion>(obs9.transform, "CheckRegion");
-            obs9.Check._collider = Box(obs9.Check.gameObject, 4, 12, true);
-            ((BoxCollider2D)obs9.Check._collider).offset = new Vector2(1.5f, 6);
+            obs9.Check._collider = Box(obs9.Check.gameObject, new Vector2(4, 12), new Vector2(1.5f, 6));
             obs9.Check.IsBox = true;
             var thorn = Asset("Obs9Thorn", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(ObsController), typeof(E8ThornDanController));
             thorn.GetComponent<Rigidbody2D>().isKinematic = true;
-            Box(thorn, 0.3f, 0.3f, true);
+            Box(thorn, new Vector2(0.3f, 0.3f));
             thorn.GetComponent<ObsController>().Dame = 5;
             thorn.GetComponent<E8ThornDanController>().Speed = 5;
             obs9.ThornDan = thorn;
@@ -69,12 +68,12 @@ public static partial class Prefabs
             var debris = Piece<TriggerGround>("obstacles/TriggerGround", 0.6f, 0.6f, false, typeof(Rigidbody2D));
             debris.GetComponent<Rigidbody2D>().isKinematic = true;
             debris.Dame = 15;
-            Breakable(debris.gameObject);
+            OnEnemyLayer(debris.gameObject, false);
 
             // Spikes: a still EnemyBasic whose TruMauPlayer child hurts by its Damage.
             var spikes = Prefab("obstacles/TruMau", typeof(SpriteRenderer), typeof(SkeletonAnimation), typeof(EnemyBasic));
             spikes.GetComponent<EnemyBasic>().Damage = 10;
-            Box(Obj("TruMauPlayer", spikes.transform, typeof(TruMauPlayer)), 1.5f, 0.5f, true);
+            Box(Obj("TruMauPlayer", spikes.transform, typeof(TruMauPlayer)), new Vector2(1.5f, 0.5f));
         }
 
         public static void Puzzles()
@@ -97,7 +96,7 @@ public static partial class Prefabs
         {
             var vase = Piece<Ob1Controller>("objects/Ob1", 0.8f, 1, false);
             vase.Effects = Asset("Ob1Broken", typeof(SpriteRenderer), typeof(DespawnEffect));
-            Breakable(vase.gameObject);
+            OnEnemyLayer(vase.gameObject, false);
 
             var well = Piece<Ob6Controller>("objects/Ob6", 1.5f, 1.5f, false);
             Obj("Effect", well.transform, typeof(SpriteRenderer));
@@ -152,10 +151,10 @@ public static partial class Prefabs
         {
             var way = Obj(name, parent, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Ob22Controller));
             way.transform.localPosition = at + new Vector3(0, 1, 0);
-            Box(way, 1.2f, 2, true);
+            Box(way, new Vector2(1.2f, 2));
             var button = Obj("BtnChuyen", way.transform, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(BtnOnMouseDown));
             button.transform.localPosition = new Vector3(0, 1.6f, 0);
-            Box(button, 0.8f, 0.8f, true);
+            Box(button, new Vector2(0.8f, 0.8f));
             button.SetActive(false);
             var b = button.GetComponent<BtnOnMouseDown>();
             (b.Daura, b.CheckOut, b.GioiHanMap, b.GioiHanHideMap) = (to, checkOut, map, hidden);
@@ -168,30 +167,15 @@ public static partial class Prefabs
             var go = Prefab(path, typeof(SpriteRenderer), typeof(BoxCollider2D));
             foreach (var t in more) go.AddComponent(t);
             if (spine) go.AddComponent<SkeletonAnimation>().skeletonDataAsset = Resources.Load<SkeletonDataAsset>("Spine/" + go.name);
-            Box(go, w, h, true);
+            Box(go, new Vector2(w, h));
             return go.AddComponent<T>();
-        }
-
-        static BoxCollider2D Box(GameObject go, float w, float h, bool trigger)
-        {
-            var box = go.GetComponent<BoxCollider2D>() ?? go.AddComponent<BoxCollider2D>();
-            box.size = new Vector2(w, h);
-            box.isTrigger = trigger;
-            return box;
         }
 
         static void Solid(GameObject go, float w, float h)
         {
-            Box(go, w, h, false);
+            Box(go, new Vector2(w, h), default, false);
             go.tag = TagAndPrefaps.GroundTag;
             go.layer = Scene.GroundLayer;
-        }
-
-        // The player's swings and spells reach it.
-        static void Breakable(GameObject go)
-        {
-            go.tag = TagAndPrefaps.Enemy;
-            go.layer = Scene.EnemyLayer;
         }
     }
 }

@@ -23,6 +23,16 @@ public static partial class Prefabs
         return go;
     }
 
+    /// <summary>The object's box collider (added if it has none) with its size, offset and trigger flag.</summary>
+    static BoxCollider2D Box(GameObject go, Vector2 size, Vector2 offset = default, bool trigger = true)
+    {
+        var box = go.GetComponent<BoxCollider2D>() ?? go.AddComponent<BoxCollider2D>();
+        box.size = size;
+        box.offset = offset;
+        box.isTrigger = trigger;
+        return box;
+    }
+
     public static void Build()
     {
         Equipment();

@@ -52,14 +52,14 @@ public static partial class Scene
         gd.PanelMainMenu = MainMenu(gd);
         gd.PanelMenuGame = Panel<TopbarControll>("PanelMenuGame", true).transform;
         gd.PanelWin = Panel<PanelWinControl>("PanelWin").transform;
-        Bind(gd, gd.PanelWin, "BtnHome", "BtnNextLevel", "BtnRestart");
+        Buttons(gd, gd.PanelWin, "BtnHome", "BtnNextLevel", "BtnRestart");
         gd.PanelLose2 = Obj("PanelLose2", Canvas, typeof(Image)).transform;
         gd.PanelLose2.gameObject.SetActive(false);
-        Bind(gd, gd.PanelLose2, "CoinContinue", "AdsContinue", "BtnRestart", "BtnHome");
+        Buttons(gd, gd.PanelLose2, "CoinContinue", "AdsContinue", "BtnRestart", "BtnHome");
         gd.PanelPause = Obj("PanelPause", Canvas, typeof(Image)).transform;
         gd.PanelPause.gameObject.SetActive(false);
-        Bind(gd, gd.PanelPause, "HidePause", "BtnRestart", "BtnHome");
-        Bind(gd, gd.PanelMenuGame, "ShowPause");
+        Buttons(gd, gd.PanelPause, "HidePause", "BtnRestart", "BtnHome");
+        Buttons(gd, gd.PanelMenuGame, "ShowPause");
         gd.PanelMapLevel = Panel<PanelMaplvControl>("PanelMapLevel", true, "BtnBack").transform;
         gd.PanelMissionStart = Panel<PanelMissionStartControl>("PanelMissionStart", true, "BtnPlay", "BtnBack").transform;
         gd.PanelCharacter = Panel<PanelCharacterControl>("PanelCharacter", false, "BtnBack", "BtnUpgrade", "BtnUpgradeRank", "BtnGiap", "BtnVukhi", "BtnCoVat", "BtnSpell1", "BtnSpell2").transform;
@@ -83,7 +83,7 @@ public static partial class Scene
     {
         var mm = Panel<MainMenuControl>("PanelMainMenu", false, "BtnShopGem", "BtnShopCoin", "BtnPanelSettings", "BtnAdventure", "BtnPanelShop",
             "BtnPanelTreasure", "BtnPanelCharacter", "BtnPanelInventory", "BtnPanelAchievement", "BtnPanelDaily", "BtnPlayerLeftUi", "BtnPlayerRighttUi");
-        Bind(gd, mm.transform, "BtnPlay");
+        Buttons(gd, mm.transform, "BtnPlay");
         gd.CharUiBtnLeft = mm.transform.Find("BtnPlayerLeftUi").gameObject;
         gd.CharUiBtnRight = mm.transform.Find("BtnPlayerRighttUi").gameObject;
         var hero = mm.PlayerUi;
@@ -101,15 +101,5 @@ public static partial class Scene
         var c = Fill(go.GetComponent<T>());
         Buttons(c, handlers);
         return c;
-    }
-
-    /// <summary>Buttons on a panel bound to handlers of another component (GameData's, as the scene binds them).</summary>
-    static void Bind(Component target, Transform panel, params string[] handlers)
-    {
-        foreach (var h in handlers)
-        {
-            var m = target.GetType().GetMethod(h, System.Type.EmptyTypes);
-            Button(panel, h, () => m.Invoke(target, null));
-        }
     }
 }
