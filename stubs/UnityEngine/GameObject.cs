@@ -2,7 +2,6 @@
 // Awake/OnEnable/OnDisable through the engine loop (Engine.cs).
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -53,7 +52,8 @@ namespace UnityEngine
         internal Component AddComponentRaw(Type type)
         {
             var c = (Component)Activator.CreateInstance(type, true);
-            if (type.Assembly != typeof(GameObject).Assembly) SerializedDefaults(c);
+            // Unity's serializer never leaves a script's serialized string, array, list or [Serializable] class null.
+            if (type.Assembly != typeof(GameObject).Assembly) JsonUtility.FillDefaults(c);
             c.gameObject = this;
             components.Add(c);
             Engine.Register(c);
@@ -75,25 +75,6 @@ namespace UnityEngine
             old.destroyed = true;
             Engine.Register(t);
             return _transform = t;
-        }
-
-        // Unity's serializer never leaves a script's serialized string, array, list or [Serializable]
-        // class field null: a new component gets "", empty collections and new instances.
-        static void SerializedDefaults(object target)
-        {
-            for (var t = target.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
-                foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
-                {
-                    if (f.IsInitOnly || f.GetValue(target) != null || f.IsDefined(typeof(NonSerializedAttribute))) continue;
-                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
-                    var ft = f.FieldType;
-                    if (ft == typeof(string)) f.SetValue(target, "");
-                    else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
-                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
-                    else if (ft.IsClass && ft.IsSerializable && ft.Assembly != typeof(object).Assembly && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
-                             && ft.GetConstructor(Type.EmptyTypes) != null && !ft.IsAbstract && !ft.IsGenericTypeDefinition)
-                        f.SetValue(target, Activator.CreateInstance(ft));
-                }
         }
 
         internal Component GetComponentAt(int i) => components[i];
