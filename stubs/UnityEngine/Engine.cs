@@ -289,7 +289,7 @@ namespace UnityEngine
                 if (obj is GameObject go)
                 {
                     if (go.activeInHierarchy) OnActiveChanged(go, false);
-                    var all = Tree(go).Concat(AllDescendants(go)).Distinct().ToList();
+                    var all = new[] { go }.Concat(AllDescendants(go)).ToList();
                     foreach (var g in all)
                         foreach (var c in g.components)
                             if (c is Behaviour mb && mb.awoken) Call(mb, "OnDestroy", null);
