@@ -13,14 +13,6 @@ using static Kit;
 
 public static partial class Scene
 {
-    /// <summary>An empty panel with its control component; MetaScene builds the rest.</summary>
-    static Transform MetaPanel<T>(string name) where T : Component
-    {
-        var go = Obj(name, Canvas, typeof(Image), typeof(T));
-        go.SetActive(false);
-        return go.transform;
-    }
-
     static partial void MetaScene(GameData gd)
     {
         GemShop(gd.PanelShopGem.GetComponent<PanelShopGemControl>());

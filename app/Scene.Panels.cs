@@ -65,12 +65,12 @@ public static partial class Scene
         gd.PanelCharacter = Panel<PanelCharacterControl>("PanelCharacter", false, "BtnBack", "BtnUpgrade", "BtnUpgradeRank", "BtnGiap", "BtnVukhi", "BtnCoVat", "BtnSpell1", "BtnSpell2").transform;
         gd.PanelSetting = Panel<PanelSettingsControl>("PanelSetting", false, "BtnSound", "BtnMusic", "BtnBack").transform;
         gd.PanelShopCoin = Panel<PanelShopCoinControl>("PanelShopCoin", false, "BuyCoin", "BtnBack").transform;
-        gd.PanelShopGem = MetaPanel<PanelShopGemControl>("PanelShopGem");
+        gd.PanelShopGem = BarePanel<PanelShopGemControl>("PanelShopGem").transform;
         gd.PanelShop = EquipmentShop();
-        gd.PanelTreasure = MetaPanel<PanelTreasureControl>("PanelTreasure");
+        gd.PanelTreasure = BarePanel<PanelTreasureControl>("PanelTreasure").transform;
         gd.PanelInventory = Panel<PanelInventoryControl>("PanelInventory", false, "BtnBack").transform;
-        gd.PanelAchievement = MetaPanel<PanelAchievementControl>("PanelAchievement");
-        gd.PanelDaily = MetaPanel<PanelDailyControl>("PanelDaily");
+        gd.PanelAchievement = BarePanel<PanelAchievementControl>("PanelAchievement").transform;
+        gd.PanelDaily = BarePanel<PanelDailyControl>("PanelDaily").transform;
         gd.PanelEquipInfo = Panel<PanelEquipInfoControl>("PanelEquipInfo", false, "BtnBack").transform;
         var info = gd.PanelEquipInfo;
         gd.AvatarEquipInfo = Add<Image>(info, "AvatarEquipInfo");
@@ -96,10 +96,16 @@ public static partial class Scene
     /// <summary>A panel under the canvas with its control component, filled, and its handler buttons.</summary>
     static T Panel<T>(string name, bool active = false, params string[] handlers) where T : Component
     {
-        var go = Obj(name, Canvas, typeof(Image), typeof(T));
-        go.SetActive(active);
-        var c = Fill(go.GetComponent<T>());
+        var c = Fill(BarePanel<T>(name, active));
         Buttons(c, handlers);
         return c;
+    }
+
+    /// <summary>A panel under the canvas with only its control component; its area's code builds the rest.</summary>
+    static T BarePanel<T>(string name, bool active = false) where T : Component
+    {
+        var go = Obj(name, Canvas, typeof(Image), typeof(T));
+        go.SetActive(active);
+        return go.GetComponent<T>();
     }
 }

@@ -30,10 +30,8 @@ public static partial class Scene
     /// <summary>The equipment shop: four tabs, each with a scroll list of its equipment prefabs, the card and the buy popups.</summary>
     static Transform EquipmentShop()
     {
-        var go = Obj("PanelShop", Canvas, typeof(Image), typeof(PanelShopNew));
-        go.SetActive(false);
-        var shop = go.GetComponent<PanelShopNew>();
-        var t = go.transform;
+        var shop = BarePanel<PanelShopNew>("PanelShop");
+        var t = shop.transform;
         // The tabs' OnClick is bound by PanelShopNew.Start.
         shop.BtnWeapon = Button(t, "BtnWeapon", null);
         shop.BtnArmors = Button(t, "BtnArmors", null);
@@ -71,13 +69,11 @@ public static partial class Scene
     /// <summary>The random item shop: eight offers from its item list (filled by its own AddListItemLock/AddListItem), a countdown and a reset for gems.</summary>
     static PanelShopControl ItemShop()
     {
-        var go = Obj("PanelShopItem", Canvas, typeof(Image), typeof(PanelShopControl));
-        go.SetActive(false);
-        var shop = go.GetComponent<PanelShopControl>();
+        var shop = BarePanel<PanelShopControl>("PanelShopItem");
         shop.TimeCountDown = 43200;
         SetField(shop, "GemReset", 5);
         shop.ShopItemPrefab = Prefabs.ShopItem;
-        shop.BtnResetTime = Button(go.transform, "BtnResetTime", null); // bound by PanelShopControl.Start
+        shop.BtnResetTime = Button(shop.transform, "BtnResetTime", null); // bound by PanelShopControl.Start
         shop.ListAllItem = new List<GameObject>();
         shop.ListIdRare = new List<int>();
         shop.ListItemLock = new List<string>();
