@@ -111,6 +111,7 @@ public class E4Controller : EnemyBasic
 
     public override void XuLyHp(float Dame)
     {
+        if(_isDie) return;
         base.XuLyHp(Dame);
         _beingatkBool = true;
         SkeletonAnimation.AnimationName = Beingatk;

@@ -95,7 +95,7 @@ public class MainMenuControl : MonoBehaviour
     }
     private void BuyStaminaSuccess(CoinGem coingem)
     {
-        _textStamina.text = coingem.Stamina.ToString();
+        _textCoin.text = coingem.Coin.ToString();
         _textGem.text = coingem.Gem.ToString();
         _textStamina.text = coingem.Stamina.ToString();
     }

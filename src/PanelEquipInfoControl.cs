@@ -65,8 +65,8 @@ public class PanelEquipInfoControl : MonoBehaviour
                 var slot = equipments.SlotEquip;
                 CreatDataJson.ListDataEquip.RemoveAt(Index);
                 CreatDataJson.SaveSetDataEquip();
-                // The category comes from TypeSlotEquip, which the inventory tab sets, not from
-                // the entry's own Type.
+                // The category comes from TypeSlotEquip, which the opened row sets to its
+                // entry's Type.
                 if (GameData.Instance.TypeSlotEquip == "Armor")
                 {
                     // Selling gear does not subtract its AddHp or AddDame from the player, unlike
@@ -349,6 +349,7 @@ public class PanelEquipInfoControl : MonoBehaviour
             foreach (var T in CreatDataJson.ListDataEquip)
             {
                 if (T.Type == "spell")
+                {
                     if (T.Equiped)
                     {
                         if (T.SlotEquip == 1)
@@ -363,10 +364,9 @@ public class PanelEquipInfoControl : MonoBehaviour
                         }
                     }
 
-                // SlotEquip and Equiped are reset on every entry in the list, including entries
-                // that are not spells.
-                T.SlotEquip = 0;
-                T.Equiped = false;
+                    T.SlotEquip = 0;
+                    T.Equiped = false;
+                }
             }
 
             GameData.Instance.PanelInventory.GetComponent<PanelInventoryControl>().ButtonSpells();

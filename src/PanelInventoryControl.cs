@@ -32,8 +32,8 @@ public class PanelInventoryControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows all equipment types together. No tab button is highlighted and TypeSlotEquip is left
-    /// as it was.
+    /// Shows all equipment types together. No tab button is highlighted; the opened row sets
+    /// TypeSlotEquip to its own type.
     /// </summary>
     public void ButtonEquipment()
     {

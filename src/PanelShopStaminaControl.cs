@@ -41,6 +41,7 @@ public class PanelShopStaminaControl : MonoBehaviour {
             CoinGem cg = new CoinGem();
             Gem -= NumGem;
             cg.Gem = Gem;
+            cg.Coin = CreatDataJson.SaveDataInfo.Coin;
             CreatDataJson.SaveDataInfo.Gem = Gem;
             numStamina += NumStamina;
             cg.Stamina = numStamina;

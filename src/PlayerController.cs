@@ -610,6 +610,7 @@ public class PlayerController : MonoBehaviour
         GameData.Instance.ReSetBoundaries();
         if (GameData.Instance.Level == 4)
         {
+            GameData.Instance.turn = 0;
             GameData.Instance.LoadLevel(4);
         }
 

@@ -26,6 +26,7 @@ public class PrefapsEquip : MonoBehaviour
     public void LoadDataEquip ()
     {
         SoundController.Instance.PlaySound(SoundController.Instance.Sound.Ui_change_Equipment);
+        GameData.Instance.TypeSlotEquip = Eqm.Type;
 
         // Sell is always offered. Unequip is shown only for equipped items, and Change only for
         // unequipped ones.

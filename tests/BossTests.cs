@@ -174,7 +174,7 @@ public class BossTests : GameTest
     }
 
     [Fact]
-    public void EnemiesReachingTheTreeHurtItUntilTheMissionIsLost()
+    public void EnemiesReachingTheTreeHurtItUntilTheMissionIsLostAndContinueStartsTheRoundsAgain()
     {
         Play(4);
         var tree = Spawned<CayThanMiss4>();
@@ -188,6 +188,11 @@ public class BossTests : GameTest
 
         Assert.True(WaitFor(() => Gd.PanelLose2.gameObject.activeSelf, 40));
         Assert.True(tree.HpValue <= 0);
+
+        CreatDataJson.SaveDataInfo.Coin = 1000;
+        Run("tap Canvas/PanelLose2/CoinContinue", "wait 1");
+        Walk("BtnRight", "2.2");
+        Assert.Equal("round1 :3/3", RoundText);
     }
 
     [Fact]

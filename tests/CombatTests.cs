@@ -149,6 +149,21 @@ public class CombatTests : GameTest
     }
 
     [Fact]
+    public void AMeleeEnemyHitWhileDyingDiesOnce()
+    {
+        Play(2);
+        var e4 = Engine.All<E4Controller>().Single(e => e.gameObject.activeInHierarchy);
+        e4.XuLyHp(e4.HP);
+        e4.XuLyHp(10);
+        Run("wait 0.5");
+        e4.XuLyHp(10);
+        Run("wait 1");
+        Assert.False(e4.gameObject.activeSelf);
+        Assert.Single(Sounds, s => s == "E_die_sfx"); // one death, one loot roll
+        Assert.Equal(1, CreatDataJson.SaveAchievement.KillEnemy);
+    }
+
+    [Fact]
     public void DropsAreCoinsOrAPotionAtTheEnemy()
     {
         Play(2);

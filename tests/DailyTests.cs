@@ -87,6 +87,7 @@ public class DailyTests : GameTest
 
         Run("tap " + Row + "1/BtnClaim");
         Assert.Equal(("Defeat 25 monsters", "2/25", false), (Text(Row + "1/TxtDes"), Text(Row + "1/TxtReq"), Shown(Row + "1/BtnClaim")));
+        Assert.Equal(("200", "125"), (Text(Meta.Menu + "_textCoin"), Text(Meta.Menu + "_textStamina")));
         Host.Boot();
         Assert.Equal((200, 125, 2, 1), (Meta.Info.Coin, Meta.Info.Stamina, CreatDataJson.SaveAchievement.KillEnemy, PlayerPrefs.GetInt("Achievement1")));
     }

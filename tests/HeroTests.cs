@@ -125,6 +125,21 @@ public class HeroTests : GameTest
     }
 
     [Fact]
+    public void TheAllEquipmentListActsOnTheOpenedRowsKindAndUnequippingASpellKeepsTheOtherGear()
+    {
+        Start(gear: new[] { "Eam1" });
+        Run("tap Canvas/PanelMainMenu/BtnPanelInventory", "tap " + Inv + "BtnWeapons", "tap " + Inv + "ButtonEquipment");
+        Assert.Equal(new[] { "spell1_fireball*", "Eam1" }, Rows());
+        Run("tap " + Row + "#2", "tap " + Info + "ButtonChage");
+        Assert.Equal(("Eam1", null), (CreatDataJson.ChangeAmor?.ItemName, CreatDataJson.ChangeSword));
+
+        Run("tap " + Inv + "ButtonEquipment", "tap " + Row + "#1", "tap " + Info + "ButtonUnEquip");
+        Assert.Null(CreatDataJson.ChangeSpell1);
+        Assert.Equal("Eam1", CreatDataJson.ChangeAmor?.ItemName);
+        Assert.True(CreatDataJson.ListDataEquip.Single(e => e.ItemName == "Eam1").Equiped);
+    }
+
+    [Fact]
     public void EquipChecksLevelAndSpellsAskForASlot()
     {
         Start(level: 2, gear: new[] { "Es3", "Es1", "spell2_iceshard" });

@@ -41,7 +41,7 @@ public class MenuTests : GameTest
 
         GD.OnCoinChanged(4200);
         GD.OnGemChanged(42);
-        EventDispatcher.Instance.PostEvent(EventID.BuyStaminaSuccess, new CoinGem { Stamina = 150, Gem = 30 });
+        EventDispatcher.Instance.PostEvent(EventID.BuyStaminaSuccess, new CoinGem { Coin = 4200, Stamina = 150, Gem = 30 });
         var menu = Host.Show("Canvas/PanelMainMenu");
         Assert.Contains("_textCoin \"4200\"", menu);
         Assert.Contains("_textGem \"30\"", menu);

@@ -124,10 +124,10 @@ public class ShopTests : GameTest
     [Fact]
     public void StaminaShopTradesGemsForStamina()
     {
-        Start(coin: 0, gem: 6);
+        Start(coin: 70, gem: 6);
         Run("tap " + Menu + "BtnShopStamina", "tap " + StaminaShop + "BuyStamina");
         Assert.False(Shown(StaminaShop));
-        Assert.Equal(("150", "1"), (Text(Menu + "_textStamina"), Text(Menu + "_textGem")));
+        Assert.Equal(("150", "1", "70"), (Text(Menu + "_textStamina"), Text(Menu + "_textGem"), Text(Menu + "_textCoin")));
         Host.Boot();
         Assert.Equal((150, 1), (Info.Stamina, Info.Gem));
     }
