@@ -59,8 +59,10 @@ public static partial class Prefabs
             wooden.Dame = 10;
             wooden.SpriteTrans = Obj("Sprite", wooden.transform, typeof(SpriteRenderer)).transform;
 
-            // The crumbling rock: the player stands on its render child (solid ground) and touches the root's trigger.
+            // The crumbling rock: the player stands on its render child (solid ground) and touches the root's trigger,
+            // which reaches 0.1 above the rock, as he rests up to his ground check's reach (0.05) above it.
             var punk = Piece<ObsPunkController>("obstacles/ObsPunk", 2, 0.5f, false);
+            Box(punk.gameObject, new Vector2(2, 0.6f), new Vector2(0, 0.05f));
             punk.RenderTransform = Obj("Render", punk.transform, typeof(SpriteRenderer)).transform;
             Solid(punk.RenderTransform.gameObject, 2, 0.5f);
 

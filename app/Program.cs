@@ -47,7 +47,7 @@ public static class Host
                 if (etc == null || !etc.gameObject.activeInHierarchy) { result = "no touch button at " + arg; break; }
                 // A touch lands on the button only through a graphic of it that is a raycast target.
                 if (parts[0] == "press" && !Touchable(t)) { result = "no raycast target at " + arg; break; }
-                if (parts[0] == "press") etc.Press(); else etc.Release();
+                Guarded(parts[0] == "press" ? etc.Press : etc.Release);
                 break;
             case "key":
                 var k = arg.Split(' ');
@@ -77,10 +77,17 @@ public static class Host
         if (button != null)
         {
             if (!button.interactable || !button.isActiveAndEnabled) return "not interactable: " + path;
-            button.onClick.Invoke();
+            Guarded(button.onClick.Invoke);
         }
         else t.gameObject.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
         return "";
+    }
+
+    // As Unity's event system does, a handler's exception is logged and the game goes on.
+    static void Guarded(Action handler)
+    {
+        try { handler(); }
+        catch (Exception e) { Debug.LogException(e); }
     }
 
     /// <summary>The screen: each active object under the path with its texts, fills and sprites, and the player.</summary>

@@ -4,7 +4,7 @@ using static Kit;
 
 public static partial class Scene
 {
-    public const int GroundLayer = 8, EnemyLayer = 9, PlayerLayer = 10;
+    public const int GroundLayer = 8, EnemyLayer = 9, PlayerLayer = 10, PlayerFeetLayer = 11;
     public const int SwordCount = 14;
 
     static PlayerController BuildPlayer()
@@ -35,6 +35,7 @@ public static partial class Scene
         // The solid box the hero stands on: the lower part of his body, so a drop through a thin platform clears it.
         feet.GetComponent<BoxCollider2D>().size = new Vector2(0.6f, 1.2f);
         feet.GetComponent<BoxCollider2D>().offset = new Vector2(0, -0.2f);
+        feet.layer = PlayerFeetLayer;
         pm.BoxDung = feet;
         Fill(pm);
 

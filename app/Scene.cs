@@ -19,6 +19,9 @@ public static partial class Scene
         Type[] order = { typeof(PrefapPool), typeof(SpawnPool), typeof(CreatDataJson), typeof(SoundController), typeof(EventDispatcher),
             typeof(UnityIap), typeof(ProCamera2D), typeof(PlayerController), typeof(GameData), typeof(TagAndPrefaps) };
         for (int i = 0; i < order.Length; i++) Engine.SetExecutionOrder(order[i], -100 + i);
+        // Layer Collision Matrix: the hero's solid feet and the enemies' bodies pass through each other; they hurt
+        // each other through their trigger boxes.
+        Physics2D.IgnoreLayerCollision(PlayerFeetLayer, EnemyLayer);
 
         BuildCamera();
         Obj("PrefapPool", null, typeof(PrefapPool));

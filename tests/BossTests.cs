@@ -74,6 +74,11 @@ public class BossTests : GameTest
 
         var start = boss.transform.position;
         Assert.True(WaitFor(() => Vector3.Distance(boss.transform.position, start) > 0.5f, 25));
+        // It leaps at the hero, who stands still, and lands on the ground beside him, not on his head, then goes on.
+        Assert.True(WaitFor(() => boss.transform.position.y > 2, 60));
+        Assert.True(WaitFor(() => boss.transform.position.y < -0.9f, 2));
+        var landed = boss.transform.position;
+        Assert.True(WaitFor(() => Vector3.Distance(boss.transform.position, landed) > 0.5f, 60));
         int kills = Kills;
         Fight(boss, () => !boss.gameObject.activeInHierarchy);
         Assert.False(boss.gameObject.activeInHierarchy);

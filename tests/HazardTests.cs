@@ -79,7 +79,10 @@ public class HazardTests : GameTest
 
         Away();
         var punk = Piece<ObsPunkController>();
-        Touch(64, 1.95f, 2.5f);
+        Touch(60f, -0.2f, 0.5f);                                // a running jump onto it, then he stands there
+        Run("key RightArrow down", "wait 0.3", "key X down", "key X up", "wait 0.45", "key RightArrow up", "wait 0.3");
+        Assert.Equal(1.95f, Hero.transform.position.y, 1);
+        Run("wait 2.2");
         Assert.False(punk.RenderTransform.gameObject.activeSelf); // crumbled under the hero
         Assert.True(Effect("EffectKhoiNo"));
         Run("wait 4");

@@ -126,6 +126,11 @@ public class LevelTests : GameTest
         Hero.transform.position = new Vector3(193, 0, 0);
         Run("key RightArrow down", "wait 2", "key RightArrow up");
         Assert.Equal((6, 6, "Bonus: 300", 300), (Game.Level, Saved.MaxLevel, Text(Win + "TextCoinBonusWin"), Saved.Coin));
+
+        // No level 6 ships: Play fails to load it, the fault is logged and the game goes on.
+        Run("tap " + Win + "BtnHome", "wait 0.5", "tap Canvas/PanelMainMenu/BtnPlay", "wait 1");
+        Run("tap Canvas/PanelMenuGame/ShowPause", "tap Canvas/PanelPause/BtnHome", "wait 0.5");
+        Assert.True(Shown("Canvas/PanelMainMenu/BtnPlay"));
     }
 
     [Fact]

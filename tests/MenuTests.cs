@@ -91,7 +91,9 @@ public class MenuTests : GameTest
     public void MapShowsUnlockedLevelsAndTheBriefingPlaysTheChosenOne()
     {
         Start();
-        Run("tap Canvas/PanelMainMenu/BtnAdventure", "wait 0.1");
+        Run("tap Canvas/PanelMainMenu/BtnAdventure", "wait 0.1", "tap Canvas/PanelMapLevel/Page1/Level1", "wait 0.1");
+        Assert.DoesNotContain("Enemy0", Host.Show("Canvas/PanelMissionStart")); // level 1 holds no enemy
+        Run("tap Canvas/PanelMissionStart/BtnBack");
         var map = Host.Show("Canvas/PanelMapLevel");
         Assert.Contains("Number \"1\"", map);
         Assert.Contains("Current [CurrentLevel]", map);

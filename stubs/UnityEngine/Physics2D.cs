@@ -5,7 +5,8 @@
 // body just moves by its velocity. Then every pair of touching colliders with at least one body gets
 // OnTriggerEnter2D/Stay2D/Exit2D (one of them a trigger) or OnCollisionEnter2D/Exit2D (both solid, one body
 // dynamic), sent to the collider's object and to its body's object. Queries hit triggers, as Unity's default does.
-// All layers collide with each other; a collider matches a mask when (mask & (1 << layer)) != 0.
+// Layers collide with each other unless IgnoreLayerCollision (the project's layer collision matrix) parts them: then
+// their colliders neither block nor touch. Queries ignore the matrix; a collider matches a mask when (mask & (1 << layer)) != 0.
 using System;
 using System.Collections.Generic;
 
@@ -125,6 +126,21 @@ namespace UnityEngine
             public bool trigger;
         }
 
+        // The layer pairs (smaller first) that the layer collision matrix parts.
+        static readonly HashSet<(int, int)> _ignoredLayers = new HashSet<(int, int)>();
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            var key = layer1 < layer2 ? (layer1, layer2) : (layer2, layer1);
+            if (ignore) _ignoredLayers.Add(key); else _ignoredLayers.Remove(key);
+        }
+
+        static bool Ignored(Collider2D a, Collider2D b)
+        {
+            int la = a.gameObject.layer, lb = b.gameObject.layer;
+            return _ignoredLayers.Contains(la < lb ? (la, lb) : (lb, la));
+        }
+
         // Touching pairs of the last step, keyed by the two colliders' instance ids (smaller first).
         static Dictionary<(int, int), Contact> _contacts = new Dictionary<(int, int), Contact>();
 
@@ -200,7 +216,7 @@ namespace UnityEngine
                 if (a.collider.isTrigger) continue;
                 foreach (var b in all)
                 {
-                    if (b.collider.isTrigger || (b.body != null && !b.body.isKinematic)) continue;
+                    if (b.collider.isTrigger || (b.body != null && !b.body.isKinematic) || Ignored(a.collider, b.collider)) continue;
                     float left = b.box.minX - a.box.maxX, right = b.box.maxX - a.box.minX;
                     float down = b.box.minY - a.box.maxY, up = b.box.maxY - a.box.minY;
                     if (left >= -Skin || right <= Skin || down >= -Skin || up <= Skin) continue;
@@ -238,7 +254,7 @@ namespace UnityEngine
                 if (a.collider.isTrigger) continue;
                 foreach (var b in all)
                 {
-                    if (ReferenceEquals(b.body, rb) || b.collider.isTrigger) continue;
+                    if (ReferenceEquals(b.body, rb) || b.collider.isTrigger || Ignored(a.collider, b.collider)) continue;
                     float side = Math.Min(a.box.Max(other), b.box.Max(other)) - Math.Max(a.box.Min(other), b.box.Min(other));
                     if (side <= Skin) continue;
                     float lo = b.box.Min(axis) - a.box.Max(axis), hi = b.box.Max(axis) - a.box.Min(axis);
@@ -263,7 +279,7 @@ namespace UnityEngine
                 for (int j = 0; j < entries.Count; j++)
                 {
                     var b = entries[j];
-                    if (j == i || ReferenceEquals(a.body, b.body) || (!(b.body is null) && j < i)) continue;
+                    if (j == i || ReferenceEquals(a.body, b.body) || (!(b.body is null) && j < i) || Ignored(a.collider, b.collider)) continue;
                     bool trigger = a.collider.isTrigger || b.collider.isTrigger;
                     // Solid contacts need a dynamic body; a kinematic body only meets triggers.
                     if (!trigger && a.body.isKinematic && (b.body is null || b.body.isKinematic)) continue;
