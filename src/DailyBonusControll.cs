@@ -19,8 +19,9 @@ public class DailyBonusControll : MonoBehaviour {
     {
         ImgClamed.SetActive(false);
         int day = PlayerPrefs.GetInt("DayclampGem", 0);
-        // Only the day of the month is compared, so a claim on the 5th blocks claims on the 5th of
-        // any later month.
+        // Only the day of the month is compared. On any later date PanelDailyControl, which wakes
+        // before this tab, has already deleted the key, so a claim on the 5th of an earlier month
+        // does not block one today.
         int datetimeday = DateTime.Now.Day;
         if (datetimeday != day)
         {

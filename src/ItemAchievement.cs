@@ -92,8 +92,8 @@ public class ItemAchievement : MonoBehaviour {
         // Sends the updated totals so that listeners refresh their coin, stamina and gem display.
         this.PostEvent(EventID.BuyStaminaSuccess, coinGem);
 
-        // Index 9 is the last tier, so the arrays need at least ten entries. After that tier the
-        // row only shows the claimed image.
+        // Index 9 is the last tier, so the arrays need at least ten entries. After that tier 10 is
+        // saved and the row only shows the claimed image.
         if (IndexReward != 9)
         {
             IndexReward++;
@@ -102,24 +102,27 @@ public class ItemAchievement : MonoBehaviour {
             DisiableBtnClamp();
         } else
         {
+            PlayerPrefs.SetInt("Achievement" + Id, 10);
             ActiveClamImg(false, true);
         }
         
     }
 
     /// <summary>
-    /// Does nothing until AchieData has been loaded.
+    /// Does nothing until AchieData has been loaded. A saved 10 means the last tier (9) is claimed:
+    /// the row shows that tier with the claimed image.
     /// </summary>
     public void CheckReward()
     {
         if (AchieData != null)
         {
-            if (IndexReward != 9)
+            if (IndexReward != 10)
             {
                 SettingItem();
                 DisiableBtnClamp();
             } else
             {
+                IndexReward = 9;
                 ActiveClamImg(false, true);
                 SettingItem();
             }

@@ -83,10 +83,10 @@ public class LocalCountDown : MonoBehaviour
         while (true)
         {
             // One second is subtracted before the first wait, so MaxTime 60 shows 59 at once.
-            // Completion fires once the count drops below zero.
+            // Completion fires once the count drops below zero, with no tick for that step.
             _timeCount = _timeCount.Add(_deltaTime);
 
-            if (OnTick != null)
+            if (OnTick != null && _timeCount.TotalSeconds >= 0)
                 OnTick();
 
             if (_timeCount.TotalSeconds < 0)

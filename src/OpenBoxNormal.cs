@@ -84,9 +84,10 @@ public class OpenBoxNormal : OpenboxParent
         }
         else if (indexRandom >= (Probability.ArrProbability[1] + Probability.ArrProbability[0]) && indexRandom < (Probability.ArrProbability[2] + Probability.ArrProbability[1] + Probability.ArrProbability[0]))
         {
-            // This branch chooses an index but starts no spawn and leaves typeTreasure unchanged.
             Debug.Log("Random 3, guardians shard");
             RandomProbability(ListGuradianShard, ListShardQuyHiem, ArrProGuraShard);
+            typeTreasure = TypeTreasure.GuradianShard;
+            StartCoroutine(CrtSpawn(0.54f, _vtPos, PanelTreasure.ItemTreasure, ListGuradianShard, typeTreasure));
         }
         else if (indexRandom >= (Probability.ArrProbability[2] + Probability.ArrProbability[1] + Probability.ArrProbability[0]) 
             && indexRandom < (Probability.ArrProbability[3] + Probability.ArrProbability[2] + Probability.ArrProbability[1] + Probability.ArrProbability[0]))

@@ -145,6 +145,8 @@ public class PageAnimationBase : MonoBehaviour
     }
     public void RunOutY(RectTransform obj, int y)
     {
+        obj.DOKill();
+
         _tempAnchor.y = y;
         _tempAnchor.x = obj.anchoredPosition.x;
         obj.DOAnchorPos(_tempAnchor, Duration);

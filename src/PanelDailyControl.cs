@@ -166,20 +166,26 @@ public class PanelDailyControl : MonoBehaviour
    /// </summary>
     private void SetDayReward()
     {
-        // Only the day of the month is compared. A new day is detected whenever that number
-        // differs, so the same day number in a later month counts as the same day.
+        // Days are counted from the date of the last visit. A profile saved before DateCurrent
+        // holds only the day of the month, and a different one counts as one day on.
         int _timeCurrent = DateTime.Now.Day;
+        int _dateCurrent = (DateTime.Today - DateTime.MinValue).Days;
+        int _daysPassed = SaveDayDaily.DateCurrent == 0 ? (_timeCurrent != SaveDayDaily.DayCurrent ? 1 : 0)
+            : _dateCurrent - SaveDayDaily.DateCurrent;
         //Check Next Day
-        if( _timeCurrent != SaveDayDaily.DayCurrent )
+        if( _daysPassed > 0 )
         {
-            //Check Day not Reward is Reward
-            if (SaveDayDaily.ReceivedDate[(SaveDayDaily.DayReward - 1)] == true ) //Next to day
+            //Check Day not Reward is Reward. A reward day past the last one, left by a profile
+            // saved before the reset at 0, has none.
+            if (SaveDayDaily.DayReward <= SaveDayDaily.ReceivedDate.Length
+                && SaveDayDaily.ReceivedDate[(SaveDayDaily.DayReward - 1)] == true ) //Next to day
             {
                 SaveDayDaily.DayReward++;
             }
 
-            SaveDayDaily.NumberDayReset--;
+            SaveDayDaily.NumberDayReset -= _daysPassed;
             SaveDayDaily.DayCurrent = DateTime.Now.Day;
+            SaveDayDaily.DateCurrent = _dateCurrent;
             // These keys hold the per-day limits. Deleting them resets the quests, purchases and
             // claims for the new day.
             PlayerPrefs.DeleteKey( "ClampAllRequest" );
@@ -189,8 +195,9 @@ public class PanelDailyControl : MonoBehaviour
             PlayerPrefs.DeleteKey( "CountClampDaily" );
             PlayerPrefs.DeleteKey( "DayclampGem" );
         }
-        //Check End Date: on the 30th new day the cycle restarts from the fresh state just written.
-        if (SaveDayDaily.NumberDayReset == 0)
+        //Check End Date: 30 days on (or more, after days away or in a count an earlier save left
+        // below 0), the cycle restarts from the fresh state just written.
+        if (SaveDayDaily.NumberDayReset <= 0)
         {
             SetDataSaveDay();
             GetDataSaveDay();
@@ -207,6 +214,7 @@ public class PanelDailyControl : MonoBehaviour
         {
             DayReward = 1,
             DayCurrent = DateTime.Now.Day,
+            DateCurrent = (DateTime.Today - DateTime.MinValue).Days,
             NumberDayReset = 30,
             ReceivedDate = new bool[30]
         };
@@ -234,7 +242,11 @@ public class SaveDay
     public int DayReward;
     public int DayCurrent;
     /// <summary>
-    /// Days left before the cycle restarts. It starts at 30 and a reset happens at 0.
+    /// The date of the last visit, in days since 1 January of year 1; 0 in a profile saved before it.
+    /// </summary>
+    public int DateCurrent;
+    /// <summary>
+    /// Days left before the cycle restarts. It starts at 30 and a reset happens at 0 or below.
     /// </summary>
     public int NumberDayReset;
     /// <summary>

@@ -15,7 +15,8 @@ public class SetTextMission : MonoBehaviour
             int index = LevelStart + i;
             if(index <= CreatDataJson.SaveDataInfo.MaxLevel)
             {
-                transform.GetChild(i).gameObject.AddComponent<ButtonLevel>();
+                if (transform.GetChild(i).GetComponent<ButtonLevel>() == null)
+                    transform.GetChild(i).gameObject.AddComponent<ButtonLevel>();
                 transform.GetChild(i).GetChild(2).GetComponent<TextMeshProUGUI>().text = index.ToString();
                 if (index != GameData.Instance.Level)
                 {

@@ -55,6 +55,17 @@ public class TreasureTests : GameTest
     }
 
     [Fact]
+    public void NormalBoxShowsAShardForARollInTheShardBand()
+    {
+        Meta.Start(() => Meta.Info.Coin = 9000);
+        // A normal box whose every roll falls in the guardian shard band.
+        Treasure.openBoxNormal.Probability = ScriptableObject.CreateInstance<TreasureProbabilityConfig>();
+        Treasure.openBoxNormal.Probability.ArrProbability = new[] { 0, 0, 100, 0, 0 };
+        Run("tap " + Meta.Menu + "BtnPanelTreasure", "tap " + Panel + "BtnBuy10N", "wait 7");
+        Assert.Equal(Enumerable.Repeat("Shard1", 10), Icons(Treasure.openBoxNormal.transform));
+    }
+
+    [Fact]
     public void RewardKindsFollowTheConfiguredBands()
     {
         Meta.Start();
