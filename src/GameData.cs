@@ -858,11 +858,17 @@ public class GameData : MonoBehaviour
             {
                 obj = background.Spawn(BackgroundDict[infor.Name]);
             }
+            else
+            {
+                obj = null;
+            }
 
-            // A Type that matches none of the branches reuses the object spawned for the previous
-            // entry, since obj is a field and keeps its value.
-            obj.transform.SetParent(CreatDuongChay);
-            obj.GetComponent<ObjectBase>().SetInforWithScriptableObject(infor);
+            // A Type that matches none of the branches spawns nothing, and the entry is skipped.
+            if (obj != null)
+            {
+                obj.transform.SetParent(CreatDuongChay);
+                obj.GetComponent<ObjectBase>().SetInforWithScriptableObject(infor);
+            }
         }
     }
 
@@ -885,9 +891,12 @@ public class GameData : MonoBehaviour
             {
                 obj = obstacles.Spawn(ObstaclesDict[infor.Name]);
             }
+            else
+            {
+                obj = null;
+            }
 
-            // Because obj is a field that keeps its last value, this check only matters before the
-            // first spawn.
+            // A Type that matches none of the branches spawns nothing, and the entry is skipped.
             if (obj != null)
             {
                 obj.transform.SetParent(CreatDataMission);

@@ -199,11 +199,13 @@ public class MainMenuControl : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// When the pack has run out at teardown, both keys are removed so that CheckPackGemMonth skips
-    /// on the next launch.
+    /// Leaves the shop's static event, so a destroyed menu is no longer called. When the pack has
+    /// run out at teardown, both keys are removed so that CheckPackGemMonth skips on the next
+    /// launch.
     /// </summary>
     private void OnDestroy()
     {
+        PanelShopControl.BuyItemSuccess -= BuyItemSuccess;
         if (daysRemain <= 0)
         {
             PlayerPrefs.DeleteKey("BuyGemMonth");

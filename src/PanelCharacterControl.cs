@@ -33,8 +33,8 @@ public class PanelCharacterControl : MonoBehaviour
     public GameObject FxUiUpRank, FxUiUpLevel;
     /// <summary>
     /// Both costs are recomputed by LoadText. BtnUpgrade and BtnUpgradeRank read them without
-    /// recomputing, so LoadText must run before either button can be used. _rankUp is never set for
-    /// rank 4.
+    /// recomputing, so LoadText must run before either button can be used. At rank 4 _rankUp is 0,
+    /// so BtnUpgradeRank reports max rank whatever the shards.
     /// </summary>
     int _rankUp, _scotLevelUp = 100;
     public void Start()
@@ -113,6 +113,7 @@ public class PanelCharacterControl : MonoBehaviour
             _btnAbilitiB.interactable = true;
             _btnAbilitiA.interactable = true;
             _btnAbilitiS.interactable = true;
+            _rankUp = 0;
             _textShard.text = "max";
         }
         else
@@ -135,7 +136,8 @@ public class PanelCharacterControl : MonoBehaviour
     /// <summary>
     /// The five slot buttons share one pattern. A button sets the slot type, opens the inventory
     /// filtered to that slot, and sets the Sell/UnEquip/Change flags. An empty slot allows Change
-    /// but not UnEquip; a filled slot allows UnEquip and also shows the equipped item's details.
+    /// but not UnEquip; a filled slot allows UnEquip and also shows the equipped item's details,
+    /// with the index of the worn entry so that Sell sells that entry.
     /// </summary>
     public void BtnGiap()
     {
@@ -166,7 +168,7 @@ public class PanelCharacterControl : MonoBehaviour
             sb.Append("AddDame: " + CreatDataJson.ChangeAmor.AddDame + "\n");
             sb.Append("BuyCost: " + CreatDataJson.ChangeAmor.BuyCost + "\n");
             sb.Append("SellCost: " + CreatDataJson.ChangeAmor.SellCost);
-            GameData.Instance.ShowPanelEquipInfo(0, ImgGiap.sprite, name, _class, sb.ToString());
+            GameData.Instance.ShowPanelEquipInfo(CreatDataJson.ListDataEquip.FindIndex(t => t.Type == "Armor" && t.Equiped), ImgGiap.sprite, name, _class, sb.ToString());
         }
     }
     public void BtnVukhi()
@@ -195,7 +197,7 @@ public class PanelCharacterControl : MonoBehaviour
             sb.Append("AddDame: " + CreatDataJson.ChangeSword.AddDame + "\n");
             sb.Append("BuyCost: " + CreatDataJson.ChangeSword.BuyCost + "\n");
             sb.Append("SellCost: " + CreatDataJson.ChangeSword.SellCost);
-            GameData.Instance.ShowPanelEquipInfo(0, ImgVukhi.sprite, name, _class, sb.ToString());
+            GameData.Instance.ShowPanelEquipInfo(CreatDataJson.ListDataEquip.FindIndex(t => t.Type == "Weapon" && t.Equiped), ImgVukhi.sprite, name, _class, sb.ToString());
         }
     }
     public void BtnCoVat()
@@ -224,7 +226,7 @@ public class PanelCharacterControl : MonoBehaviour
             sb.Append("AddDame: " + CreatDataJson.ChangeArtifact.AddDame + "\n");
             sb.Append("BuyCost: " + CreatDataJson.ChangeArtifact.BuyCost + "\n");
             sb.Append("SellCost: " + CreatDataJson.ChangeArtifact.SellCost);
-            GameData.Instance.ShowPanelEquipInfo(0, ImgCovat.sprite, name, _class, sb.ToString());
+            GameData.Instance.ShowPanelEquipInfo(CreatDataJson.ListDataEquip.FindIndex(t => t.Type == "Artifact" && t.Equiped), ImgCovat.sprite, name, _class, sb.ToString());
         }
     }
     public void BtnSpell1()
@@ -255,7 +257,7 @@ public class PanelCharacterControl : MonoBehaviour
             sb.Append("AddDame: " + CreatDataJson.ChangeSpell1.AddDame + "\n");
             sb.Append("BuyCost: " + CreatDataJson.ChangeSpell1.BuyCost + "\n");
             sb.Append("SellCost: " + CreatDataJson.ChangeSpell1.SellCost);
-            GameData.Instance.ShowPanelEquipInfo(0, ImgSpell1.sprite, name, _class, sb.ToString());
+            GameData.Instance.ShowPanelEquipInfo(CreatDataJson.ListDataEquip.FindIndex(t => t.Type == "spell" && t.Equiped && t.SlotEquip == 1), ImgSpell1.sprite, name, _class, sb.ToString());
         }
     }
     public void BtnSpell2()
@@ -284,7 +286,7 @@ public class PanelCharacterControl : MonoBehaviour
             sb.Append("AddDame: " + CreatDataJson.ChangeSpell2.AddDame + "\n");
             sb.Append("BuyCost: " + CreatDataJson.ChangeSpell2.BuyCost + "\n");
             sb.Append("SellCost: " + CreatDataJson.ChangeSpell2.SellCost);
-            GameData.Instance.ShowPanelEquipInfo(0, ImgSpell2.sprite, name, _class, sb.ToString());
+            GameData.Instance.ShowPanelEquipInfo(CreatDataJson.ListDataEquip.FindIndex(t => t.Type == "spell" && t.Equiped && t.SlotEquip == 2), ImgSpell2.sprite, name, _class, sb.ToString());
         }
     }
 

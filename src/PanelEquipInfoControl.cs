@@ -56,6 +56,7 @@ public class PanelEquipInfoControl : MonoBehaviour
         if (!GameData.Instance.CheckActiveItem)
         {
             var equipments = CreatDataJson.ListDataEquip[Index];
+            var player = CreatDataJson.ListDataPlayer[PlayerController.Ins.id];
             {
                 CreatDataJson.SaveDataInfo.Coin += equipments.SellCost;
                 CreatDataJson.SaveSetDataInfo();
@@ -69,10 +70,12 @@ public class PanelEquipInfoControl : MonoBehaviour
                 // entry's Type.
                 if (GameData.Instance.TypeSlotEquip == "Armor")
                 {
-                    // Selling gear does not subtract its AddHp or AddDame from the player, unlike
-                    // BtnUnEquip.
+                    // Selling worn gear subtracts its AddHp and AddDame from the player, as
+                    // BtnUnEquip does.
                     if (equip)
                     {
+                        player.Hp -= equipments.AddHp;
+                        player.Damage -= equipments.AddDame;
                         CreatDataJson.ChangeAmor = null;
                         CreatDataJson.SaveChangeAmor();
                     }
@@ -82,6 +85,8 @@ public class PanelEquipInfoControl : MonoBehaviour
                 {
                     if (equip)
                     {
+                        player.Hp -= equipments.AddHp;
+                        player.Damage -= equipments.AddDame;
                         CreatDataJson.ChangeArtifact = null;
                         CreatDataJson.SaveChangeArtifact();
                     }
@@ -91,6 +96,8 @@ public class PanelEquipInfoControl : MonoBehaviour
                 {
                     if (equip)
                     {
+                        player.Hp -= equipments.AddHp;
+                        player.Damage -= equipments.AddDame;
                         CreatDataJson.ChangeSword = null;
                         CreatDataJson.SaveChangeSword();
                         GameData.Instance.ChangeSword();
@@ -113,6 +120,7 @@ public class PanelEquipInfoControl : MonoBehaviour
                     }
                     GameData.Instance.PanelInventory.GetComponent<PanelInventoryControl>().ButtonSpells();
                 }
+                CreatDataJson.SaveSetDataPlayer();
             }
         }
         else
@@ -156,12 +164,17 @@ public class PanelEquipInfoControl : MonoBehaviour
                             if (T.Equiped) T.Equiped = false;
                     }
 
+                    if (CreatDataJson.ChangeAmor != null)
+                    {
+                        player.Hp -= CreatDataJson.ChangeAmor.AddHp;
+                        player.Damage -= CreatDataJson.ChangeAmor.AddDame;
+                    }
                     CreatDataJson.ChangeAmor = CreatDataJson.ListDataEquip[Index];
                     CreatDataJson.ListDataEquip[Index].Equiped = true;
                     CreatDataJson.SaveChangeAmor();
 
-                    // The bonus is added without taking away the previous armour's bonus. Each
-                    // equip adds the new item's stats on top of the current player values.
+                    // The previous armour's bonus was taken away above, so the player carries the
+                    // bonus of the worn armour only.
                     player.Hp += CreatDataJson.ChangeAmor.AddHp;
                     player.Damage += CreatDataJson.ChangeAmor.AddDame;
 
@@ -175,6 +188,11 @@ public class PanelEquipInfoControl : MonoBehaviour
                             if (T.Equiped) T.Equiped = false;
                     }
 
+                    if (CreatDataJson.ChangeSword != null)
+                    {
+                        player.Hp -= CreatDataJson.ChangeSword.AddHp;
+                        player.Damage -= CreatDataJson.ChangeSword.AddDame;
+                    }
                     CreatDataJson.ChangeSword = CreatDataJson.ListDataEquip[Index];
                     CreatDataJson.ListDataEquip[Index].Equiped = true;
                     CreatDataJson.SaveChangeSword();
@@ -193,6 +211,11 @@ public class PanelEquipInfoControl : MonoBehaviour
                             if (T.Equiped) T.Equiped = false;
                     }
 
+                    if (CreatDataJson.ChangeArtifact != null)
+                    {
+                        player.Hp -= CreatDataJson.ChangeArtifact.AddHp;
+                        player.Damage -= CreatDataJson.ChangeArtifact.AddDame;
+                    }
                     CreatDataJson.ChangeArtifact = CreatDataJson.ListDataEquip[Index];
                     CreatDataJson.ListDataEquip[Index].Equiped = true;
                     CreatDataJson.SaveChangeArtifact();
@@ -251,6 +274,12 @@ public class PanelEquipInfoControl : MonoBehaviour
             }
         }
 
+        // A spell moved here from slot 2 leaves that slot.
+        if (CreatDataJson.ListDataEquip[Index].Equiped && CreatDataJson.ListDataEquip[Index].SlotEquip == 2)
+        {
+            CreatDataJson.ChangeSpell2 = null;
+            CreatDataJson.SaveChangeSpell2();
+        }
         CreatDataJson.ChangeSpell1 = CreatDataJson.ListDataEquip[Index];
         CreatDataJson.ListDataEquip[Index].Equiped = true;
         // SlotEquip is recorded so that selling or unequipping knows which slot to clear.
@@ -278,6 +307,11 @@ public class PanelEquipInfoControl : MonoBehaviour
             }
         }
 
+        if (CreatDataJson.ListDataEquip[Index].Equiped && CreatDataJson.ListDataEquip[Index].SlotEquip == 1)
+        {
+            CreatDataJson.ChangeSpell1 = null;
+            CreatDataJson.SaveChangeSpell1();
+        }
         CreatDataJson.ChangeSpell2 = CreatDataJson.ListDataEquip[Index];
         CreatDataJson.ListDataEquip[Index].Equiped = true;
         CreatDataJson.ListDataEquip[Index].SlotEquip = 2;

@@ -56,6 +56,11 @@ public class PanelShopControl : MonoBehaviour
         LanDau();
         CheckTimeCountDown();
     }
+    private void OnDestroy()
+    {
+        // The tiles' event is static, so a destroyed shop leaves it here.
+        ShopItem.EventBuy -= EventBuy;
+    }
     private void CheckTimeCountDown()
     {
         // Handlers are added once here; calling this again would stack duplicate handlers.
@@ -85,9 +90,9 @@ public class PanelShopControl : MonoBehaviour
             PlayerPrefs.SetInt("LanDau", 1);
             CreateItem();
             DateTime dateTime = DateTime.Now;
-            // The AM or PM marker depends on the current culture; in a culture with other markers
-            // neither branch runs and no timer is started.
-            string AMorPM = string.Format("{0:tt}", dateTime);
+            // The AM or PM marker is read in the invariant culture, so one branch runs whatever
+            // the device's culture.
+            string AMorPM = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:tt}", dateTime);
             if (AMorPM == "AM" || AMorPM == "am")
             {
                 DateTime d1 = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 0, 0, 0);
@@ -150,6 +155,7 @@ public class PanelShopControl : MonoBehaviour
                 Equipments data = new Equipments();
                 data.Id = equip.Infomations.Id;
                 data.Type = equip.Infomations.Type;
+                data.Rate = equip.Infomations.Rate;
                 data.ItemName = equip.Infomations.ItemName;
                 data.Class = equip.Infomations.Class;
                 data.LevelEquipment = equip.Infomations.LevelEquipment;

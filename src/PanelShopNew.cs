@@ -139,6 +139,7 @@ public class PanelShopNew : MonoBehaviour
     private void SetInitData (Sprite[] arrSp, List<GameObject> list) {
         Icon.sprite = arrSp[1];
         Icon.SetNativeSize();
+        IndexItem = 1;
 
         EquipController Info = list[0].GetComponent<EquipController>();
         SetData(Info);
@@ -292,11 +293,12 @@ public class PanelShopNew : MonoBehaviour
                 Info = ListSpells[IndexItem - 1].GetComponent<EquipController>();
                 break;
         }
-        // Copies the stat fields one by one; fields not listed here, such as Rate, keep their
-        // defaults in the saved entry.
+        // Copies the stat fields one by one; fields not listed here keep their defaults in the
+        // saved entry.
         Equipments eqm =  new Equipments();
         eqm.Id = Info.Infomations.Id;
         eqm.Type = Info.Infomations.Type;
+        eqm.Rate = Info.Infomations.Rate;
         eqm.ItemName =Info.Infomations.ItemName;
         eqm.Class = Info.Infomations.Class;
         eqm.LevelEquipment = Info.Infomations.LevelEquipment;

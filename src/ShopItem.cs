@@ -50,4 +50,10 @@ public class ShopItem : MonoBehaviour
     {
         EventBuy?.Invoke(CostCoin, ID);
     }
+
+    void OnDestroy()
+    {
+        // The shop's event is static, so a destroyed tile leaves it here.
+        PanelShopControl.BuyItemSuccess -= BuyItemSuccess;
+    }
 }

@@ -164,6 +164,54 @@ public class HeroTests : GameTest
     }
 
     [Fact]
+    public void ReplacingOrSellingWornGearTakesItsBonusOffAndAWornSlotSellsItsOwnPiece()
+    {
+        Start(level: 10, gear: new[] { "Eam1", "Eam2", "Es1", "Es2" });
+        Run("tap Canvas/PanelMainMenu/BtnPanelCharacter", "tap " + Hero + "BtnGiap", "tap " + Info + "ButtonChage");
+        Assert.Equal(250f, Knight.Hp);
+        Run("tap " + Row + "#2", "tap " + Info + "ButtonChage");
+        Assert.Equal(("Eam2", 300f), (CreatDataJson.ChangeAmor.ItemName, Knight.Hp));
+
+        Run("tap " + Hero + "BtnVukhi", "tap " + Info + "ButtonChage", "tap " + Row + "#2", "tap " + Info + "ButtonChage");
+        Assert.Equal(("Es2", 40f), (CreatDataJson.ChangeSword.ItemName, Knight.Damage));
+        Run("tap " + Row + "#2", "tap " + Info + "ButtonSell");
+        Assert.Equal(new[] { "Es1" }, Rows());
+        Assert.Equal((300f, 20f), (Knight.Hp, Knight.Damage));
+
+        // The hero screen's worn armour slot opens Eam2, and its Sell sells Eam2.
+        Run("tap " + Hero + "BtnGiap");
+        Assert.Equal("Eam2", Text(Info + "TextNameEquipInfo"));
+        Run("tap " + Info + "ButtonSell");
+        Assert.Equal(new[] { "Eam1" }, Rows());
+        Assert.Null(CreatDataJson.ChangeAmor);
+        Assert.Equal((200f, 20f), (Knight.Hp, Knight.Damage));
+        Assert.Equal("spell1_fireball", CreatDataJson.ChangeSpell1?.ItemName);
+
+        Host.Boot();
+        Assert.Equal((200f, 20f), (Knight.Hp, Knight.Damage));
+        Assert.Equal(new[] { "spell1_fireball", "Eam1", "Es1" }, CreatDataJson.ListDataEquip.Select(e => e.ItemName));
+    }
+
+    [Fact]
+    public void ASpellPutInSlotOneLeavesSlotTwo()
+    {
+        Start(level: 2, gear: new[] { "spell2_iceshard" });
+        Run("tap Canvas/PanelMainMenu/BtnPanelCharacter", "tap " + Hero + "BtnSpell2", "tap " + Row + "#2", "tap " + Info + "ButtonChage",
+            "tap " + Info + "PanelChooseSlot/ButtonSlot2");
+        Assert.Equal("spell2_iceshard", CreatDataJson.ChangeSpell2?.ItemName);
+
+        // The worn iceshard is chosen and the slot chooser opened on it (no button opens it for a worn spell).
+        Run("tap " + Row + "#2");
+        Kit.Find(Info + "PanelChooseSlot").gameObject.SetActive(true);
+        Run("tap " + Info + "PanelChooseSlot/ButtonSlot1");
+        Assert.Equal(("spell2_iceshard", null), (CreatDataJson.ChangeSpell1?.ItemName, CreatDataJson.ChangeSpell2));
+        Assert.Equal(("Esp2", "Spell2"), (Kit.Find(Hero + "ImgSpell1").GetComponent<Image>().sprite.name,
+            Kit.Find(Hero + "ImgSpell2").GetComponent<Image>().sprite.name));
+        Host.Boot();
+        Assert.Null(CreatDataJson.ChangeSpell2);
+    }
+
+    [Fact]
     public void UnequipSellAndUseAreSavedAndRefresh()
     {
         Start(coin: 100, gear: new[] { "Eam1", "Eam2" });

@@ -60,6 +60,30 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void ALevelEntryOfAnUnknownTypeIsSkipped()
+    {
+        // The first data entry and the last layout entry have a type that no pool takes.
+        var data = Resources.Load<ObjectDataInfor>("Data1").Infors;
+        var layout = Resources.Load<ObjectBaseInfor>("LV1").Infors;
+        data.Insert(0, new DataInfor { Type = "npc", Name = "Npc", Position = new Vector3(90, 0, 0) });
+        layout.Add(new BaseInfor { Type = "fg", Name = "Tree", Position = new Vector3(900, 0, 0), Scale = Vector3.one });
+        try
+        {
+            Start();
+            Run("tap Canvas/PanelMainMenu/BtnPlay", "wait 1");
+            Assert.Equal(new[] { "Chest(Clone)", "Ob20(Clone)", "Finish(Clone)" },
+                Enumerable.Range(0, GD.CreatDataMission.childCount).Select(i => GD.CreatDataMission.GetChild(i).name));
+            Assert.Equal(10, GD.CreatDuongChay.childCount);
+            Assert.All(Enumerable.Range(0, GD.CreatDuongChay.childCount), i => Assert.True(GD.CreatDuongChay.GetChild(i).position.x < 900));
+        }
+        finally
+        {
+            data.RemoveAt(0);
+            layout.RemoveAt(layout.Count - 1);
+        }
+    }
+
+    [Fact]
     public void SettingsSwitchSoundAndMusic()
     {
         Start();

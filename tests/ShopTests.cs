@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -45,7 +46,23 @@ public class ShopTests : GameTest
         Assert.Equal("600", Text(Menu + "_textCoin"));
         Host.Boot();
         Assert.Equal(600, Info.Coin);
-        Assert.Equal("Eam3", CreatDataJson.ListDataEquip.Last().ItemName);
+        Assert.Equal(("Eam3", 2), (CreatDataJson.ListDataEquip.Last().ItemName, CreatDataJson.ListDataEquip.Last().Rate));
+    }
+
+    [Fact]
+    public void EquipmentShopSellsTheFirstCardATabOrAReopenShows()
+    {
+        Start(coin: 3000, gem: 0);
+        Run("tap " + Menu + "BtnPanelShop", "tap " + Shop + "BtnArmors", "tap " + Shop + "ScrollArmors/ContentArmor/ShopItemNew(Clone)#3/BtnClick",
+            "tap " + Shop + "BtnWeapon");
+        Assert.Equal("Es1", Text(Shop + "TxtName"));
+        Run("tap " + Shop + "BtnBuy", "tap " + Shop + "PopupBuy/YesBuy");
+        Assert.Equal((2400, "Es1"), (Info.Coin, CreatDataJson.ListDataEquip.Last().ItemName));
+
+        Run("tap " + Shop + "ScrollWeapon/ContentWeapon/ShopItemNew(Clone)#3/BtnClick", "tap " + Shop + "BtnClose", "tap " + Menu + "BtnPanelShop");
+        Assert.Equal("Es1", Text(Shop + "TxtName"));
+        Run("tap " + Shop + "BtnBuy", "tap " + Shop + "PopupBuy/YesBuy");
+        Assert.Equal((1800, "Es1"), (Info.Coin, CreatDataJson.ListDataEquip.Last().ItemName));
     }
 
     [Fact]
@@ -74,6 +91,48 @@ public class ShopTests : GameTest
         Assert.Equal(owned + 1, Owned);
         Assert.True(Shown(tile + "ImgLock"));
         Assert.False(Shown(Items + "ContentShop/ShopItem(Clone)#2/ImgLock"));
+    }
+
+    [Fact]
+    public void ItemShopOpenedAgainAfterASceneLoadLeavesTheOldScreensAloneAndKeepsTheRank()
+    {
+        Start(coin: 100000, gem: 0);
+        int eam3 = ItemShop.ListAllItem.FindIndex(g => g.name == "Eam3"), es1 = ItemShop.ListAllItem.FindIndex(g => g.name == "Es1");
+        PlayerPrefs.SetInt("LanDau", 1);
+        PlayerPrefs.SetString("SaveListItemShop", $"{{\"ListId\":[{eam3},{es1}]}}");
+        Run("tap " + Menu + "BtnPanelShopItem");
+        var oldTile = Kit.Find(Items + "ContentShop/ShopItem(Clone)#1").GetComponent<ShopItem>();
+        var oldPopup = Kit.Find(Items + "PopbuyItem").gameObject;
+        var oldCoin = Kit.Find(Menu + "_textCoin").GetComponent<TMPro.TMP_Text>();
+
+        Host.Boot();
+        Run("wait 4", "tap Canvas/PanelLoading/BtnPlay", "wait 1", "tap " + Menu + "BtnPanelShopItem");
+        Run("tap " + Items + "ContentShop/ShopItem(Clone)#1/BtnBuy");
+        Assert.False(oldPopup.activeSelf);
+        Run("tap " + Items + "PopbuyItem/BtnYesItem");
+        Assert.Equal(new[] { eam3 }, PanelShopControl.ListIDBuy.ListId);
+        Assert.False(oldTile.ImgLock.activeSelf);
+        Assert.Equal(("100000", "97600"), (oldCoin.text, Text(Menu + "_textCoin")));
+        Assert.Equal(("Eam3", 2), (CreatDataJson.ListDataEquip.Last().ItemName, CreatDataJson.ListDataEquip.Last().Rate));
+    }
+
+    [Fact]
+    public void ItemShopsFirstOfferRunsToNoonOrMidnightInAnyCulture()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("ja-JP"); // its day periods are not "AM" and "PM"
+        try
+        {
+            Start(coin: 0, gem: 0);
+            var now = DateTime.Now;
+            int left = now.Hour < 12 ? 43200 - (int)now.TimeOfDay.TotalSeconds : (int)(now.Date.AddSeconds(86399) - now).TotalSeconds;
+            Run("tap " + Menu + "BtnPanelShopItem", "wait 1.5");
+            Assert.InRange(Seconds(Text(Items + "txtCountDown")), left - 4, left);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
