@@ -15,10 +15,14 @@ public class Ob1Controller : ItemBase
 
     public override void XuLyHp(float _Dame)
     {
+        // A vase already broken ignores hits during the 0.13 s before despawn, so it breaks and
+        // drops loot once.
+        if (healthy <= 0)
+        {
+            return;
+        }
         base.XuLyHp(_Dame);
         healthy -= _Dame;
-        // Damage that arrives after health reaches zero, during the 0.13 s before despawn, runs
-        // this block again and drops loot again.
         if (healthy <= 0)
         {
             SoundController.Instance.PlaySound(SoundController.Instance.Sound.obj_Oldvase_broken1_sfx);

@@ -14,7 +14,9 @@ public class Ob22Controller : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D other)
     {
-        // No tag check here, so any collider that leaves hides the button.
-        BtnChuyen.SetActive(false);
+        if (other.CompareTag("Player"))
+        {
+            BtnChuyen.SetActive(false);
+        }
     }
 }

@@ -13,11 +13,12 @@ public class Ob6Controller : ItemBase
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-       if (other.CompareTag("Player"))
+       // The well heals once; its hidden effect shows it used up until it is re-enabled.
+       if (other.CompareTag("Player") && Effect.activeSelf)
        {
            SoundController.Instance.PlaySound(SoundController.Instance.Sound.spell_healingwell_sfx);
           Effect.SetActive(false);
-          // Heals by the full MaxHp on every entry, with no limit on how often.
+          // Heals by the full MaxHp.
           other.GetComponent<PlayerController>().XuLyMauPlayer(PlayerController.Ins.MaxHp);
        }
     }

@@ -203,10 +203,9 @@ public class ObChestController : ItemBase
       }
       else if (x <= Shard)
       {
-         // This branch uses SlgX2Coin and spawns x2coin items.
-         for (int i = 0; i < SlgX2Coin; i++)
+         for (int i = 0; i < SlgShard; i++)
          {
-            var item = GameData.Instance.items.Spawn(TagAndPrefaps.Ins._items.x2coin);
+            var item = GameData.Instance.items.Spawn(TagAndPrefaps.Ins._items.Shard1);
             item.transform.position = transform.position + Vector3.up * 0.5f;
             item.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-1.5f, 1.5f), Random.Range(4f, 6f));
          }

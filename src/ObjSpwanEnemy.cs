@@ -87,6 +87,7 @@ public class ObjSpwanEnemy : MonoBehaviour
         // Set before any yield so Update sees round 1 immediately and never reads turn 0 with Dem
         // at zero.
         turn = 1;
+        GameData.Instance.turn = turn;
         // Dem counts remaining kills and Sluongturn the total, shown as for example "round1 :5/5".
         GameData.Instance.Dem = Sluongturn1;
         GameData.Instance.Sluongturn = Sluongturn1;

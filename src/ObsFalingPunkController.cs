@@ -15,8 +15,9 @@ public class ObsFalingPunkController : ObsController
     }
     private void OnEnable()
     {
-        // Kinematic on reuse so it hangs in place again.
+        // Kinematic and still on reuse so it hangs in place again.
         _rigidbody2D.isKinematic = true;
+        _rigidbody2D.velocity = Vector2.zero;
     }
     private void Update()
     {

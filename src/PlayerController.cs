@@ -633,7 +633,11 @@ public class PlayerController : MonoBehaviour
     {
         if (other.CompareTag("boxdie"))
         {
-            PlayerDies();
+            // A hero already dead from a hit, whose body falls in, does not die a second time.
+            if (!PlayerMovement.die_bool)
+            {
+                PlayerDies();
+            }
             // Set after PlayerDies so that Continue uses the checkpoint. ResetPlayer clears it
             // again.
             _checkSpawnPoint = true;

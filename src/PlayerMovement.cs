@@ -209,7 +209,7 @@ public class PlayerMovement : MonoBehaviour
         Attack_Dash_bool = false;
         Btn_Left_bool = true;
 
-        if (Status_luot_bool && die_bool)
+        if (Status_luot_bool || die_bool)
         {
             return;
         }
@@ -266,7 +266,7 @@ public class PlayerMovement : MonoBehaviour
         Attack_Dash_bool = false;
         Btn_Right_bool = true;
 
-        if (Status_luot_bool && die_bool)
+        if (Status_luot_bool || die_bool)
         {
             return;
         }
@@ -458,11 +458,12 @@ public class PlayerMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// Coroutines stop on disable, so the dash lock is cleared here or dashing would stay blocked
-    /// after re-enable.
+    /// Coroutines stop on disable, so LuotEnd's dash state and lock are cleared here or moving and
+    /// dashing would stay blocked after re-enable; Update gives gravity back once no dash is set.
     /// </summary>
     private void OnDisable()
     {
+        Status_luot_bool = false;
         _activeLuot = false;
     }
     #endregion

@@ -23,6 +23,7 @@ public class ScollingBackground : MonoBehaviour
         Position = transform.position;
         Renderer = GetComponent<Renderer>();
         _ofsset = Renderer.material.mainTextureOffset.y;
+        Oldpost = Camera.main.transform.position;
     }
 
     private void FixedUpdate()
@@ -36,7 +37,7 @@ public class ScollingBackground : MonoBehaviour
             Renderer.material.mainTextureOffset += Vector2.right * Time.deltaTime * autoScoll;
         }
 
-        // Oldpost starts at zero, so the first step scrolls by the camera's whole x position.
+        // Oldpost starts at the camera's position, so the first step scrolls by its move only.
         float d = Camera.main.transform.position.x - Oldpost.x;
         ScrollBg(d);
 

@@ -108,6 +108,12 @@ public class HazardTests : GameTest
         Assert.True(Hero.HpValue < Hero.MaxHp);
         Touch(84, -0.2f, 0.1f);
         Assert.Equal(Hero.MaxHp, Hero.HpValue);                 // the well heals fully
+        Away();
+        Touch(80, -0.2f);
+        float hurt = Hero.HpValue;
+        Assert.True(hurt < Hero.MaxHp);
+        Touch(84, -0.2f, 0.1f);
+        Assert.Equal(hurt, Hero.HpValue);                       // once: its effect is gone, it is used up
 
         Touch(130, 1.5f, 0.8f);
         Assert.True(Hero.transform.position.y > 3);             // fell on the flower and was thrown up
@@ -138,6 +144,33 @@ public class HazardTests : GameTest
         Assert.Equal(0, cover.color.a);
         Touch(140, -0.2f);
         Assert.Equal(255, cover.color.a);
+    }
+
+    [Fact]
+    public void AVaseStruckAgainBeforeItIsGoneBreaksOnce()
+    {
+        PlayLevel3();
+        Touch(11.2f, -0.2f);
+        var sounds = SoundController.Instance.SoundSource.history;
+        int before = sounds.Count;
+        Hero.Attack_1(20);                                      // two swings land within the 0.13 s it takes to go
+        Hero.Attack_1(20);
+        Run("wait 0.5");
+        Assert.False(Shown("CreatDataMission/Ob1(Clone)"));
+        Assert.Single(sounds.Skip(before), s => s == "obj_Oldvase_broken1_sfx");
+        var effects = GameData.Instance.effects.transform;
+        Assert.Single(Enumerable.Range(0, effects.childCount).Select(effects.GetChild), t => t.gameObject.activeSelf && t.name == "Ob1Broken(Clone)");
+    }
+
+    [Fact]
+    public void ARockFallingWhenTheLevelRestartsHangsStillAgain()
+    {
+        PlayLevel3();
+        var rock = Piece<ObsFalingPunkController>();
+        Touch(49.5f, -0.2f, 0.05f);                             // within its reach, it starts to fall
+        Run("tap Canvas/PanelMenuGame/ShowPause", "tap Canvas/PanelPause/BtnRestart", "wait 1.5");
+        Assert.True(rock.gameObject.activeSelf);                // reused from the pool, where the level puts it
+        Assert.Equal(3, rock.transform.position.y, 2);
     }
 
     [Fact]
@@ -203,11 +236,11 @@ public class HazardTests : GameTest
     public void ChestGivesOneResultOnce()
     {
         PlayLevel3();
-        int coin = CreatDataJson.SaveDataInfo.Coin, gem = CreatDataJson.SaveDataInfo.Gem;
+        int coin = CreatDataJson.SaveDataInfo.Coin, gem = CreatDataJson.SaveDataInfo.Gem, shard = CreatDataJson.ListDataPlayer[0].SlgShard;
         Touch(144, -0.2f, 0.1f);
         Assert.True(Effect("Obj18_Lighting"));
         int coins = CreatDataJson.SaveDataInfo.Coin - coin, gems = CreatDataJson.SaveDataInfo.Gem - gem;
-        int items = Engine.All<ItemControll>().Count(i => i.gameObject.activeInHierarchy);
+        int items = Engine.All<ItemControll>().Count(i => i.gameObject.activeInHierarchy) + CreatDataJson.ListDataPlayer[0].SlgShard - shard;
         Assert.Equal(1, (coins > 0 ? 1 : 0) + (gems > 0 ? 1 : 0) + (items > 0 ? 1 : 0));
         Assert.True(coins == 0 || coins is >= 500 and <= 1000);
         Assert.True(gems == 0 || gems == 5);
@@ -219,15 +252,16 @@ public class HazardTests : GameTest
     }
 
     [Theory]
-    [InlineData(100, 0, 0, "coin")]
-    [InlineData(0, 100, 0, "gem")]
-    [InlineData(0, 0, 100, "potion")]
-    public void ChestWeightsPickTheResult(float coinWeight, float gemWeight, float healingWeight, string result)
+    [InlineData(100, 0, 0, 0, "coin")]
+    [InlineData(0, 100, 0, 0, "gem")]
+    [InlineData(0, 0, 100, 0, "potion")]
+    [InlineData(0, 0, 0, 100, "shard")]
+    public void ChestWeightsPickTheResult(float coinWeight, float gemWeight, float healingWeight, float shardWeight, string result)
     {
         Host.Boot();
         var chest = Resources.Load<GameObject>("objects/Chest").GetComponent<ObChestController>();
         (chest.PhanTramCoin, chest.PhanTramGem, chest.X2Coin, chest.Bread, chest.Meats, chest.Stamina) = (coinWeight, gemWeight, 0, 0, 0, 0);
-        (chest.Healing, chest.Bag, chest.SuperBag, chest.Treasure, chest.Shard) = (healingWeight, 0, 0, 0, 0);
+        (chest.Healing, chest.Bag, chest.SuperBag, chest.Treasure, chest.Shard) = (healingWeight, 0, 0, 0, shardWeight);
         Run("wait 4", "tap Canvas/PanelLoading/BtnPlay", "wait 1");
         GameData.Instance.Level = 3;
         Run("tap Canvas/PanelMainMenu/BtnPlay", "wait 1");
@@ -239,5 +273,7 @@ public class HazardTests : GameTest
         if (result == "gem") Assert.Equal("5 gem", text);
         if (result == "gem") Assert.Equal(5, saved.Gem);
         if (result == "potion") Assert.Single(Engine.All<ItemHealthy>(), i => i.gameObject.activeInHierarchy);
+        if (result == "shard") Assert.Equal(1, CreatDataJson.ListDataPlayer[0].SlgShard);   // a shard, picked up at once
+        if (result == "shard") Assert.DoesNotContain(Engine.All<ItemX2Coin>(), i => i.gameObject.activeInHierarchy);
     }
 }

@@ -167,7 +167,12 @@ public class LevelTests : GameTest
     public void AfterAFallContinueForCoinsRevivesAtTheCheckpoint()
     {
         Play(coin: 1500);
-        Run("key RightArrow down", "wait 13", "key RightArrow up", "wait 3.5"); // past the checkpoint at x 40, into the pit
+        Run("key RightArrow down", "wait 13", "key RightArrow up"); // past the checkpoint at x 40, into the pit
+        Run("key LeftArrow down", "key LeftArrow up", "key LeftArrow down", "key LeftArrow up");
+        float y = At.y;
+        Run("wait 0.2");
+        Assert.True(At.y < y - 0.5f, "a double tap does not dash the dead hero nor hold his body up");
+        Run("wait 3.3");
         Assert.True(Shown(Lose + "CoinContinue"));
         Assert.False(Shown(Controls + "BtnRight"));
         Run("tap " + Lose + "AdsContinue"); // no video is ready: nothing happens
@@ -183,6 +188,23 @@ public class LevelTests : GameTest
         Assert.Equal(Vector3.zero, Hero.CheckPoint);
         Host.Boot();
         Assert.Equal(500, Saved.Coin);
+    }
+
+    [Fact]
+    public void AHeroKilledAboveThePitFallsInAndIsAskedToContinueOnce()
+    {
+        Play(coin: 1500);
+        // Past the checkpoint at x 40, a jump toward the pit (x 60..63) and a hit that kills him above it.
+        Run("key RightArrow down", "wait 11.6", "key X down", "key X up", "wait 0.5", "key RightArrow up");
+        Hero.XuLyMauPlayer(-500);
+
+        // His body falls through the fall zone: the lose panel opens once, and Continue revives him at the checkpoint.
+        Run("wait 3.2");
+        Assert.True(Shown(Lose + "CoinContinue"));
+        Run("tap " + Lose + "CoinContinue", "wait 4");
+        Assert.False(Shown(Lose + "CoinContinue"));
+        Assert.Equal((40f, -0.2f, 200f, 500), (At.x, (float)System.Math.Round(At.y, 1), Hero.HpValue, Saved.Coin));
+        Assert.True(Shown(Controls + "BtnRight"));
     }
 
     [Fact]
