@@ -221,6 +221,7 @@ public class OpenboxParent : MonoBehaviour
                 var Equipments = new Equipments();
                 Equipments.Id = EquipmentController.Infomations.Id;
                 Equipments.Type = EquipmentController.Infomations.Type;
+                Equipments.Rate = EquipmentController.Infomations.Rate;
                 Equipments.ItemName = EquipmentController.Infomations.ItemName;
                 Equipments.Class = EquipmentController.Infomations.Class;
                 Equipments.LevelEquipment = EquipmentController.Infomations.LevelEquipment;

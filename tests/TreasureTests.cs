@@ -66,6 +66,20 @@ public class TreasureTests : GameTest
     }
 
     [Fact]
+    public void EquipmentFromABoxIsSavedWithItsRank()
+    {
+        Meta.Start(() => Meta.Info.Gem = 50);
+        // An epic box whose roll falls in the equipment band.
+        Treasure.openBoxEpic.Probability = ScriptableObject.CreateInstance<TreasureProbabilityConfig>();
+        Treasure.openBoxEpic.Probability.ArrProbability = new[] { 0, 100, 0, 0 };
+        Run("tap " + Meta.Menu + "BtnPanelTreasure", "tap " + Panel + "BtnEpic", "tap " + Panel + "BtnBuy1E", "wait 1.5");
+        Host.Boot();
+        var won = CreatDataJson.ListDataEquip.Last();
+        Assert.Equal(Resources.Load<GameObject>("equipment/" + won.ItemName).GetComponent<EquipController>().Infomations.Rate, won.Rate);
+        Assert.NotEqual(0, won.Rate);
+    }
+
+    [Fact]
     public void RewardKindsFollowTheConfiguredBands()
     {
         Meta.Start();
