@@ -65,9 +65,6 @@ public class E10Bandit : EnemyBasic
     {
         base.Start(); 
         _playerMovement = PlayerTrans.GetComponent<PlayerMovement>();
-        // The projectile is spawned on the EvtAtk key of the animation, not when the attack
-        // starts, so it leaves on the right frame.
-        SkeletonAnimation.state.Event += HandleEvent;
     }
 
     void HandleEvent(TrackEntry trackentry, Spine.Event e)
@@ -121,6 +118,10 @@ public class E10Bandit : EnemyBasic
         
         // The skeleton is rebuilt so that a pooled instance actually shows the skin chosen above.
         SkeletonAnimation.Initialize(true); 
+        // The projectile is spawned on the EvtAtk key of the animation, not when the attack
+        // starts, so it leaves on the right frame. The rebuild above makes a new animation state,
+        // so the handler is added to it on every enable.
+        SkeletonAnimation.state.Event += HandleEvent;
     }
 
     void RandomE()
@@ -267,8 +268,8 @@ public class E10Bandit : EnemyBasic
     {
         if(_isDie) return;
         base.XuLyHp(Dame);
-        StopCoroutine("BeingAtk");
-        StartCoroutine(BeingAttack());
+        StopCoroutine("BeingAttack");
+        StartCoroutine("BeingAttack");
         _bengingAtk = true;
         SkeletonAnimation.loop = false;
         SkeletonAnimation.AnimationName = BeingAtk;

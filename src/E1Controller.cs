@@ -108,7 +108,7 @@ public class E1Controller : EnemyBasic
                 if (localscale.x > 0)
                 {
                     transform.localScale = localscale;
-                    _direct = Vector3.right;
+                    _direct = Vector3.left;
                 }
                 else
                 {
@@ -126,7 +126,7 @@ public class E1Controller : EnemyBasic
                 else
                 {
                     transform.localScale = new Vector3(-localscale.x, localscale.y, localscale.z);
-                    _direct = Vector3.left;
+                    _direct = Vector3.right;
                 }
             }
             
@@ -139,7 +139,7 @@ public class E1Controller : EnemyBasic
         if(_isDie) return;
         base.XuLyHp(Dame);
         StopCoroutine("BeingAtk");
-        StartCoroutine(BeingAtk());
+        StartCoroutine("BeingAtk");
         _bengingAtk = true;
         SkeletonAnimation.loop = false;
         SkeletonAnimation.AnimationName = Beingatk;
@@ -216,7 +216,8 @@ public class E1Controller : EnemyBasic
 
     public void OnTriggerExit2D(Collider2D other)
     {
-        if (other.CompareTag("Player"))
+        // Only a chase resumes: an enemy that was never hit goes on patrolling.
+        if (other.CompareTag("Player") && HP < MaxHP)
         {
             _statusEnemy = true;
 

@@ -116,7 +116,7 @@ public class E4Controller : EnemyBasic
         _beingatkBool = true;
         SkeletonAnimation.AnimationName = Beingatk;
         StopCoroutine("BeingAtk");
-        StartCoroutine(BeingAtk());
+        StartCoroutine("BeingAtk");
         // HP is subtracted here directly after the base call. The hit reaction ends either on
         // Endevent or after 0.46 s.
         HP -= Dame;

@@ -102,8 +102,11 @@ public class E7Controller : EnemyBasic
                     Vector3.Distance(transform.position, PlayerTrans.position) * Time.deltaTime * 10).
                 OnComplete(() =>
                 {
-                    SkeletonAnimation.loop = true;
-                    SkeletonAnimation.AnimationName = Move;
+                    if (!_isDie)
+                    {
+                        SkeletonAnimation.loop = true;
+                        SkeletonAnimation.AnimationName = Move;
+                    }
                     transform.localEulerAngles = Vector3.zero;
 
                     transform.DOMove(oldPost, Vector3.Distance(transform.position, oldPost) * Time.deltaTime * 10)
@@ -167,10 +170,10 @@ public class E7Controller : EnemyBasic
             return;
         }
         base.XuLyHp(Dame);
-        // Stops by the name "BeingAtk" but the coroutine is started without a name, so an earlier
-        // BeingAttack keeps running alongside the new one.
-        StopCoroutine("BeingAtk");
-        StartCoroutine(BeingAttack());
+        // Started by name so that the next hit can stop an earlier BeingAttack before it restarts
+        // the timer.
+        StopCoroutine("BeingAttack");
+        StartCoroutine("BeingAttack");
         _bengingAtk = true;
         SkeletonAnimation.loop = false;
         SkeletonAnimation.AnimationName = BeingAtk;

@@ -100,8 +100,8 @@ public class E8ThornController : EnemyBasic
             return;
         }
         base.XuLyHp(Dame);
-        StopCoroutine("BeingAtk");
-        StartCoroutine(BeingAttack());
+        StopCoroutine("BeingAttack");
+        StartCoroutine("BeingAttack");
         _bengingAtk = true;
         SkeletonAnimation.loop = false;
         SkeletonAnimation.AnimationName = BeingAtk;

@@ -164,7 +164,7 @@ public class E9Hedgehogontroller : EnemyBasic
         // Name matches the coroutine so the previous hit-recovery timer can be stopped before
         // starting a new one.
         StopCoroutine("BeingAttack");
-        StartCoroutine(BeingAttack());
+        StartCoroutine("BeingAttack");
         _bengingAtk = true;
         SkeletonAnimation.loop = false;
         SkeletonAnimation.AnimationName = BeingAtk;

@@ -45,6 +45,8 @@ public class EMiniBoss2Controll : EnemyBasic
         base.OnEnable();
         transform.position = _oldPost;
         _isDie = false;
+        // An attack cut off by a despawn never reaches its EndAttackBool event.
+        _attackBool = false;
         HealthBarBg.gameObject.SetActive(false);
         BoxDame.SetActive(false);
         HealthBarBg.GetComponent<HealthBarBg>().Init(1, 1);
@@ -133,6 +135,8 @@ public class EMiniBoss2Controll : EnemyBasic
             _attackBool = true;
             _ani = _randomAtk;
         }
+        // An attack stops the walk where it began.
+        if (_attackBool) Rigidbody2D.velocity = new Vector2(0, Rigidbody2D.velocity.y);
         // The Animator reads "ani": 1 walks, 2 to 5 pick an attack.
         _animator.SetInteger("ani", _ani);
     }

@@ -49,6 +49,8 @@ public class EMiniBossController : EnemyBasic
         _attackBool = false;
         _isDie = false;
         _isGrounded = false;
+        // A despawn during the hang of a leap stops Jumpup before it gives the gravity back.
+        Rigidbody2D.gravityScale = 1;
         _animator.enabled = false;
         Active = false;
         HealthBarBg.gameObject.SetActive(false);

@@ -218,12 +218,13 @@ namespace Spine.Unity
             }
         }
 
-        // Rebuilds the skeleton: the tracks restart from the starting animation. Event handlers stay.
+        // Rebuilds the skeleton: a new AnimationState starts from the starting animation, so handlers added
+        // to the old state's Event and Complete are gone.
         public void Initialize(bool overwrite)
         {
             if (_initialized && !overwrite) return;
             _initialized = true;
-            state.ClearTracks();
+            state = new Spine.AnimationState(() => Data);
             if (!string.IsNullOrEmpty(_animationName)) state.SetAnimation(0, _animationName, loop);
         }
 

@@ -88,6 +88,21 @@ public class BossTests : GameTest
     }
 
     [Fact]
+    public void MiniBoss1KilledInTheHangOfItsLeapHasItsGravityBackAfterARestart()
+    {
+        Play(5, 27);
+        var boss = Spawned<EMiniBossController>();
+        var body = boss.GetComponent<Rigidbody2D>();
+        Walk("BtnRight", "0.6");
+        Assert.True(WaitFor(() => body.gravityScale == 0, 60, 0.05f)); // it hangs over the hero
+        boss.XuLyHp(boss.HP);
+
+        Run("tap Canvas/PanelMenuGame/ShowPause", "tap Canvas/PanelPause/BtnRestart", "wait 1");
+        Assert.Same(boss, Spawned<EMiniBossController>());
+        Assert.Equal(1, body.gravityScale); // or its hops carry it off into the sky
+    }
+
+    [Fact]
     public void MiniBoss2WalksUpStrikesWithItsDamageBoxAndDies()
     {
         Play(5, 50);
@@ -104,6 +119,26 @@ public class BossTests : GameTest
         Fight(boss, () => !boss.gameObject.activeInHierarchy);
         Assert.Equal(kills + 1, Kills);
         Assert.True(Follow);
+    }
+
+    [Fact]
+    public void MiniBoss2KilledInTheMiddleOfABlowWalksAndStrikesAgainAfterARestart()
+    {
+        Play(5, 50);
+        var boss = Spawned<EMiniBoss2Controll>();
+        Walk("BtnRight", "0.6");
+        Assert.True(WaitFor(() => boss.BoxDame.activeSelf, 5));
+        boss.XuLyHp(boss.HP); // the killing blow lands while its own blow is out
+        Assert.False(boss.gameObject.activeInHierarchy);
+
+        Run("tap Canvas/PanelMenuGame/ShowPause", "tap Canvas/PanelPause/BtnRestart", "wait 1");
+        Assert.Same(boss, Spawned<EMiniBoss2Controll>());
+        Hero.transform.position = new Vector3(50, 0, 0);
+        Walk("BtnRight", "0.6");
+        float x = boss.transform.position.x;
+        Run("wait 0.5");
+        Assert.True(boss.transform.position.x < x);
+        Assert.True(WaitFor(() => boss.BoxDame.activeSelf, 5));
     }
 
     [Fact]

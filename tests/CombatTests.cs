@@ -164,6 +164,55 @@ public class CombatTests : GameTest
     }
 
     [Fact]
+    public void AChasingSlimeStopsAtALedgeOnEitherSide()
+    {
+        Play(1); // its ground breaks off between x 60 and 63
+        E1Controller Chase(float x, float heroX)
+        {
+            var slime = GameData.Instance.enemy.Spawn(Resources.Load<GameObject>("enemy/E1"), new Vector3(x, -1, 0), Quaternion.identity).GetComponent<E1Controller>();
+            Hero.transform.position = new Vector3(heroX, 0, 0);
+            Run("wait 0.2");
+            slime.XuLyHp(1); // a hit: it chases the hero across the gap
+            Run("wait 6");
+            return slime;
+        }
+        var right = Chase(57, 64.5f);
+        Assert.InRange(right.transform.position.y, -1.1f, -0.9f);
+        Assert.True(right.transform.position.x < 60.2f);
+        var left = Chase(66, 58);
+        Assert.NotSame(right, left);
+        Assert.InRange(left.transform.position.y, -1.1f, -0.9f);
+        Assert.True(left.transform.position.x > 62.8f);
+    }
+
+    /// <summary>The hero put this far left of the bandit that throws (level 2's Id 1); true once a weapon flies.</summary>
+    static bool BanditThrows(float distance)
+    {
+        var bandit = Engine.All<E10Bandit>().Single(b => b.Id == 1 && b.gameObject.activeInHierarchy);
+        Hero.transform.position = bandit.transform.position + new Vector3(-distance, 0.8f, 0);
+        for (int i = 0; i < 30 && Live("E10Weapon") == 0; i++) Run("wait 0.1");
+        return Live("E10Weapon") > 0;
+    }
+
+    [Fact]
+    public void ABanditThrowsItsWeaponAgainWhenItComesBackFromThePool()
+    {
+        Play(2);
+        var bandits = Engine.All<E10Bandit>().Where(b => b.gameObject.activeInHierarchy).ToList();
+        Assert.True(BanditThrows(5.5f));
+        var bandit = bandits.Single(b => b.Id == 1);
+        bandit.XuLyHp(bandit.HP);
+        Run("wait 1");
+        Assert.False(bandit.gameObject.activeSelf);
+
+        // A restart takes the bandits from the pool again.
+        Run("tap Canvas/PanelMenuGame/ShowPause", "tap Canvas/PanelPause/BtnRestart", "wait 1");
+        Assert.Equal(0, Live("E10Weapon"));
+        Assert.Subset(bandits.ToHashSet(), Engine.All<E10Bandit>().Where(b => b.gameObject.activeInHierarchy).ToHashSet());
+        Assert.True(BanditThrows(5.5f));
+    }
+
+    [Fact]
     public void DropsAreCoinsOrAPotionAtTheEnemy()
     {
         Play(2);
