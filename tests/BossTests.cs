@@ -65,6 +65,8 @@ public class BossTests : GameTest
     public void MiniBoss1WakesInItsArenaMovesHurtsDiesAndGivesTheCameraBack()
     {
         Play(5, 27);
+        // The waits below stand him in the boss's random hops, up to some 300 HP of them: a hero that outlasts them.
+        Hero.MaxHp = Hero.HpValue = 1000;
         var boss = Spawned<EMiniBossController>();
         var arena = boss.transform.Find("ObjPauseCamera").gameObject;
         Walk("BtnRight", "0.6");
