@@ -20,13 +20,13 @@ public class CayThanMiss4 : ItemBase
 	[SerializeField]
 	private bool _isDie;
 
-	[SpineAnimation("", "", true)]
+	[SpineAnimation]
 	public string Idle;
 
-	[SpineAnimation("", "", true)]
+	[SpineAnimation]
 	public string BeingAtk;
 
-	[SpineAnimation("", "", true)]
+	[SpineAnimation]
 	public string Die;
 
 	private SkeletonAnimation _skeletonAnimation;
