@@ -100,8 +100,7 @@ public class CayThanMiss4 : ItemBase
 	{
 		if (other.CompareTag("Enemy"))
 		{
-			EnemyBasic component = other.GetComponent<EnemyBasic>();
-			TruMau(component.Damage);
+			TruMau(other.GetComponent<EnemyBasic>().Damage);
 			// Each enemy that reaches the tree is removed from the live count and despawned.
 			GameData.Instance.Dem--;
 			GameData.Instance.enemy.Despawn(other.transform);
