@@ -9,6 +9,6 @@ public class CayThanPosition : MonoBehaviour
 	/// </summary>
 	private void Awake()
 	{
-		Position = base.transform;
+		Position = transform;
 	}
 }
