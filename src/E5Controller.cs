@@ -18,8 +18,7 @@ public class E5Controller : ItemBase
     {
         _healthy = MaxHealthy;
         _time = 0;
-        SpriteRenderer material = GetComponent<SpriteRenderer>();
-        material.color = Color.white;
+        GetComponent<SpriteRenderer>().color = Color.white;
 
     }
 
