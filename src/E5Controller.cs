@@ -75,21 +75,21 @@ public class E5Controller : ItemBase
     /// </summary>
     IEnumerator DoiMau(float _time = 0.1f)
     {
-        var material = GetComponent<SpriteRenderer>();
-        material.color = Color.red;
+        var spriteRenderer = GetComponent<SpriteRenderer>();
+        spriteRenderer.color = Color.red;
         yield return new WaitForSeconds(_time);
-        material.color = Color.white;
+        spriteRenderer.color = Color.white;
         yield return new WaitForSeconds(_time);
-        material.color = Color.red;
+        spriteRenderer.color = Color.red;
         yield return new WaitForSeconds(_time);
-        material.color = Color.white;
+        spriteRenderer.color = Color.white;
         yield return new WaitForSeconds(_time);
-        material.color = Color.red;
+        spriteRenderer.color = Color.red;
         yield return new WaitForSeconds(_time);
-        material.color = Color.white;
+        spriteRenderer.color = Color.white;
         yield return new WaitForSeconds(_time);
-        material.color = Color.red;
+        spriteRenderer.color = Color.red;
         yield return new WaitForSeconds(_time);
-        material.color = Color.white;
+        spriteRenderer.color = Color.white;
     }
 }
