@@ -73,23 +73,23 @@ public class E5Controller : ItemBase
     /// Flashes red four times, 0.1 s per step by default, about 0.7 s in total, and always ends
     /// white.
     /// </summary>
-    IEnumerator DoiMau(float _time = 0.1f)
+    IEnumerator DoiMau(float interval = 0.1f)
     {
         var spriteRenderer = GetComponent<SpriteRenderer>();
         spriteRenderer.color = Color.red;
-        yield return new WaitForSeconds(_time);
+        yield return new WaitForSeconds(interval);
         spriteRenderer.color = Color.white;
-        yield return new WaitForSeconds(_time);
+        yield return new WaitForSeconds(interval);
         spriteRenderer.color = Color.red;
-        yield return new WaitForSeconds(_time);
+        yield return new WaitForSeconds(interval);
         spriteRenderer.color = Color.white;
-        yield return new WaitForSeconds(_time);
+        yield return new WaitForSeconds(interval);
         spriteRenderer.color = Color.red;
-        yield return new WaitForSeconds(_time);
+        yield return new WaitForSeconds(interval);
         spriteRenderer.color = Color.white;
-        yield return new WaitForSeconds(_time);
+        yield return new WaitForSeconds(interval);
         spriteRenderer.color = Color.red;
-        yield return new WaitForSeconds(_time);
+        yield return new WaitForSeconds(interval);
         spriteRenderer.color = Color.white;
     }
 }
