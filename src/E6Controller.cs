@@ -163,9 +163,9 @@ public class E6Controller : EnemyBasic
         {
             return;
         }
-        var force = Math.Abs(PlayerTrans.position.x - transform.position.x);
+        var distance = Math.Abs(PlayerTrans.position.x - transform.position.x);
         // Does nothing while the player is more than 10 units away horizontally.
-        if (force>10)
+        if (distance>10)
         {
             return;
         }
