@@ -79,10 +79,10 @@ public class E9Hedgehogontroller : EnemyBasic
         {
             return;
         }
-        var force = System.Math.Abs(transform.position.x - PlayerTrans.position.x);
+        var distance = System.Math.Abs(transform.position.x - PlayerTrans.position.x);
         // Inactive while the player is more than two half-heights times the aspect ratio away,
         // i.e. one full screen width.
-        if (force > Camera.main.orthographicSize * Screen.width/Screen.height * 2 || _bengingAtk)
+        if (distance > Camera.main.orthographicSize * Screen.width/Screen.height * 2 || _bengingAtk)
         {
             return;
         }
