@@ -35,7 +35,7 @@ public class E9Hedgehogontroller : EnemyBasic
         if (e.Data.Name == EventAtk)
         {
             SoundController.Instance.PlaySound(SoundController.Instance.Sound.E_Hedgehog_atk_sfx,1);
-            Vector3 a = Vector3.zero;
+            Vector3 angles = Vector3.zero;
             // Four spikes 20 degrees apart: -10, 10, 30, 50 when facing one way, mirrored to 190,
             // 170, 150, 130 the other.
             for (int i = 0; i < 4; i++)
@@ -44,13 +44,13 @@ public class E9Hedgehogontroller : EnemyBasic
                 danHedge.transform.position = transform.position + Vector3.up * 0.5f;
                 if (localscale.x > 0)
                 {
-                    a.z =  -10 + i * 20;
+                    angles.z =  -10 + i * 20;
                 }
                 else
                 {
-                    a.z = 190 - i * 20;
+                    angles.z = 190 - i * 20;
                 }
-                danHedge.localEulerAngles = a;
+                danHedge.localEulerAngles = angles;
             }
         }
         else   if (e.Data.Name == EventEnd)
