@@ -72,21 +72,21 @@ public class E10Bandit : EnemyBasic
         if (e.Data.Name == EvtAtk)
         {
             SoundController.Instance.PlaySound(SoundController.Instance.Sound.E_bandit_atk_range_sfx);
-            var posspawn = Vector3.zero;
+            var angles = Vector3.zero;
             var skill = GameData.Instance.effects.Spawn(E10Weapon);
             skill.transform.position = transform.position + Vector3.up * 0.5f;
             // A positive scale x means facing left, because FixedUpdate sets -1 when the player is
             // to the right. The projectile is turned 180 degrees so it flies left.
             if (localscale.x > 0)
             {
-                posspawn.z = 180;                
+                angles.z = 180;                
             }
             else
             {
-                posspawn.z = 0;
+                angles.z = 0;
             }
 
-            skill.localEulerAngles = posspawn;
+            skill.localEulerAngles = angles;
         }else if (e.Data.Name == EvtEndBeing)
         {
            
