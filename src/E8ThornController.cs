@@ -24,7 +24,7 @@ public class E8ThornController : EnemyBasic
     public GameObject ThornDan;
 
     
-    private Vector2 vec2;
+    private Vector2 _direction;
     public override void OnEnable()
     {
         base.OnEnable();
@@ -47,9 +47,9 @@ public class E8ThornController : EnemyBasic
             // second.
             danThorn.localScale = transform.localScale * 0.1f;
             danThorn.DOScale(transform.localScale, 0.5f);
-            // vec2 is the facing chosen in FixedUpdate, frozen while attacking so the shot goes
+            // _direction is the facing chosen in FixedUpdate, frozen while attacking so the shot goes
             // the way the plant turned.
-            danThorn.GetComponent<E8ThornDanController>().Init(vec2);
+            danThorn.GetComponent<E8ThornDanController>().Init(_direction);
         }
     }
 
@@ -69,12 +69,12 @@ public class E8ThornController : EnemyBasic
         if (PlayerTrans.position.x < transform.position.x-0.2f && !atk_bool)
         {
             transform.localScale = new Vector3(-localscale.x, localscale.y, localscale.z);
-            vec2 = Vector2.left;
+            _direction = Vector2.left;
         }
         else if (PlayerTrans.position.x > transform.position.x + 0.2f && !atk_bool)
         {
             transform.localScale = localscale;
-            vec2 = Vector2.right;
+            _direction = Vector2.right;
         }
     }
     private void Attack()
