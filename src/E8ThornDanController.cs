@@ -17,9 +17,9 @@ public class E8ThornDanController : MonoBehaviour
         _time = LiveTime;
     }
 
-    public void Init(Vector2 vec2)
+    public void Init(Vector2 direction)
     {
-        Direction = vec2;
+        Direction = direction;
     }
     private void RemoveObject()
     {
