@@ -169,7 +169,7 @@ public class EMiniBoss2Controll : EnemyBasic
             // _isDie makes later hits and triggers return early, so the kill is counted and items
             // dropped only once.
             _isDie = true;
-            CreatDataJson.SaveAchievement.KillEnemy = CreatDataJson.SaveAchievement.KillEnemy + 1;
+            CreatDataJson.SaveAchievement.KillEnemy++;
             CreatDataJson.SaveSetAchievement();
             GameData.Instance.effects.Spawn(TagAndPrefaps.Ins._effects.Enemy_Die, transform.localPosition + (Vector3.up * 0.3f), Quaternion.identity);
             // Horizontal camera follow is turned back on when the boss dies.

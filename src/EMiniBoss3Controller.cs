@@ -151,7 +151,7 @@ public class EMiniBoss3Controller : EnemyBasic
         // Two seconds lets the death animation and sound play before the kill is counted and the
         // object returned to the pool.
         yield return new WaitForSeconds(2);
-        CreatDataJson.SaveAchievement.KillEnemy = CreatDataJson.SaveAchievement.KillEnemy + 1;
+        CreatDataJson.SaveAchievement.KillEnemy++;
         CreatDataJson.SaveSetAchievement();
         GameData.Instance.effects.Spawn(TagAndPrefaps.Ins._effects.Enemy_Die, transform.localPosition + (Vector3.up * 0.3f), Quaternion.identity);
         GameData.Instance.enemy.Despawn(transform);

@@ -200,7 +200,7 @@ public class EMiniBossController : EnemyBasic
             DropItem();
             GameData.Instance.Dem--;
             _isDie = true;
-            CreatDataJson.SaveAchievement.KillEnemy = CreatDataJson.SaveAchievement.KillEnemy + 1;
+            CreatDataJson.SaveAchievement.KillEnemy++;
             CreatDataJson.SaveSetAchievement();
             GameData.Instance.effects.Spawn(TagAndPrefaps.Ins._effects.Enemy_Die, transform.localPosition + (Vector3.up * 0.3f), Quaternion.identity);
             GameData.Instance.ProCamera2D.FollowHorizontal = true;
