@@ -19,7 +19,7 @@ public class EMiniBoss2Controll : EnemyBasic
     [SerializeField] private bool _attackBool;
     [SerializeField] private bool _isDie;
 
-    private Coroutine _active;
+    private Coroutine _activeHealthBar;
 
     public GameObject BoxDame;
 
@@ -152,11 +152,11 @@ public class EMiniBoss2Controll : EnemyBasic
     void EnemyDie(float Dame)
     {
         HealthBarBg.gameObject.SetActive(true);
-        if (_active != null)
+        if (_activeHealthBar != null)
         {
-            StopCoroutine(_active);
+            StopCoroutine(_activeHealthBar);
         }
-        _active = StartCoroutine(ActiveHealthBar());
+        _activeHealthBar = StartCoroutine(ActiveHealthBar());
         // Bar animates from the health before this hit to the health after it, e.g. HP 50 of 100
         // and 10 damage gives 0.5 to 0.4.
         HealthBarBg.GetComponent<HealthBarBg>().Init(HP / MaxHP, ((HP - Dame) / MaxHP));

@@ -23,7 +23,7 @@ public class EMiniBoss3Controller : EnemyBasic
     private float _time;
     private bool _isDie;
 
-    private Coroutine _active;
+    private Coroutine _activeHealthBar;
 
 
     public override void Awake()
@@ -129,11 +129,11 @@ public class EMiniBoss3Controller : EnemyBasic
     void EnemyDie(float Dame)
     {
         HealthBarBg.gameObject.SetActive(true);
-        if (_active != null)
+        if (_activeHealthBar != null)
         {
-            StopCoroutine(_active);
+            StopCoroutine(_activeHealthBar);
         }
-        _active = StartCoroutine(ActiveHealthBar());
+        _activeHealthBar = StartCoroutine(ActiveHealthBar());
         HealthBarBg.GetComponent<HealthBarBg>().Init(HP / MaxHP, ((HP - Dame) / MaxHP));
         HP -= Dame;
         if (HP <= 0)

@@ -25,7 +25,7 @@ public class EMiniBossController : EnemyBasic
     public bool Active;
     private Vector3 _oldPost;
 
-    private Coroutine _active;
+    private Coroutine _activeHealthBar;
 
     private float _ghTime = 5;
 
@@ -186,11 +186,11 @@ public class EMiniBossController : EnemyBasic
     void EnemyDie(float Dame)
     {
         HealthBarBg.gameObject.SetActive(true);
-        if (_active != null)
+        if (_activeHealthBar != null)
         {
-            StopCoroutine(_active);
+            StopCoroutine(_activeHealthBar);
         }
-        _active = StartCoroutine(ActiveHealthBar());
+        _activeHealthBar = StartCoroutine(ActiveHealthBar());
         // Bar runs from pre-hit to post-hit fraction, e.g. HP 80 of 100 and 20 damage gives 0.8 to
         // 0.6.
         HealthBarBg.GetComponent<HealthBarBg>().Init(HP / MaxHP, ((HP - Dame) / MaxHP));
