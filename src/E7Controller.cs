@@ -11,7 +11,7 @@ using UnityEngine;
 public class E7Controller : EnemyBasic
 {
     private float _time;
-    private float rd, rd1;
+    private float _turnTime, _cycleTime;
     // Đi bộ
     [SpineAnimation]
     public string Idle;
@@ -50,9 +50,9 @@ public class E7Controller : EnemyBasic
     public override void Start()
     {
         base.Start();
-        rd = 5;
+        _turnTime = 5;
         // Patrol cycle: right for 5 seconds, then left until 10 seconds, then the timer restarts.
-        rd1 = 10;
+        _cycleTime = 10;
     }
 
     public void FixedUpdate()
@@ -142,11 +142,11 @@ public class E7Controller : EnemyBasic
     private void IdleEnemy()
     {
         _time += Time.deltaTime;
-        if (_time > rd)
+        if (_time > _turnTime)
         {
             transform.Translate(Vector3.left * Time.deltaTime * SpeedMove);
             transform.localScale = localscale;
-            if (_time > rd1)
+            if (_time > _cycleTime)
             {
                 _time = 0;
             }
