@@ -344,18 +344,18 @@ public class CreatDataJson : MonoBehaviour
 		{
 			ListsPlayer[i] = new Player();
 			// Plain comma split, so text fields cannot contain commas.
-			string[] array = listData[i].Split(',');
-			ListsPlayer[i].ID = Convert.ToInt32(array[0]);
-			ListsPlayer[i].Name = array[1];
-			ListsPlayer[i].Race = array[2];
-			ListsPlayer[i].Sex = array[3];
-			ListsPlayer[i].Class = Convert.ToInt32(array[4]);
-			ListsPlayer[i].Rank = Convert.ToInt32(array[5]);
-			ListsPlayer[i].Damage = Convert.ToInt32(array[6]);
-			ListsPlayer[i].MagicPower = Convert.ToInt32(array[7]);
-			ListsPlayer[i].Hp = Convert.ToSingle(array[8]);
-			ListsPlayer[i].ColdownSkill = Convert.ToSingle(array[9]);
-			ListsPlayer[i].Level = Convert.ToInt32(array[10]);
+			string[] cells = listData[i].Split(',');
+			ListsPlayer[i].ID = Convert.ToInt32(cells[0]);
+			ListsPlayer[i].Name = cells[1];
+			ListsPlayer[i].Race = cells[2];
+			ListsPlayer[i].Sex = cells[3];
+			ListsPlayer[i].Class = Convert.ToInt32(cells[4]);
+			ListsPlayer[i].Rank = Convert.ToInt32(cells[5]);
+			ListsPlayer[i].Damage = Convert.ToInt32(cells[6]);
+			ListsPlayer[i].MagicPower = Convert.ToInt32(cells[7]);
+			ListsPlayer[i].Hp = Convert.ToSingle(cells[8]);
+			ListsPlayer[i].ColdownSkill = Convert.ToSingle(cells[9]);
+			ListsPlayer[i].Level = Convert.ToInt32(cells[10]);
 		}
 	}
 
@@ -370,26 +370,26 @@ public class CreatDataJson : MonoBehaviour
 		for (int i = 0; i < listData.Count; i++)
 		{
 			DescriptMission[i] = new DescriptMission();
-			string[] array = listData[i].Split(',');
-			DescriptMission[i].Mission = Convert.ToInt32(array[0]);
+			string[] cells = listData[i].Split(',');
+			DescriptMission[i].Mission = Convert.ToInt32(cells[0]);
 			// A description with a comma would shift every following column.
-			DescriptMission[i].Descript = array[1];
-			DescriptMission[i].AvatarE1 = Convert.ToInt32(array[2]);
-			DescriptMission[i].AvatarE2 = Convert.ToInt32(array[3]);
-			DescriptMission[i].AvatarE3 = Convert.ToInt32(array[4]);
-			DescriptMission[i].AvatarE4 = Convert.ToInt32(array[5]);
-			DescriptMission[i].AvatarE5 = Convert.ToInt32(array[6]);
-			DescriptMission[i].TypeDrop1 = Convert.ToInt32(array[7]);
-			DescriptMission[i].Drop1 = Convert.ToInt32(array[8]);
-			DescriptMission[i].TypeDrop2 = Convert.ToInt32(array[9]);
-			DescriptMission[i].Drop2 = Convert.ToInt32(array[10]);
-			DescriptMission[i].TypeDrop3 = Convert.ToInt32(array[11]);
-			DescriptMission[i].Drop3 = Convert.ToInt32(array[12]);
-			DescriptMission[i].TypeDrop4 = Convert.ToInt32(array[13]);
-			DescriptMission[i].Drop4 = Convert.ToInt32(array[14]);
-			DescriptMission[i].TypeDrop5 = Convert.ToInt32(array[15]);
-			DescriptMission[i].Drop5 = Convert.ToInt32(array[16]);
-			DescriptMission[i].BonusCoin = Convert.ToInt32(array[17]);
+			DescriptMission[i].Descript = cells[1];
+			DescriptMission[i].AvatarE1 = Convert.ToInt32(cells[2]);
+			DescriptMission[i].AvatarE2 = Convert.ToInt32(cells[3]);
+			DescriptMission[i].AvatarE3 = Convert.ToInt32(cells[4]);
+			DescriptMission[i].AvatarE4 = Convert.ToInt32(cells[5]);
+			DescriptMission[i].AvatarE5 = Convert.ToInt32(cells[6]);
+			DescriptMission[i].TypeDrop1 = Convert.ToInt32(cells[7]);
+			DescriptMission[i].Drop1 = Convert.ToInt32(cells[8]);
+			DescriptMission[i].TypeDrop2 = Convert.ToInt32(cells[9]);
+			DescriptMission[i].Drop2 = Convert.ToInt32(cells[10]);
+			DescriptMission[i].TypeDrop3 = Convert.ToInt32(cells[11]);
+			DescriptMission[i].Drop3 = Convert.ToInt32(cells[12]);
+			DescriptMission[i].TypeDrop4 = Convert.ToInt32(cells[13]);
+			DescriptMission[i].Drop4 = Convert.ToInt32(cells[14]);
+			DescriptMission[i].TypeDrop5 = Convert.ToInt32(cells[15]);
+			DescriptMission[i].Drop5 = Convert.ToInt32(cells[16]);
+			DescriptMission[i].BonusCoin = Convert.ToInt32(cells[17]);
 		}
 	}
 }
