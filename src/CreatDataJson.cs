@@ -324,9 +324,9 @@ public class CreatDataJson : MonoBehaviour
 	/// </summary>
 	public static List<string> GetListData(string fileName)
 	{
-		string text = Application.dataPath + "/FileDataEditor/";
+		string folder = Application.dataPath + "/FileDataEditor/";
 		// Throws if the file does not exist.
-		List<string> list = File.ReadAllLines(text + fileName).ToList();
+		List<string> list = File.ReadAllLines(folder + fileName).ToList();
 		list.RemoveAt(0);
 		return list;
 	}
