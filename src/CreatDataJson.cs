@@ -101,22 +101,19 @@ public class CreatDataJson : MonoBehaviour
 
 	private void SetDataInfo()
 	{
-		SaveDataInfo obj = new SaveDataInfo();
-		string value = JsonUtility.ToJson(obj, true);
+		string value = JsonUtility.ToJson(new SaveDataInfo(), true);
 		PlayerPrefs.SetString("SaveDataInfo", value);
 	}
 
 	private void SetDataEquip()
 	{
-		List<Equipments> value = new List<Equipments>();
-		string value2 = JsonHelperList.ToJson(value, true);
+		string value2 = JsonHelperList.ToJson(new List<Equipments>(), true);
 		PlayerPrefs.SetString("SaveDataEquip", value2);
 	}
 
 	private void SetDataItems()
 	{
-		List<Items> value = new List<Items>();
-		string value2 = JsonHelperList.ToJson(value, true);
+		string value2 = JsonHelperList.ToJson(new List<Items>(), true);
 		PlayerPrefs.SetString("SaveDataItems", value2);
 	}
 
@@ -131,8 +128,7 @@ public class CreatDataJson : MonoBehaviour
 
 	private void SetAchievement()
 	{
-		Achievement achievement = new Achievement();
-		string value = JsonUtility.ToJson(achievement, true);
+		string value = JsonUtility.ToJson(new Achievement(), true);
 		PlayerPrefs.SetString("SaveAchievement", value);
 	}
 
