@@ -101,20 +101,20 @@ public class CreatDataJson : MonoBehaviour
 
 	private void SetDataInfo()
 	{
-		string value = JsonUtility.ToJson(new SaveDataInfo(), true);
-		PlayerPrefs.SetString("SaveDataInfo", value);
+		string json = JsonUtility.ToJson(new SaveDataInfo(), true);
+		PlayerPrefs.SetString("SaveDataInfo", json);
 	}
 
 	private void SetDataEquip()
 	{
-		string value2 = JsonHelperList.ToJson(new List<Equipments>(), true);
-		PlayerPrefs.SetString("SaveDataEquip", value2);
+		string json = JsonHelperList.ToJson(new List<Equipments>(), true);
+		PlayerPrefs.SetString("SaveDataEquip", json);
 	}
 
 	private void SetDataItems()
 	{
-		string value2 = JsonHelperList.ToJson(new List<Items>(), true);
-		PlayerPrefs.SetString("SaveDataItems", value2);
+		string json = JsonHelperList.ToJson(new List<Items>(), true);
+		PlayerPrefs.SetString("SaveDataItems", json);
 	}
 
 	/// <summary>
@@ -122,14 +122,14 @@ public class CreatDataJson : MonoBehaviour
 	/// </summary>
 	private void SetDataPlayer()
 	{
-		string value = JsonHelper.ToJson(ListsPlayer, true);
-		PlayerPrefs.SetString("SaveDataPlayer", value);
+		string json = JsonHelper.ToJson(ListsPlayer, true);
+		PlayerPrefs.SetString("SaveDataPlayer", json);
 	}
 
 	private void SetAchievement()
 	{
-		string value = JsonUtility.ToJson(new Achievement(), true);
-		PlayerPrefs.SetString("SaveAchievement", value);
+		string json = JsonUtility.ToJson(new Achievement(), true);
+		PlayerPrefs.SetString("SaveAchievement", json);
 	}
 
 	public void GetChangeAmor()
