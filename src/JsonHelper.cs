@@ -21,19 +21,19 @@ public static class JsonHelper
 
 	public static string ToJson<T>(T[] array)
 	{
-		Wrapper<T> obj = new Wrapper<T>
+		Wrapper<T> wrapper = new Wrapper<T>
 		{
 			Items = array
 		};
-		return JsonUtility.ToJson(obj);
+		return JsonUtility.ToJson(wrapper);
 	}
 
 	public static string ToJson<T>(T[] array, bool prettyPrint)
 	{
-		Wrapper<T> obj = new Wrapper<T>
+		Wrapper<T> wrapper = new Wrapper<T>
 		{
 			Items = array
 		};
-		return JsonUtility.ToJson(obj, prettyPrint);
+		return JsonUtility.ToJson(wrapper, prettyPrint);
 	}
 }

@@ -26,19 +26,19 @@ public static class JsonHelperList
 
 	public static string ToJson<T>(List<T> array)
 	{
-		Wrapper<T> obj = new Wrapper<T>
+		Wrapper<T> wrapper = new Wrapper<T>
 		{
 			Items = array
 		};
-		return JsonUtility.ToJson(obj);
+		return JsonUtility.ToJson(wrapper);
 	}
 
 	public static string ToJson<T>(List<T> array, bool prettyPrint)
 	{
-		Wrapper<T> obj = new Wrapper<T>
+		Wrapper<T> wrapper = new Wrapper<T>
 		{
 			Items = array
 		};
-		return JsonUtility.ToJson(obj, prettyPrint);
+		return JsonUtility.ToJson(wrapper, prettyPrint);
 	}
 }
