@@ -24,20 +24,20 @@ public static class JsonHelperList
 		return wrapper.Items;
 	}
 
-	public static string ToJson<T>(List<T> array)
+	public static string ToJson<T>(List<T> list)
 	{
 		Wrapper<T> wrapper = new Wrapper<T>
 		{
-			Items = array
+			Items = list
 		};
 		return JsonUtility.ToJson(wrapper);
 	}
 
-	public static string ToJson<T>(List<T> array, bool prettyPrint)
+	public static string ToJson<T>(List<T> list, bool prettyPrint)
 	{
 		Wrapper<T> wrapper = new Wrapper<T>
 		{
-			Items = array
+			Items = list
 		};
 		return JsonUtility.ToJson(wrapper, prettyPrint);
 	}
