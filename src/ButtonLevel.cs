@@ -7,7 +7,7 @@ public class ButtonLevel : MonoBehaviour
 {
 	private void Start()
 	{
-		base.transform.GetComponent<Button>().onClick.AddListener(LoadGame);
+		transform.GetComponent<Button>().onClick.AddListener(LoadGame);
 	}
 
 	/// <summary>
@@ -16,7 +16,7 @@ public class ButtonLevel : MonoBehaviour
 	/// </summary>
 	private void LoadGame()
 	{
-		string text = base.transform.GetChild(2).GetComponent<TextMeshProUGUI>().text;
+		string text = transform.GetChild(2).GetComponent<TextMeshProUGUI>().text;
 		GameData.Instance.Level = Convert.ToInt32(text);
 		GameData.Instance.ShowMissionStart();
 	}
