@@ -16,8 +16,7 @@ public class ButtonLevel : MonoBehaviour
 	/// </summary>
 	private void LoadGame()
 	{
-		string text = transform.GetChild(2).GetComponent<TextMeshProUGUI>().text;
-		GameData.Instance.Level = Convert.ToInt32(text);
+		GameData.Instance.Level = Convert.ToInt32(transform.GetChild(2).GetComponent<TextMeshProUGUI>().text);
 		GameData.Instance.ShowMissionStart();
 	}
 }
