@@ -13,26 +13,26 @@ public class ConvertData
 	/// </summary>
 	public static string Class(int index)
 	{
-		string text = "All";
+		string className = "All";
 		switch (index)
 		{
 		case 1:
-			text = MyEnum.Warrior.ToString();
+			className = MyEnum.Warrior.ToString();
 			break;
 		case 2:
-			text = MyEnum.Dualblade.ToString();
+			className = MyEnum.Dualblade.ToString();
 			break;
 		case 3:
-			text = MyEnum.BattleMage.ToString();
+			className = MyEnum.BattleMage.ToString();
 			break;
 		case 4:
-			text = MyEnum.All.ToString();
+			className = MyEnum.All.ToString();
 			break;
 		default:
-			text = "All";
+			className = "All";
 			break;
 		}
-		return text;
+		return className;
 	}
 
 	/// <summary>
