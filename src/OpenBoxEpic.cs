@@ -34,31 +34,31 @@ public class OpenBoxEpic : OpenboxParent
         // The roll picks a category from cumulative ArrProbability bands. With 40, 30, 20, 10, a
         // roll of 75 falls in 70 to 90, the guardian shard. Rolls beyond the sum of the four
         // entries spawn nothing.
-        float indexRandom = UnityEngine.Random.Range(0f, 100f);
+        float roll = UnityEngine.Random.Range(0f, 100f);
 
-        if (indexRandom >= 0f && indexRandom < Probability.ArrProbability[0])
+        if (roll >= 0f && roll < Probability.ArrProbability[0])
         {
             Debug.Log("<color=blue>Random 1, item </color>");
             RandomProbability(PanelTreasure.ListItem, ListItemQuyHiem, ArrProbabilityItem);
             typeTreasure = TypeTreasure.Item;
             StartCoroutine(CrtSpawn(0.54f, _vtPos, PanelTreasure.ItemTreasure, PanelTreasure.ListItem, typeTreasure));
         }
-        else if (indexRandom >= Probability.ArrProbability[0] && indexRandom < (Probability.ArrProbability[1] + Probability.ArrProbability[0]))
+        else if (roll >= Probability.ArrProbability[0] && roll < (Probability.ArrProbability[1] + Probability.ArrProbability[0]))
         {
             Debug.Log("<color=green>Random 2, equip </color>");
             RandomProbability(ListEquip, ListEquipQuyHiem, ArrProbabilityEquip);
             typeTreasure = TypeTreasure.Equip;
             StartCoroutine(CrtSpawn(0.54f, _vtPos, PanelTreasure.ItemTreasure, ListEquip, typeTreasure));
         }
-        else if (indexRandom >= (Probability.ArrProbability[1] + Probability.ArrProbability[0]) && indexRandom < (Probability.ArrProbability[2] + Probability.ArrProbability[1] + Probability.ArrProbability[0]))
+        else if (roll >= (Probability.ArrProbability[1] + Probability.ArrProbability[0]) && roll < (Probability.ArrProbability[2] + Probability.ArrProbability[1] + Probability.ArrProbability[0]))
         {
             Debug.Log("Random 3, guardians shard");
             RandomProbability(ListGuradianShard, ListShardQuyHiem, ArrProGuraShard);
             typeTreasure = TypeTreasure.GuradianShard;
             StartCoroutine(CrtSpawn(0.54f, _vtPos, PanelTreasure.ItemTreasure, ListGuradianShard, typeTreasure));
         }
-        else if (indexRandom >= (Probability.ArrProbability[2] + Probability.ArrProbability[1] + Probability.ArrProbability[0])
-         && indexRandom < (Probability.ArrProbability[3] + Probability.ArrProbability[2] + Probability.ArrProbability[1] + Probability.ArrProbability[0]))
+        else if (roll >= (Probability.ArrProbability[2] + Probability.ArrProbability[1] + Probability.ArrProbability[0])
+         && roll < (Probability.ArrProbability[3] + Probability.ArrProbability[2] + Probability.ArrProbability[1] + Probability.ArrProbability[0]))
         {
             Debug.Log("<color=yellow>Random 4, guardians </color>");
             // typeTreasure is set before CrtSpawn starts, so the spawn gets this category.

@@ -66,31 +66,31 @@ public class OpenBoxNormal : OpenboxParent
     {
         // Same cumulative bands extended to five. With 30, 25, 20, 15, 10, a roll of 88 falls in
         // 75 to 90, coin. Rolls past the five-entry sum spawn nothing.
-        float indexRandom = UnityEngine.Random.Range(0f, 100f);
+        float roll = UnityEngine.Random.Range(0f, 100f);
 
-        if (indexRandom >= 0f && indexRandom < Probability.ArrProbability[0])
+        if (roll >= 0f && roll < Probability.ArrProbability[0])
         {
             Debug.Log("<color=blue>Random 1, item </color>");
             RandomProbability(PanelTreasure.ListItem, ListItemQuyHiem, ArrProbabilityItem);
             typeTreasure = TypeTreasure.Item;
             StartCoroutine(CrtSpawn(0.54f, _vtPos, PanelTreasure.ItemTreasure, PanelTreasure.ListItem, typeTreasure));
         }
-        else if (indexRandom >= Probability.ArrProbability[0] && indexRandom < (Probability.ArrProbability[1] + Probability.ArrProbability[0]))
+        else if (roll >= Probability.ArrProbability[0] && roll < (Probability.ArrProbability[1] + Probability.ArrProbability[0]))
         {
             Debug.Log("<color=green>Random 2, equip </color>");
             RandomProbability(ListEquip, ListEquipQuyHiem, ArrProbabilityEquip);
             typeTreasure = TypeTreasure.Equip;
             StartCoroutine(CrtSpawn(0.54f, _vtPos, PanelTreasure.ItemTreasure, ListEquip, typeTreasure));
         }
-        else if (indexRandom >= (Probability.ArrProbability[1] + Probability.ArrProbability[0]) && indexRandom < (Probability.ArrProbability[2] + Probability.ArrProbability[1] + Probability.ArrProbability[0]))
+        else if (roll >= (Probability.ArrProbability[1] + Probability.ArrProbability[0]) && roll < (Probability.ArrProbability[2] + Probability.ArrProbability[1] + Probability.ArrProbability[0]))
         {
             Debug.Log("Random 3, guardians shard");
             RandomProbability(ListGuradianShard, ListShardQuyHiem, ArrProGuraShard);
             typeTreasure = TypeTreasure.GuradianShard;
             StartCoroutine(CrtSpawn(0.54f, _vtPos, PanelTreasure.ItemTreasure, ListGuradianShard, typeTreasure));
         }
-        else if (indexRandom >= (Probability.ArrProbability[2] + Probability.ArrProbability[1] + Probability.ArrProbability[0]) 
-            && indexRandom < (Probability.ArrProbability[3] + Probability.ArrProbability[2] + Probability.ArrProbability[1] + Probability.ArrProbability[0]))
+        else if (roll >= (Probability.ArrProbability[2] + Probability.ArrProbability[1] + Probability.ArrProbability[0]) 
+            && roll < (Probability.ArrProbability[3] + Probability.ArrProbability[2] + Probability.ArrProbability[1] + Probability.ArrProbability[0]))
         {
             Debug.Log("<color=yellow>Random 4, coin </color>");
             RandomProbability(ListCoinReward, ListCoinQuyHiem, ArrProbabilityCoin);
@@ -99,8 +99,8 @@ public class OpenBoxNormal : OpenboxParent
             // instead of ItemTreasure.
             StartCoroutine(CrtSpawn(0.54f, _vtPos, PanelTreasure.ItemCoinGem, ListCoinReward, PanelTreasure.spCoin, typeTreasure));
         }
-        else if (indexRandom >= (Probability.ArrProbability[3] + Probability.ArrProbability[2] + Probability.ArrProbability[1] + Probability.ArrProbability[0])
-            && indexRandom < (Probability.ArrProbability[4] + Probability.ArrProbability[3] + Probability.ArrProbability[2] + Probability.ArrProbability[1] + Probability.ArrProbability[0]))
+        else if (roll >= (Probability.ArrProbability[3] + Probability.ArrProbability[2] + Probability.ArrProbability[1] + Probability.ArrProbability[0])
+            && roll < (Probability.ArrProbability[4] + Probability.ArrProbability[3] + Probability.ArrProbability[2] + Probability.ArrProbability[1] + Probability.ArrProbability[0]))
         {
             Debug.Log("<color=>cyanRandom 5, gem </color>");
             RandomProbability(ListGemReward, ListGemQuyHiem, ArrProbabilityGem);
