@@ -99,30 +99,30 @@ public class PanelInventoryControl : MonoBehaviour
             GameData.Instance.prefaps.Despawn(child);
         }
 
-        // y stays true only when nothing was loaded.
-        var y = true;
+        // empty stays true only when nothing was loaded.
+        var empty = true;
         if (!GameData.Instance.CheckActiveItem)
         {
             for (var i = 0; i < CreatDataJson.ListDataEquip.Count; i++)
             {
                 LoadEquipment(i);
-                if (y)
-                    y = false;
+                if (empty)
+                    empty = false;
             }
         }
         else
         {
             for (var i = 0; i < CreatDataJson.ListDataItems.Count; i++)
             {
-                if (y)
-                    y = false;
+                if (empty)
+                    empty = false;
                 LoadItems(i);
             }
 
             SetColorButton(BtnItem);
         }
 
-        if (y)
+        if (empty)
             GameData.Instance.HidePanelEquipInfo();
     }
 
@@ -144,18 +144,18 @@ public class PanelInventoryControl : MonoBehaviour
 
         if (!GameData.Instance.CheckActiveItem)
         {
-            var y = true;
+            var empty = true;
             for (var i = 0; i < CreatDataJson.ListDataEquip.Count; i++)
             {
                 if (CreatDataJson.ListDataEquip[i].Type == "Armor")
                 {
-                    if (y)
-                        y = false;
+                    if (empty)
+                        empty = false;
                     LoadEquipment(i);
                 }
             }
 
-            if (y)
+            if (empty)
                 GameData.Instance.HidePanelEquipInfo();
 
             SetColorButton(BtnAmors);
@@ -176,18 +176,18 @@ public class PanelInventoryControl : MonoBehaviour
 
         if (!GameData.Instance.CheckActiveItem)
         {
-            var y = true;
+            var empty = true;
             for (var i = 0; i < CreatDataJson.ListDataEquip.Count; i++)
             {
                 if (CreatDataJson.ListDataEquip[i].Type == "Weapon")
                 {
-                    if (y)
-                        y = false;
+                    if (empty)
+                        empty = false;
                     LoadEquipment(i);
                 }
             }
 
-            if (y)
+            if (empty)
                 GameData.Instance.HidePanelEquipInfo();
 
             SetColorButton(BtnWeapons);
@@ -208,18 +208,18 @@ public class PanelInventoryControl : MonoBehaviour
 
         if (!GameData.Instance.CheckActiveItem)
         {
-            var y = true;
+            var empty = true;
             for (var i = 0; i < CreatDataJson.ListDataEquip.Count; i++)
             {
                 if (CreatDataJson.ListDataEquip[i].Type == "Artifact")
                 {
-                    if (y)
-                        y = false;
+                    if (empty)
+                        empty = false;
                     LoadEquipment(i);
                 }
             }
 
-            if (y)
+            if (empty)
                 GameData.Instance.HidePanelEquipInfo();
 
             SetColorButton(BtnArtifacts);
@@ -240,18 +240,18 @@ public class PanelInventoryControl : MonoBehaviour
 
         if (!GameData.Instance.CheckActiveItem)
         {
-            var y = true;
+            var empty = true;
             for (var i = 0; i < CreatDataJson.ListDataEquip.Count; i++)
             {
                 if (CreatDataJson.ListDataEquip[i].Type == "spell")
                 {
-                    if (y)
-                        y = false;
+                    if (empty)
+                        empty = false;
                     LoadEquipment(i);
                 }
             }
 
-            if (y)
+            if (empty)
                 GameData.Instance.HidePanelEquipInfo();
 
             SetColorButton(BtnSpells);
