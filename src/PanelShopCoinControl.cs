@@ -36,20 +36,20 @@ public class PanelShopCoinControl : MonoBehaviour
             PlayerPrefs.SetInt("BuycoinX1", 1);
             // The new totals and current stamina travel with the success event so listeners need
             // not read saved data again.
-            CoinGem coin1 = new CoinGem();
+            CoinGem coinGem = new CoinGem();
             gem -= NumGem;
-            coin1.Gem = gem;
+            coinGem.Gem = gem;
             CreatDataJson.SaveDataInfo.Gem = gem;
             coin += NumCoin;
-            coin1.Coin = coin;
-            coin1.Stamina = CreatDataJson.SaveDataInfo.Stamina;
+            coinGem.Coin = coin;
+            coinGem.Stamina = CreatDataJson.SaveDataInfo.Stamina;
             CreatDataJson.SaveDataInfo.Coin = coin;
             // Totals are saved before the change callbacks and event fire, so anything they
             // trigger sees the stored values.
             CreatDataJson.SaveSetDataInfo();
             GameData.Instance.OnCoinChanged(CreatDataJson.SaveDataInfo.Coin);
             GameData.Instance.OnGemChanged(CreatDataJson.SaveDataInfo.Gem);
-            EventDispatcherExtension.PostEvent(this, EventID.BuyCoinSuccess, coin1);
+            EventDispatcherExtension.PostEvent(this, EventID.BuyCoinSuccess, coinGem);
             gameObject.SetActive(false);
         }
         else
