@@ -49,7 +49,7 @@ public class PanelShopCoinControl : MonoBehaviour
             CreatDataJson.SaveSetDataInfo();
             GameData.Instance.OnCoinChanged(CreatDataJson.SaveDataInfo.Coin);
             GameData.Instance.OnGemChanged(CreatDataJson.SaveDataInfo.Gem);
-            EventDispatcherExtension.PostEvent(this, EventID.BuyCoinSuccess, coinGem);
+            this.PostEvent(EventID.BuyCoinSuccess, coinGem);
             gameObject.SetActive(false);
         }
         else
