@@ -17,12 +17,12 @@ public class TopbarControll : MonoBehaviour
     void Start()
     {
         Reset();
-        PlayerController.Ins.OnHPChanged += new System.Action<float>((float currentHp) =>
+        PlayerController.Ins.OnHPChanged += (float currentHp) =>
         {
             // Converts current HP into a 0 to 1 fill, so with MaxHp 200 and 50 HP the target is
             // 0.25.
             ValueHp = currentHp / PlayerController.Ins.MaxHp;
-        });
+        };
     }
 
     void Update()
