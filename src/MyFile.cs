@@ -17,8 +17,7 @@ public class MyFile
 		if (File.Exists(Application.persistentDataPath + "/" + fileName + ".ssb"))
 		{
 			string json = File.ReadAllText(Application.persistentDataPath + "/" + fileName + ".ssb");
-			T result = JsonUtility.FromJson<T>(json);
-			return result;
+			return JsonUtility.FromJson<T>(json);
 		}
 		// A missing file returns null through ChangeType, which only works when T is a reference
 		// or nullable type.
