@@ -102,7 +102,7 @@ public class ItemDailyQuest : MonoBehaviour
             case TypeDailyQuest.BuyCoin:
                 if (PlayerPrefs.HasKey("BuycoinX1"))
                 {
-                    // The buy key appears when a purchase is made, presumably at 1. A claim adds
+                    // A purchase sets the buy key to 1. A claim adds
                     // 1, so 2 means the quest is claimed.
                     if (PlayerPrefs.GetInt("BuycoinX1", 0) != 2)
                     {

@@ -45,7 +45,7 @@ public class MainMenuControl : MonoBehaviour
         _textGem.text = CreatDataJson.SaveDataInfo.Gem.ToString();
 
         PanelShopControl.BuyItemSuccess += BuyItemSuccess;
-        // These listeners are added in Start and never removed in the code shown.
+        // These listeners are added in Start and never removed.
         EventDispatcher.Instance.RegisterListener(EventID.BuyGemSucess, (param) => BuyGemSuccess((int)param));
         EventDispatcher.Instance.RegisterListener(EventID.BuyCoinSuccess, (param) => BuyCoinSuccess((CoinGem)param));
         EventDispatcher.Instance.RegisterListener(EventID.BuyStaminaSuccess, (param) => BuyStaminaSuccess((CoinGem)param));

@@ -36,7 +36,7 @@ public class PanelShopStaminaControl : MonoBehaviour {
         // gem shop popup instead.
         if (Gem >= NumGem)
         {
-            // Sets a one-time flag that is not read by this code.
+            // Marks the purchase for the BuyStamina daily quest.
             PlayerPrefs.SetInt("BuystaminaX1", 1);
             CoinGem cg = new CoinGem();
             Gem -= NumGem;
