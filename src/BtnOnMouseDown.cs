@@ -15,7 +15,7 @@ public class BtnOnMouseDown : MonoBehaviour
 		SoundController.Instance.PlaySound(SoundController.Instance.Sound.Ui_Button_In, 1f);
 		// Only buttons with a hidden-map bound switch camera bounds; plain buttons just teleport
 		// the player.
-		if ((bool)GioiHanHideMap)
+		if (GioiHanHideMap)
 		{
 			// Entering a hidden area locks the background and applies the hidden bounds; leaving
 			// restores normal scrolling.
