@@ -10,7 +10,7 @@ public class BackGroundControll : MonoBehaviour
 		// camera.
 		if (!GameData.Instance.BgUnScollBool)
 		{
-			base.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, Z);
+			transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y, Z);
 		}
 	}
 }

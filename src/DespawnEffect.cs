@@ -14,6 +14,6 @@ public class DespawnEffect : MonoBehaviour
 	private IEnumerator DsGo()
 	{
 		yield return new WaitForSeconds(Time);
-		GameData.Instance.effects.Despawn(base.transform);
+		GameData.Instance.effects.Despawn(transform);
 	}
 }

@@ -58,7 +58,7 @@ public class Ob1Controller : ItemBase
                 for (int i = 0; i < x; i++)
                 {
                     var item = GameData.Instance.items.Spawn(TagAndPrefaps.Ins._items.I11);
-                    item.transform.position = new Vector3(this.transform.position.x, this.transform.position.y + 1, -2);
+                    item.transform.position = new Vector3(transform.position.x, transform.position.y + 1, -2);
                     item.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-1.5f, 1.5f), Random.Range(4f, 6f));
                 }
                 
@@ -66,7 +66,7 @@ public class Ob1Controller : ItemBase
             else
             {
                 var item = GameData.Instance.items.Spawn(TagAndPrefaps.Ins._items.I3);
-                item.transform.position = new Vector3(this.transform.position.x, this.transform.position.y + 1, -2);
+                item.transform.position = new Vector3(transform.position.x, transform.position.y + 1, -2);
                 item.GetComponent<Rigidbody2D>().velocity = new Vector2(0, Random.Range(4f, 6f));
             }
         }
