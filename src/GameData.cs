@@ -114,17 +114,17 @@ public class GameData : MonoBehaviour
     public Action<float> OnStaminaChanged;
     public Texture2D[] TexturePlayer;
 
-    [RangeAttribute(0, 1)] public float CoolDownSp1 = 0.07f;
-    [RangeAttribute(0, 1)] public float CoolDownSp2 = 0.07f;
-    [RangeAttribute(0, 1)] public float CoolDownSp3 = 0.07f;
-    [RangeAttribute(0, 1)] public float CoolDownSp4 = 0.07f;
-    [RangeAttribute(0, 1)] public float CoolDownSp5 = 0.07f;
-    [RangeAttribute(0, 1)] public float CoolDownSp6 = 0.07f;
-    [RangeAttribute(0, 1)] public float CoolDownSp7 = 0.07f;
-    [RangeAttribute(0, 1)] public float CoolDownSp8 = 0.07f;
-    [RangeAttribute(0, 1)] public float CoolDownSp9 = 0.07f;
-    [RangeAttribute(0, 1)] public float CoolDownSp10 = 0.07f;
-    [RangeAttribute(0, 1)] public float CoolDownSp11 = 0.07f;
+    [Range(0, 1)] public float CoolDownSp1 = 0.07f;
+    [Range(0, 1)] public float CoolDownSp2 = 0.07f;
+    [Range(0, 1)] public float CoolDownSp3 = 0.07f;
+    [Range(0, 1)] public float CoolDownSp4 = 0.07f;
+    [Range(0, 1)] public float CoolDownSp5 = 0.07f;
+    [Range(0, 1)] public float CoolDownSp6 = 0.07f;
+    [Range(0, 1)] public float CoolDownSp7 = 0.07f;
+    [Range(0, 1)] public float CoolDownSp8 = 0.07f;
+    [Range(0, 1)] public float CoolDownSp9 = 0.07f;
+    [Range(0, 1)] public float CoolDownSp10 = 0.07f;
+    [Range(0, 1)] public float CoolDownSp11 = 0.07f;
 
     [Serializable]
     public class CameraBoundaries
