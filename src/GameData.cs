@@ -766,7 +766,6 @@ public class GameData : MonoBehaviour
         {
             CreatDataJson.SaveDataInfo.Coin -= 1000;
             CreatDataJson.SaveSetDataInfo();
-            // The null check is kept as it stands.
             if (OnCoinChanged != null)
                 OnCoinChanged.Invoke(CreatDataJson.SaveDataInfo.Coin);
             Continue();
