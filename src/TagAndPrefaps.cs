@@ -50,8 +50,8 @@ public class TagAndPrefaps : MonoBehaviour
     public void CreateClass()
     {
         string data = string.Empty;
-        List<GameObject> enemys = Resources.LoadAll<GameObject>(FolderName).ToList();
-        foreach (var item in enemys)
+        List<GameObject> prefabs = Resources.LoadAll<GameObject>(FolderName).ToList();
+        foreach (var item in prefabs)
         {
             // Each prefab name becomes a field name, so a name that is not a valid C# identifier,
             // or two prefabs with the same name, makes the written file fail to compile.
