@@ -57,8 +57,8 @@ public class TagAndPrefaps : MonoBehaviour
             // or two prefabs with the same name, makes the written file fail to compile.
             data += "public GameObject " + item.name + ";";
         }
-        string bienkieuchuoi = "using System;using UnityEngine;[Serializable]public class " + FolderName + "{" + data + "}";
-        print("Data: " + bienkieuchuoi);
+        string classSource = "using System;using UnityEngine;[Serializable]public class " + FolderName + "{" + data + "}";
+        print("Data: " + classSource);
 
         var dataPath = Application.dataPath;
         string path = dataPath + "/" + FolderName + ".cs";
@@ -67,12 +67,12 @@ public class TagAndPrefaps : MonoBehaviour
         // appends a line break.
         if (File.Exists(path))
         {
-            File.WriteAllText(path, bienkieuchuoi);
+            File.WriteAllText(path, classSource);
         }
         else
         {
             StreamWriter writer = File.CreateText(path);
-            writer.WriteLine(bienkieuchuoi);
+            writer.WriteLine(classSource);
             writer.Close();
         }
     }
