@@ -60,8 +60,7 @@ public class TagAndPrefaps : MonoBehaviour
         string classSource = "using System;using UnityEngine;[Serializable]public class " + FolderName + "{" + data + "}";
         print("Data: " + classSource);
 
-        var dataPath = Application.dataPath;
-        string path = dataPath + "/" + FolderName + ".cs";
+        string path = Application.dataPath + "/" + FolderName + ".cs";
 
         // Either branch replaces the whole file; the only difference is that the new-file branch
         // appends a line break.
