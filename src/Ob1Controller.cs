@@ -48,14 +48,14 @@ public class Ob1Controller : ItemBase
     {
         // About a 51% chance of any drop (0 to 50 of 0 to 99). Within that, 41 of 50 rolls give 0
         // to 9 I11 items, and the rest give one I3 item.
-        int a = Random.Range(0, 100);
-        if (a <= 50)
+        int dropRoll = Random.Range(0, 100);
+        if (dropRoll <= 50)
         {
-            int b = Random.Range(0, 50);
-            if (b <= 40)
+            int kindRoll = Random.Range(0, 50);
+            if (kindRoll <= 40)
             {
-                int x = Random.Range(0, 10);;
-                for (int i = 0; i < x; i++)
+                int count = Random.Range(0, 10);;
+                for (int i = 0; i < count; i++)
                 {
                     var item = GameData.Instance.items.Spawn(TagAndPrefaps.Ins._items.I11);
                     item.transform.position = new Vector3(transform.position.x, transform.position.y + 1, -2);
