@@ -36,7 +36,7 @@ public class Ob16_Controller : ItemBase
         {
             // Clearing the name first forces StatusBat to restart even if it is already set.
             skeletonAnimation.AnimationName = string.Empty;
-            skeletonAnimation.AnimationName = StatusBat;;
+            skeletonAnimation.AnimationName = StatusBat;
             SoundController.Instance.PlaySound(SoundController.Instance.Sound.obj_Jump_flower);
             // Sets the velocity instead of adding force, so the bounce height does not depend on
             // how fast the player was falling.

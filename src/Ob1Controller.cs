@@ -54,7 +54,7 @@ public class Ob1Controller : ItemBase
             int kindRoll = Random.Range(0, 50);
             if (kindRoll <= 40)
             {
-                int count = Random.Range(0, 10);;
+                int count = Random.Range(0, 10);
                 for (int i = 0; i < count; i++)
                 {
                     var item = GameData.Instance.items.Spawn(TagAndPrefaps.Ins._items.I11);

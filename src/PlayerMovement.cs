@@ -439,7 +439,7 @@ public class PlayerMovement : MonoBehaviour
     }
     public void Button_Attack_Press()
     {
-        playerController.Button_Attack_Press(); ;
+        playerController.Button_Attack_Press();
     }
 
     public void Button_Skill_Press(Transform trans)
