@@ -101,8 +101,8 @@ public class ObChestController : ItemBase
 
       // A roll above the last total (Shard) gives nothing, so weights adding up to less than 100
       // leave room for an empty chest.
-      var x = UnityEngine.Random.Range(0f, 100f);
-      if (x <= PhanTramCoin)
+      var roll = UnityEngine.Random.Range(0f, 100f);
+      if (roll <= PhanTramCoin)
       {
          var txt = GameData.Instance.effects.Spawn(TagAndPrefaps.Ins._effects.textDame);
          txt.transform.localPosition = transform.position + Vector3.up * 1;
@@ -114,7 +114,7 @@ public class ObChestController : ItemBase
          GameData.Instance.OnCoinChanged?.Invoke(CreatDataJson.SaveDataInfo.Coin);
       }
 
-      else if (x <= PhanTramGem)
+      else if (roll <= PhanTramGem)
       {
          var txt = GameData.Instance.effects.Spawn(TagAndPrefaps.Ins._effects.textDame);
          txt.transform.localPosition = transform.position + Vector3.up * 1;
@@ -123,7 +123,7 @@ public class ObChestController : ItemBase
          CreatDataJson.SaveSetDataInfo();
          GameData.Instance.OnGemChanged?.Invoke(CreatDataJson.SaveDataInfo.Gem);
       }
-      else if (x <= X2Coin)
+      else if (roll <= X2Coin)
       {
          for (int i = 0; i < SlgX2Coin; i++)
          {
@@ -132,7 +132,7 @@ public class ObChestController : ItemBase
             item.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-1f, 1f), Random.Range(4f, 6f));
          }
       }
-      else if (x <= Bread)
+      else if (roll <= Bread)
       {
          for (int i = 0; i < SlgBread; i++)
          {
@@ -141,7 +141,7 @@ public class ObChestController : ItemBase
             item.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-1f, 1f), Random.Range(4f, 6f));
          }
       }
-      else if (x <= Meats)
+      else if (roll <= Meats)
       {
          for (int i = 0; i < SlgMeats; i++)
          {
@@ -152,7 +152,7 @@ public class ObChestController : ItemBase
 
       }
 
-      else if (x <= Stamina)
+      else if (roll <= Stamina)
       {
          for (int i = 0; i < SlgStamina; i++)
          {
@@ -163,7 +163,7 @@ public class ObChestController : ItemBase
 
       }
 
-      else if (x <= Healing)
+      else if (roll <= Healing)
       {
          for (int i = 0; i < SlgHealing; i++)
          {
@@ -174,7 +174,7 @@ public class ObChestController : ItemBase
 
       }
 
-      else if (x <= Bag)
+      else if (roll <= Bag)
       {
          for (int i = 0; i < SlgBag; i++)
          {
@@ -183,7 +183,7 @@ public class ObChestController : ItemBase
             item.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-1.5f, 1.5f), Random.Range(4f, 6f));
          }
       }
-      else if (x <= SuperBag)
+      else if (roll <= SuperBag)
       {
          for (int i = 0; i < SlgSuperBag; i++)
          {
@@ -192,7 +192,7 @@ public class ObChestController : ItemBase
             item.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-1.5f, 1.5f), Random.Range(4f, 6f));
          }
       }
-      else if (x <= Treasure)
+      else if (roll <= Treasure)
       {
          for (int i = 0; i < SlgTreasure; i++)
          {
@@ -201,7 +201,7 @@ public class ObChestController : ItemBase
             item.GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-1.5f, 1.5f), Random.Range(4f, 6f));
          }
       }
-      else if (x <= Shard)
+      else if (roll <= Shard)
       {
          for (int i = 0; i < SlgShard; i++)
          {
