@@ -3,7 +3,7 @@ using UnityEngine;
 public class PlayerAnimator : MonoBehaviour
 {
     public GameObject MeshAni;
-    private Animator Ani;
+    private Animator animator;
     public int ani;
     public PlayerMovement playerMovement;
     /// <summary>
@@ -16,7 +16,7 @@ public class PlayerAnimator : MonoBehaviour
     }
     void Start()
     {
-        Ani = MeshAni.GetComponent<Animator>();
+        animator = MeshAni.GetComponent<Animator>();
     }
 
     /// <summary>
@@ -59,7 +59,7 @@ public class PlayerAnimator : MonoBehaviour
                                 }
                                 else
                                 {
-                                    Ani.SetFloat("JumpUp", playerMovement.JumpUp);
+                                    animator.SetFloat("JumpUp", playerMovement.JumpUp);
                                     ani = 2;
                                 }
                             }
@@ -111,6 +111,6 @@ public class PlayerAnimator : MonoBehaviour
         }
 
         // Sent every step, even when the code is unchanged.
-        Ani.SetInteger("ani", ani);
+        animator.SetInteger("ani", ani);
     }
 }
