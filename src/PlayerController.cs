@@ -405,14 +405,12 @@ public class PlayerController : MonoBehaviour
         // Max HP is the base HP for this id plus the HP from the equipped armor and artifact. A
         // missing item adds 0.
         DefaultHp = CreatDataJson.ListDataPlayer[id].Hp + AmorHp + ArtifactHp;
-        float hp = DefaultHp;
-        return hp;
+        return DefaultHp;
     }
     public float GetMaxDame()
     { 
         DefaultDam = CreatDataJson.ListDataPlayer[id].Damage;
-        float damage = DefaultDam;
-        return damage;
+        return DefaultDam;
     }
 
     /// <summary>
