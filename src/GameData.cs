@@ -404,10 +404,10 @@ public class GameData : MonoBehaviour
     /// </summary>
     private void InitDict(string folderName, ref Dictionary<string, GameObject> dict)
     {
-        GameObject[] gameObjects = Resources.LoadAll<GameObject>(folderName);
-        foreach (GameObject gameObject in gameObjects)
+        GameObject[] prefabs = Resources.LoadAll<GameObject>(folderName);
+        foreach (GameObject prefab in prefabs)
         {
-            dict.Add(gameObject.name, gameObject);
+            dict.Add(prefab.name, prefab);
         }
     }
 
