@@ -467,44 +467,44 @@ public class GameData : MonoBehaviour
     /// </summary>
     private void SetCoolDownSpell(Equipments eq, CoolDownControll Cool)
     {
-        float f = 0;
+        float delay = 0;
         switch (eq.Id)
         {
             case 1:
-                f = CoolDownSp1;
+                delay = CoolDownSp1;
                 break;
             case 2:
-                f = CoolDownSp2;
+                delay = CoolDownSp2;
                 break;
             case 3:
-                f = CoolDownSp3;
+                delay = CoolDownSp3;
                 break;
             case 4:
-                f = CoolDownSp4;
+                delay = CoolDownSp4;
                 break;
             case 5:
-                f = CoolDownSp5;
+                delay = CoolDownSp5;
                 break;
             case 6:
-                f = CoolDownSp6;
+                delay = CoolDownSp6;
                 break;
             case 7:
-                f = CoolDownSp7;
+                delay = CoolDownSp7;
                 break;
             case 8:
-                f = CoolDownSp8;
+                delay = CoolDownSp8;
                 break;
             case 9:
-                f = CoolDownSp9;
+                delay = CoolDownSp9;
                 break;
             case 10:
-                f = CoolDownSp10;
+                delay = CoolDownSp10;
                 break;
             case 11:
-                f = CoolDownSp11;
+                delay = CoolDownSp11;
                 break;
         }
-        Cool.Delay = f;
+        Cool.Delay = delay;
     }
 
     public void HideEasyTouchBtn()
