@@ -105,7 +105,7 @@ public class GameData : MonoBehaviour
     public Sprite PlaceholderEs;
     public Sprite PlaceholderEat;
 
-    private Transform obj;
+    private Transform spawned;
     public bool CheckActiveItem;
     public bool Woodenkey1;
 
@@ -847,26 +847,26 @@ public class GameData : MonoBehaviour
             // "bg" and "scollbg" share the background pool.
             if (infor.Type == string.Empty)
             {
-                obj = duongchay.Spawn(DuongChayDict[infor.Name]);
+                spawned = duongchay.Spawn(DuongChayDict[infor.Name]);
             }
             else if (infor.Type == "deco" || infor.Type == "tiencanh")
             {
-                obj = deco.Spawn(DecoDict[infor.Name]);
+                spawned = deco.Spawn(DecoDict[infor.Name]);
             }
             else if (infor.Type == "bg" || infor.Type == "scollbg")
             {
-                obj = background.Spawn(BackgroundDict[infor.Name]);
+                spawned = background.Spawn(BackgroundDict[infor.Name]);
             }
             else
             {
-                obj = null;
+                spawned = null;
             }
 
             // A Type that matches none of the branches spawns nothing, and the entry is skipped.
-            if (obj != null)
+            if (spawned != null)
             {
-                obj.transform.SetParent(CreatDuongChay);
-                obj.GetComponent<ObjectBase>().SetInforWithScriptableObject(infor);
+                spawned.transform.SetParent(CreatDuongChay);
+                spawned.GetComponent<ObjectBase>().SetInforWithScriptableObject(infor);
             }
         }
     }
@@ -880,26 +880,26 @@ public class GameData : MonoBehaviour
             // An empty Type means an enemy. "obj" and "obs" pick the object and obstacle pools.
             if (infor.Type == string.Empty)
             {
-                obj = enemy.Spawn(EnemyDict[infor.Name]);
+                spawned = enemy.Spawn(EnemyDict[infor.Name]);
             }
             else if (infor.Type == "obj")
             {
-                obj = objects.Spawn(ObjectDict[infor.Name]);
+                spawned = objects.Spawn(ObjectDict[infor.Name]);
             }
             else if (infor.Type == "obs")
             {
-                obj = obstacles.Spawn(ObstaclesDict[infor.Name]);
+                spawned = obstacles.Spawn(ObstaclesDict[infor.Name]);
             }
             else
             {
-                obj = null;
+                spawned = null;
             }
 
             // A Type that matches none of the branches spawns nothing, and the entry is skipped.
-            if (obj != null)
+            if (spawned != null)
             {
-                obj.transform.SetParent(CreatDataMission);
-                obj.GetComponent<ItemBase>().SetInforWithScriptableObject(infor);
+                spawned.transform.SetParent(CreatDataMission);
+                spawned.GetComponent<ItemBase>().SetInforWithScriptableObject(infor);
             }
         }
     }
