@@ -38,13 +38,11 @@ public class ScollingBackground : MonoBehaviour
         }
 
         // Oldpost starts at the camera's position, so the first step scrolls by its move only.
-        float d = Camera.main.transform.position.x - Oldpost.x;
-        ScrollBg(d);
+        ScrollBg(Camera.main.transform.position.x - Oldpost.x);
 
         if (System.Math.Abs(speedY) > 0)
         {
-            float m = Camera.main.transform.position.y - Oldpost.y;
-            Move(m);
+            Move(Camera.main.transform.position.y - Oldpost.y);
         }
 
         Oldpost = Camera.main.transform.position;
