@@ -62,8 +62,8 @@ public class ScollingBackground : MonoBehaviour
         // Repeat wraps the offset into [0, 1), e.g. 0.9 + 0.3 gives 0.2. The y offset stays at its
         // starting value.
         float x = Mathf.Repeat(delta + Renderer.material.mainTextureOffset.x, 1);
-        Vector2 newPosition = new Vector2(x, _ofsset);
-        Renderer.material.SetTextureOffset("_MainTex", newPosition);
+        Vector2 newOffset = new Vector2(x, _ofsset);
+        Renderer.material.SetTextureOffset("_MainTex", newOffset);
     }
 
     public void Move(float delta)
