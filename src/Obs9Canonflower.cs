@@ -26,19 +26,19 @@ public class Obs9Canonflower : ObsController
 
         if (e.Data.Name == EventAtk)
         {
-            Transform BulletGameObject = GameData.Instance.effects.Spawn(ThornDan);
-            BulletGameObject.transform.position = AttackPosition.position;
+            Transform bullet = GameData.Instance.effects.Spawn(ThornDan);
+            bullet.transform.position = AttackPosition.position;
 
             // The bullet starts at a tenth of the cannon's scale and grows to full size over half
             // a second.
-            BulletGameObject.localScale = transform.localScale * 0.1f;
-            BulletGameObject.DOScale(transform.localScale, 0.5f);
+            bullet.localScale = transform.localScale * 0.1f;
+            bullet.DOScale(transform.localScale, 0.5f);
 
             // Init gets local up; the rotation is copied right after, so the bullet's direction
             // follows the cannon's tilt.
-            BulletGameObject.GetComponent<E8ThornDanController>().Init(Vector2.up);
+            bullet.GetComponent<E8ThornDanController>().Init(Vector2.up);
 
-            BulletGameObject.eulerAngles = transform.eulerAngles;
+            bullet.eulerAngles = transform.eulerAngles;
         }
     }
     public void Start()
