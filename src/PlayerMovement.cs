@@ -413,12 +413,12 @@ public class PlayerMovement : MonoBehaviour
         }
 
         Rigidbody2D.gravityScale = gravityScale;
-        RaycastHit2D[] ray = Physics2D.RaycastAll(transform.position + Vector3.down * 0.5f, Vector2.down, 3, GroundMask);
-        foreach (RaycastHit2D item in ray)
+        RaycastHit2D[] hits = Physics2D.RaycastAll(transform.position + Vector3.down * 0.5f, Vector2.down, 3, GroundMask);
+        foreach (RaycastHit2D hit in hits)
         {
-            if (item)
+            if (hit)
             {
-                if (item.collider.tag.Equals("Ground"))
+                if (hit.collider.tag.Equals("Ground"))
                 {
                     StartCoroutine(JumpDown());
                 }
