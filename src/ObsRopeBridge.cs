@@ -15,7 +15,7 @@ public class ObsRopeBridge : ItemBase
 
     private void Play()
     {
-        // A linear yoyo path of ten seconds each way, updated in the physics step to match the
+        // A linear yoyo path of Id seconds each way, updated in the physics step to match the
         // player.
         transform.DOPath(WayPoint, Id, PathType.Linear, PathMode.Full3D, 10).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear).SetUpdate(UpdateType.Fixed);
     }
