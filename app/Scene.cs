@@ -15,7 +15,7 @@ public static partial class Scene
 
     public static void Build()
     {
-        // Script Execution Order: singletons first (notes on the startup order), UI last.
+        // Script Execution Order: singletons first, UI last.
         Type[] order = { typeof(PrefapPool), typeof(SpawnPool), typeof(CreatDataJson), typeof(SoundController), typeof(EventDispatcher),
             typeof(UnityIap), typeof(ProCamera2D), typeof(PlayerController), typeof(GameData), typeof(TagAndPrefaps) };
         for (int i = 0; i < order.Length; i++) Engine.SetExecutionOrder(order[i], -100 + i);
